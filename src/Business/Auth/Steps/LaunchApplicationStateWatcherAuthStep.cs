@@ -1,0 +1,27 @@
+using System.Collections;
+using Assets.Scripts.Components;
+using Assets.Scripts.Controllers.Applications;
+
+namespace Assets.Scripts.Business.Auth.Steps
+{
+    /// <summary>
+    /// Starts polling the application state every 3 seconds, with no initial delay, for the rest of
+    /// the session.
+    /// </summary>
+    public class LaunchApplicationStateWatcherAuthStep : IAuthStep
+    {
+        public IEnumerator DoWork(AuthSequenceContext context)
+        {
+            // InvokeRepeating looks the method up by name, so renaming GetApplicationState
+            // silently stops the polling.
+            RvolutionController.Instance.InvokeRepeating("GetApplicationState", 0, 3);
+            context.CurrentConnectError = ConnectErrorEnum.None;
+            yield break;
+        }
+
+        public string GetMessage(AuthSequenceContext context)
+        {
+            return LocalizationComponent.TranslateText("AuthView.LaunchBackgroundTasks");
+        }
+    }
+}

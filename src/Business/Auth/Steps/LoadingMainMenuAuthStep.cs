@@ -1,0 +1,49 @@
+using System.Collections;
+using Assets.Scripts.Components;
+using Assets.Scripts.Components.Menu;
+using Assets.Scripts.Helpers;
+using Rvolution.Api.Common;
+using Rvolution.Api.Common.Results;
+using System.Collections.Generic;
+
+namespace Assets.Scripts.Business.Auth.Steps
+{
+    /// <summary>
+    /// Loads saved menu sorts and filters, optionally clears them, then builds the main menu; the
+    /// user can no longer cancel from here.
+    /// </summary>
+    public class LoadingMainMenuAuthStep : IAuthStep
+    {
+        public IEnumerator DoWork(AuthSequenceContext context)
+        {
+            // Set to Failed first so an early exit leaves the step marked as failed.
+            context.CurrentConnectError = ConnectErrorEnum.Failed;
+            AuthSequence.Instance.PreventCancellationFromUser();
+            // The callback reads r.Result without a null check, so a null response throws inside
+            // the callback.
+            yield return RvolutionClient.GetMenusSortAndFilters(r => FilteringAndSortingHelper.MenuSortAndFiltersByMenuName = r.Result);
+            // Unless settings are saved for every menu, stored sorts and disabled filters are
+            // dropped so menus open with defaults.
+            if (RvolutionBusiness.Instance.Settings.SaveMenusSortAndFilters != SaveMenusSortAndFiltersEnum.ForEveryMenus.ToString())
+            {
+                // With no stored entries the step ends still Failed and the main menu is not
+                // loaded.
+                if (FilteringAndSortingHelper.MenuSortAndFiltersByMenuName?.Keys == null)
+                    yield break;
+                foreach (var menuName in FilteringAndSortingHelper.MenuSortAndFiltersByMenuName.Keys)
+                {
+                    MenuSortAndFilters menuSortAndFilters = FilteringAndSortingHelper.MenuSortAndFiltersByMenuName[menuName];
+                    menuSortAndFilters.Sort = null;
+                    menuSortAndFilters.DisabledFilters = null;
+                }
+            }
+            yield return MenuManagerComponent.Instance.LoadMainMenu();
+            context.CurrentConnectError = ConnectErrorEnum.None;
+        }
+
+        public string GetMessage(AuthSequenceContext context)
+        {
+            return LocalizationComponent.TranslateText("AuthView.LoadingMainMenu");
+        }
+    }
+}

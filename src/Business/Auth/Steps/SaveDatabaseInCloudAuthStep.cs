@@ -1,0 +1,36 @@
+using System.Collections;
+using Assets.Scripts.Components;
+using Assets.Scripts.Controllers.Applications;
+using Rvolution.Api.Common.Results;
+using Rvolution.Api.Common.UdpMessage;
+
+namespace Assets.Scripts.Business.Auth.Steps
+{
+    /// <summary>
+    /// Saves the database to the cloud only for cloud-hosted servers; the save result is ignored
+    /// and the step always succeeds.
+    /// </summary>
+    class SaveDatabaseInCloudAuthStep : IAuthStep
+    {
+        AuthSequenceContext _context;
+        public IEnumerator DoWork(AuthSequenceContext context)
+        {
+            _context = context;
+            if (RvolutionBusiness.Instance.Configuration.ServerRuntimeType != ServerRuntimeType.Cloud)
+            {
+                _context.CurrentConnectError = ConnectErrorEnum.None;
+                yield break;
+            }
+
+            SaveDatabaseInCloudResult result = null;
+            yield return RvolutionCloudClient.SaveDatabaseInCloud(RvolutionBusiness.Instance.AuthKey, RvolutionBusiness.Instance.Collection, k => result = k);
+
+            _context.CurrentConnectError = ConnectErrorEnum.None;
+        }
+
+        public string GetMessage(AuthSequenceContext context)
+        {
+            return string.Format(LocalizationComponent.TranslateText("AuthView.CheckDatabase"), RvolutionBusiness.Instance.Configuration.LastCollectionUsedAlias);
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using System.Linq;
+using Assets.Scripts.Components.Menu;
+using Assets.Scripts.Components.ScrollList;
+using Assets.Scripts.Helpers;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.Scripts.Components.Search
+{
+    public class VerticalSearchResultModel
+    {
+        public string Name;
+        public Valvatro.Api.Common.Button Button;
+    }
+
+    public class VerticalSearchResultsComponent : MonoBehaviour
+    {
+        #region Unity Editor
+        [SerializeField]
+        private Text _titleText;
+        [SerializeField]
+        private GameObject _verticalSearchResultElementPrefab;
+        [SerializeField]
+        private ScrollListVerticalSearchResults _resultsList;
+        #endregion
+
+        public void SetTitle(string text)
+        {
+            _titleText.text = text;
+        }
+
+        public GameObject GetEntranceListTrigger()
+        {
+            return _resultsList.EntranceListTrigger.gameObject;
+        }
+
+        public void Init(SearchMenuComponent parent)
+        {
+            _resultsList.Init(_verticalSearchResultElementPrefab, parent);
+        }
+
+        /// <summary>
+        /// An empty or null list shows a single placeholder row with the translated no-results text
+        /// and no Button.
+        /// </summary>
+        public void Replace(List<VerticalSearchResultModel> results)
+        {
+            if (results == null || !results.Any())
+            {
+                _resultsList.Replace(new[] {
+                    new VerticalSearchResultModel()
+                    {
+                        Name = LocalizationComponent.TranslateText("Search.NoResults")
+                    }
+                });
+            }
+            else
+            {
+                _resultsList.Replace(results.ToArray());
+            }
+        }
+
+        public void SetSpecificEntranceTriggerNavigation(NavDirection navDirection, Selectable selectable)
+        {
+            _resultsList.ChangeEntranceTriggerNavigation(navDirection, selectable);
+        }
+    }
+}

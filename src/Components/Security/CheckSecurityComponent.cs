@@ -1,0 +1,16 @@
+using Assets.Scripts.Business;
+using Assets.Scripts.Business.Ipanel;
+using Assets.Scripts.Business.Settings;
+using Assets.Scripts.Controllers;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.Scripts.Components.Security
+{
+    /// <summary>
+    /// Empty component; it holds no fields or behaviour.
+    /// </summary>
+    public class CheckSecurityComponent : MonoBehaviour
+    {
+    }
+}

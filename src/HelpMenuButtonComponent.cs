@@ -1,0 +1,23 @@
+using Assets.Scripts.Business;
+using Assets.Scripts.Business.FeatureFlip;
+using Assets.Scripts.Components;
+using Assets.Scripts.Components.Menu;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Models.MenuBar;
+using Assets.Scripts.Resources;
+using Ookii.Dialogs;
+using Valvatro.Api.Common;
+using Valvatro.Api.Common.Apps;
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Holds the menu bar context and an animator field only; it defines no behaviour of its own.
+/// </summary>
+public class HelpMenuButtonComponent : MonoBehaviour
+{
+    public MenuBarContextHolder MenuBarContextHolder;
+
+    private Animator _animator;
+}
