@@ -29,12 +29,12 @@ namespace Assets.Scripts.Business.MenuBarOptions
             // read at that moment, while context stays fixed at creation.
             return () =>
             {
-                if (RvolutionBusiness.Instance.Configuration.IsOffline)
+                if (ValvatroBusiness.Instance.Configuration.IsOffline)
                     return false;
 
-                var currentBehaviour = RvolutionBusiness.Instance.CurrentBehaviour;
-                if (currentBehaviour == RvolutionBehaviourModeEnum.Integrator ||
-                    currentBehaviour == RvolutionBehaviourModeEnum.ReadOnly)
+                var currentBehaviour = ValvatroBusiness.Instance.CurrentBehaviour;
+                if (currentBehaviour == ValvatroBehaviourModeEnum.Integrator ||
+                    currentBehaviour == ValvatroBehaviourModeEnum.ReadOnly)
                     return false;
 
                 // Every other context hides the entry, including category buttons, where the edit

@@ -26,13 +26,13 @@ namespace Assets.Scripts.Business.MenuBarOptions
         {
             return () =>
             {
-                if (RvolutionBusiness.Instance.Configuration.IsOffline)
+                if (ValvatroBusiness.Instance.Configuration.IsOffline)
                     return false;
 
-                var currentBehaviour = RvolutionBusiness.Instance.CurrentBehaviour;
+                var currentBehaviour = ValvatroBusiness.Instance.CurrentBehaviour;
                 // Unlike the editing options, Integrator mode still sees the tasks entry, and only
                 // ReadOnly hides it.
-                if (currentBehaviour == RvolutionBehaviourModeEnum.ReadOnly)
+                if (currentBehaviour == ValvatroBehaviourModeEnum.ReadOnly)
                     return false;
 
                 return true;

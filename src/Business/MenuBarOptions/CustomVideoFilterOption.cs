@@ -4,7 +4,7 @@ using Assets.Scripts.Controllers;
 using Assets.Scripts.Models.MenuBar;
 using UnityEngine.Events;
 using System.Linq;
-using Rvolution.Api.Common;
+using Valvatro.Api.Common;
 
 namespace Assets.Scripts.Business.MenuBarOptions
 {

@@ -1,7 +1,7 @@
 using System;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models.MenuBar;
-using Rvolution.Api.Common;
+using Valvatro.Api.Common;
 using UnityEngine.Events;
 
 namespace Assets.Scripts.Business.MenuBarOptions
@@ -28,12 +28,12 @@ namespace Assets.Scripts.Business.MenuBarOptions
         {
             return () =>
             {
-                if (RvolutionBusiness.Instance.Configuration.IsOffline)
+                if (ValvatroBusiness.Instance.Configuration.IsOffline)
                     return false;
 
-                var currentBehaviour = RvolutionBusiness.Instance.CurrentBehaviour;
-                if (currentBehaviour == RvolutionBehaviourModeEnum.Integrator ||
-                    currentBehaviour == RvolutionBehaviourModeEnum.ReadOnly)
+                var currentBehaviour = ValvatroBusiness.Instance.CurrentBehaviour;
+                if (currentBehaviour == ValvatroBehaviourModeEnum.Integrator ||
+                    currentBehaviour == ValvatroBehaviourModeEnum.ReadOnly)
                     return false;
 
                 // The context check precedes the cast, so other contexts never inspect

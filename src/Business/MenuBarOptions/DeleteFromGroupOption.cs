@@ -2,7 +2,7 @@ using Assets.Scripts.Business.CrossBarEnums;
 using Assets.Scripts.Components.Menu;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models.MenuBar;
-using Rvolution.Api.Common;
+using Valvatro.Api.Common;
 using System;
 
 namespace Assets.Scripts.Business.MenuBarOptions
@@ -28,12 +28,12 @@ namespace Assets.Scripts.Business.MenuBarOptions
         {
             return () =>
             {
-                if (RvolutionBusiness.Instance.Configuration.IsOffline)
+                if (ValvatroBusiness.Instance.Configuration.IsOffline)
                     return false;
 
-                var currentBehaviour = RvolutionBusiness.Instance.CurrentBehaviour;
-                if (currentBehaviour == RvolutionBehaviourModeEnum.Integrator ||
-                    currentBehaviour == RvolutionBehaviourModeEnum.ReadOnly)
+                var currentBehaviour = ValvatroBusiness.Instance.CurrentBehaviour;
+                if (currentBehaviour == ValvatroBehaviourModeEnum.Integrator ||
+                    currentBehaviour == ValvatroBehaviourModeEnum.ReadOnly)
                     return false;
 
                 //We will show the Delete from Group on MovieButton if the current menu is a Group Menu

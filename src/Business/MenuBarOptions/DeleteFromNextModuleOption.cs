@@ -29,11 +29,11 @@ namespace Assets.Scripts.Business.MenuBarOptions
             {
                 // Here behaviour is checked before offline mode, and Integrator is not excluded,
                 // unlike the delete and edit options.
-                var currentBehaviour = RvolutionBusiness.Instance.CurrentBehaviour;
-                if (currentBehaviour == RvolutionBehaviourModeEnum.ReadOnly)
+                var currentBehaviour = ValvatroBusiness.Instance.CurrentBehaviour;
+                if (currentBehaviour == ValvatroBehaviourModeEnum.ReadOnly)
                     return false;
 
-                if (RvolutionBusiness.Instance.Configuration.IsOffline)
+                if (ValvatroBusiness.Instance.Configuration.IsOffline)
                     return false;
 
                 //We aren't in a Menu or the Menu doesn't have a Next Menu so we don't allow that

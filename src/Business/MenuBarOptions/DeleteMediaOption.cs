@@ -27,12 +27,12 @@ namespace Assets.Scripts.Business.MenuBarOptions
         {
             return () =>
             {
-                if (RvolutionBusiness.Instance.Configuration.IsOffline)
+                if (ValvatroBusiness.Instance.Configuration.IsOffline)
                     return false;
 
-                var currentBehaviour = RvolutionBusiness.Instance.CurrentBehaviour;
-                if (currentBehaviour == RvolutionBehaviourModeEnum.Integrator ||
-                    currentBehaviour == RvolutionBehaviourModeEnum.ReadOnly)
+                var currentBehaviour = ValvatroBusiness.Instance.CurrentBehaviour;
+                if (currentBehaviour == ValvatroBehaviourModeEnum.Integrator ||
+                    currentBehaviour == ValvatroBehaviourModeEnum.ReadOnly)
                     return false;
 
                 // Both button and synopsis contexts are listed, so the entry shows from the

@@ -1,7 +1,7 @@
 using Assets.Scripts.Business.CrossBarEnums;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models.MenuBar;
-using Rvolution.Api.Common;
+using Valvatro.Api.Common;
 using System;
 
 namespace Assets.Scripts.Business.MenuBarOptions
@@ -32,11 +32,11 @@ namespace Assets.Scripts.Business.MenuBarOptions
                 // consulted.
                 if (RootController.Instance.MenuBar.Context.Source is Button sceneButton)
                 {
-                    if (RvolutionBusiness.Instance.Configuration.IsOffline)
+                    if (ValvatroBusiness.Instance.Configuration.IsOffline)
                         return false;
 
-                    var currentBehaviour = RvolutionBusiness.Instance.CurrentBehaviour;
-                    if (currentBehaviour == RvolutionBehaviourModeEnum.ReadOnly)
+                    var currentBehaviour = ValvatroBusiness.Instance.CurrentBehaviour;
+                    if (currentBehaviour == ValvatroBehaviourModeEnum.ReadOnly)
                         return false;
 
                     // A null or empty PersonalSoundtrackId means no soundtrack is attached, so

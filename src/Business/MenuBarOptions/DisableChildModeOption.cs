@@ -28,10 +28,10 @@ namespace Assets.Scripts.Business.MenuBarOptions
             {
                 // Parental control must be both configured and active; either missing hides the
                 // entry.
-                if (!RvolutionBusiness.Instance.IsParentalControlConfigured)
+                if (!ValvatroBusiness.Instance.IsParentalControlConfigured)
                     return false;
 
-                if (!RvolutionBusiness.Instance.IsParentalControlActive)
+                if (!ValvatroBusiness.Instance.IsParentalControlActive)
                     return false;
 
                 return true;

@@ -26,16 +26,16 @@ namespace Assets.Scripts.Business.MenuBarOptions
         {
             return () =>
             {
-                var currentBehaviour = RvolutionBusiness.Instance.CurrentBehaviour;
-                if (currentBehaviour == RvolutionBehaviourModeEnum.ReadOnly)
+                var currentBehaviour = ValvatroBusiness.Instance.CurrentBehaviour;
+                if (currentBehaviour == ValvatroBehaviourModeEnum.ReadOnly)
                     return false;
 
-                if (RvolutionBusiness.Instance.Configuration.IsOffline)
+                if (ValvatroBusiness.Instance.Configuration.IsOffline)
                     return false;
 
                 //If the module is focused, we cannot Disable it
                 if (ModulesComponent.Instance.IsCurrentlyFocused() &&
-                    ModulesComponent.Instance.GetCurrentlySelectedButton()?.Action == Rvolution.Api.Common.ModuleActionType.Exit)
+                    ModulesComponent.Instance.GetCurrentlySelectedButton()?.Action == Valvatro.Api.Common.ModuleActionType.Exit)
                     return false;
 
                 // Legacy modules never offer this entry.

@@ -27,10 +27,10 @@ namespace Assets.Scripts.Business.MenuBarOptions
             return () =>
             {
                 //Normal manner of rendering Disconnect Button in MenuBar
-                RvolutionBehaviourModeEnum currentBehaviour = RvolutionBusiness.Instance.CurrentBehaviour;
+                ValvatroBehaviourModeEnum currentBehaviour = ValvatroBusiness.Instance.CurrentBehaviour;
                 // Integrator mode is the single case that hides Disconnect; ReadOnly users can
                 // still log out.
-                if (currentBehaviour == RvolutionBehaviourModeEnum.Integrator)
+                if (currentBehaviour == ValvatroBehaviourModeEnum.Integrator)
                     return false;
 
                 return true;

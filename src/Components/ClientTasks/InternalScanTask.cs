@@ -11,9 +11,9 @@ using Assets.Scripts.Framework;
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Helpers.PathHelpers;
 using Assets.Scripts.Models;
-using Rvolution.Api.Common;
-using Rvolution.Api.Common.Requests;
-using Rvolution.Api.Common.Results;
+using Valvatro.Api.Common;
+using Valvatro.Api.Common.Requests;
+using Valvatro.Api.Common.Results;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -61,14 +61,14 @@ namespace Assets.Scripts.Components.ClientTasks
         public void Cancel()
         {
             // Clears the flag before the base cancel. ProtectedRun's finally also clears it.
-            RvolutionBusiness.Instance.InternalScan = false;
+            ValvatroBusiness.Instance.InternalScan = false;
             base.Cancel();
         }
 
         private IEnumerator IsAlreadyServerTask(Action<bool> onResult)
         {
             TaskListResult result = null;
-            yield return RvolutionClient.GetTaskList(k => result = k);
+            yield return ValvatroClient.GetTaskList(k => result = k);
 
             // Si une erreur lors du check on part du principe qu'une tâche serveur et bloque en meme temps le scan
             if (result == null || (result.ErrorCode != ErrorCode.None))
@@ -107,7 +107,7 @@ namespace Assets.Scripts.Components.ClientTasks
         private IEnumerator GetPathHash(Action<bool> onResult)
         {
             GetAllPathHashMoviesResult moviesPathHashResult = null;
-            yield return RvolutionClient.GetAllMoviesHashPath(result => moviesPathHashResult = result);
+            yield return ValvatroClient.GetAllMoviesHashPath(result => moviesPathHashResult = result);
             if (moviesPathHashResult == null || moviesPathHashResult.ErrorCode != ErrorCode.None)
             {
                 yield break;
@@ -115,7 +115,7 @@ namespace Assets.Scripts.Components.ClientTasks
 
             GetAllPathHashTvShowsEpisodeResult tvShowsPathHashResult = null;
             yield return
-                RvolutionClient.GetAllTvShowsHashPath(result => tvShowsPathHashResult = result);
+                ValvatroClient.GetAllTvShowsHashPath(result => tvShowsPathHashResult = result);
             if (tvShowsPathHashResult == null || tvShowsPathHashResult.ErrorCode != ErrorCode.None)
             {
                 yield break;
@@ -160,10 +160,10 @@ namespace Assets.Scripts.Components.ClientTasks
 
         private IEnumerator ScanFilesInFolderAndOptimize(Dictionary<string, NewMediaContainer> prescannedMedias, List<MediaScas> mediaScasErrors)
         {
-            RvolutionController.Instance.NeedToDisplayTrialTip = false;
-            if (RvolutionController.Instance.getHash == null)
+            ValvatroController.Instance.NeedToDisplayTrialTip = false;
+            if (ValvatroController.Instance.getHash == null)
             {
-                RvolutionController.Instance.getHash = RvolutionController.Instance.gameObject.AddComponent<GetHashComponent>();
+                ValvatroController.Instance.getHash = ValvatroController.Instance.gameObject.AddComponent<GetHashComponent>();
             }
             var newMediaCount = 0;
 
@@ -177,7 +177,7 @@ namespace Assets.Scripts.Components.ClientTasks
                 totalMediaScasErrorToDelete = new List<MediaScas>();
             }
 
-            foreach (var folder in RvolutionBusiness.Instance.Settings.Folders)
+            foreach (var folder in ValvatroBusiness.Instance.Settings.Folders)
             {
                 if (folder.Type == FolderType.File) continue;
                 TaskItemModel.Info = string.Format(LocalizationComponent.TranslateText("ScanTask.ScanFolder").Replace(@"\n", "\n"), AbstractPathHelper.GetUiPath(folder.Path), 0);
@@ -217,7 +217,7 @@ namespace Assets.Scripts.Components.ClientTasks
                         // inside that call while the coroutine is suspended.
                         yield return new ThreadedMethod(() =>
                                                             {
-                                                                RvolutionBusiness.Instance.ScanOptimized(prescannedMedias, _moviesInDatabase, _customVideosInDatabase, _tvShowsInDatabase,
+                                                                ValvatroBusiness.Instance.ScanOptimized(prescannedMedias, _moviesInDatabase, _customVideosInDatabase, _tvShowsInDatabase,
                                                                                                          folder, contextualFolderPath, prefix, this,
                                                                                                          out isEmpty,
                                                                                                          ref newMediaCount,
@@ -272,11 +272,11 @@ namespace Assets.Scripts.Components.ClientTasks
                 }
             }
 
-            yield return RvolutionController.Instance.MediaScasErrorManagerComponent.RemoveListOfMediaScasError(totalMediaScasErrorToDelete);
+            yield return ValvatroController.Instance.MediaScasErrorManagerComponent.RemoveListOfMediaScasError(totalMediaScasErrorToDelete);
 
             // The hash component is added at the start and removed here. An exception or an early
             // stop of the coroutine leaves it attached.
-            UnityEngine.Object.Destroy(RvolutionController.Instance.getHash);
+            UnityEngine.Object.Destroy(ValvatroController.Instance.getHash);
         }
 
 
@@ -304,7 +304,7 @@ namespace Assets.Scripts.Components.ClientTasks
             // category limit are added back.
             var result = databaseDictionnary.Where(k => !k.Key.StartsWith(prefix)).ToDictionary(k => k.Key, k => k.Value);
 
-            if (!RvolutionBusiness.Instance.IsCurrentUserInTrialMode) return result;
+            if (!ValvatroBusiness.Instance.IsCurrentUserInTrialMode) return result;
 
             int currentLimit = _currentLimitsPerFolderType[folderType];
 
@@ -328,7 +328,7 @@ namespace Assets.Scripts.Components.ClientTasks
         {
             // In trial mode every path not found by the scan is disabled without checking the
             // disk.
-            if (RvolutionBusiness.Instance.IsCurrentUserInTrialMode)
+            if (ValvatroBusiness.Instance.IsCurrentUserInTrialMode)
             {
                 onResult?.Invoke(pathsList);
                 yield break;
@@ -338,7 +338,7 @@ namespace Assets.Scripts.Components.ClientTasks
             foreach (var pathToCheck in pathsList)
             {
                 // Si le fichier n'est pas dans un répertoire connecté
-                if (!RvolutionBusiness.Instance.Settings.Folders.Any(k => pathToCheck.StartsWith(k.Path)))
+                if (!ValvatroBusiness.Instance.Settings.Folders.Any(k => pathToCheck.StartsWith(k.Path)))
                 {
                     toDisable.Add(pathToCheck);
                     continue;
@@ -365,7 +365,7 @@ namespace Assets.Scripts.Components.ClientTasks
         {
             if (toDisable == null || toDisable.Count == 0) yield break;
 
-            yield return RvolutionClient.RemoveMedias(toDisable.ToArray(), NotifyItemDeactivation);
+            yield return ValvatroClient.RemoveMedias(toDisable.ToArray(), NotifyItemDeactivation);
         }
 
         private void NotifyItemDeactivation(RemoveMediasResult removeMediasResult)
@@ -373,7 +373,7 @@ namespace Assets.Scripts.Components.ClientTasks
             if (removeMediasResult.ErrorCode != ErrorCode.None)
                 return;
 
-            RvolutionController.Instance.StartCoroutine(RvolutionController.Instance.ApplyButtonRefresh(removeMediasResult.ButtonsToRefresh));
+            ValvatroController.Instance.StartCoroutine(ValvatroController.Instance.ApplyButtonRefresh(removeMediasResult.ButtonsToRefresh));
         }
 
         private IEnumerator SendFilesToAdd()
@@ -390,7 +390,7 @@ namespace Assets.Scripts.Components.ClientTasks
                     // two agree only while the list is not changed during the sends.
                     var mediaToSend = _filesToAdd.GetRange(i, Math.Min(100, prescannedMediasArray.Length - i)).ToArray();
 
-                    yield return RvolutionClient.ScanMedias(mediaToSend, prescannedMediasArray.Length, TestResultScanMedias);
+                    yield return ValvatroClient.ScanMedias(mediaToSend, prescannedMediasArray.Length, TestResultScanMedias);
                 }
             }
             else
@@ -430,7 +430,7 @@ namespace Assets.Scripts.Components.ClientTasks
                 if (IsWantingToScanMediaScasError)
                 {
                     ErrorCodeResult clearMediaScasErrorResult = null;
-                    yield return RvolutionClient.ClearMediaScasError(k => clearMediaScasErrorResult = k);
+                    yield return ValvatroClient.ClearMediaScasError(k => clearMediaScasErrorResult = k);
                     // Only a missing reply stops the task. A reply carrying an error code goes on
                     // with an empty error list.
                     if (clearMediaScasErrorResult == null) yield break;
@@ -478,21 +478,21 @@ namespace Assets.Scripts.Components.ClientTasks
                 yield return SendFilesToAdd();
                 // Cool down for SCAS
                 yield return new WaitForSeconds(2);
-                if (RvolutionController.Instance.NeedToDisplayTrialTip)
+                if (ValvatroController.Instance.NeedToDisplayTrialTip)
                 {
-                    RvolutionController.Instance.StartTrialTipWithDelay(0);
+                    ValvatroController.Instance.StartTrialTipWithDelay(0);
                 }
             }
             finally
             {
-                RvolutionBusiness.Instance.InternalScan = false;
+                ValvatroBusiness.Instance.InternalScan = false;
             }
         }
 
         private IEnumerator GetAllMediaScasError(Action<List<MediaScas>> onResult)
         {
             CountMediaScasErrorResult count = null;
-            yield return RvolutionClient.CountScasMediaError(result => count = result);
+            yield return ValvatroClient.CountScasMediaError(result => count = result);
             // A zero count, an error, or no reply skips paging, and onResult is never called, so
             // the caller's list stays empty.
             if (count == null || !count.ErrorCode.Equals(ErrorCode.None) || count.CountMedias == 0) yield break;
@@ -507,7 +507,7 @@ namespace Assets.Scripts.Components.ClientTasks
             while (loaded < count.CountMedias)
             {
                 ScasMediaErrorListResult listResult = null;
-                yield return RvolutionClient.GetScasMediaErrorList(loaded, 100, result => listResult = result);
+                yield return ValvatroClient.GetScasMediaErrorList(loaded, 100, result => listResult = result);
 
                 if (listResult == null || !listResult.ErrorCode.Equals(ErrorCode.None))
                 {

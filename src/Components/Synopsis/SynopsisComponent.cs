@@ -24,12 +24,12 @@ using Assets.Scripts.Models.Communication;
 using Assets.Scripts.Models.MenuBar;
 using Assets.Scripts.Models.Playback;
 using Ookii.Dialogs;
-using Rvolution.Api.Common;
-using Rvolution.Api.Common.Results;
+using Valvatro.Api.Common;
+using Valvatro.Api.Common.Results;
 using Ude;
 using UnityEngine;
 using UnityEngine.UI;
-using Button = Rvolution.Api.Common.Button;
+using Button = Valvatro.Api.Common.Button;
 using Debug = UnityEngine.Debug;
 
 namespace Assets.Scripts.Components.Synopsis
@@ -199,7 +199,7 @@ namespace Assets.Scripts.Components.Synopsis
 
         void LoadSynopsisThemeSettings()
         {
-            _synoSettings = RvolutionBusiness.Instance.ThemeSettings.MovieSynopsisSettings;
+            _synoSettings = ValvatroBusiness.Instance.ThemeSettings.MovieSynopsisSettings;
         }
 
         void RefreshButton()
@@ -414,7 +414,7 @@ namespace Assets.Scripts.Components.Synopsis
             }
         }
 
-        public IEnumerator ShowSynopsisForNextEpisode(Rvolution.Api.Common.Button mediaButton, bool destroyAfter = true, string animationdirection = null)
+        public IEnumerator ShowSynopsisForNextEpisode(Valvatro.Api.Common.Button mediaButton, bool destroyAfter = true, string animationdirection = null)
         {
             yield return MenuManagerComponent.Instance.ShowMediaCoroutine(mediaButton, animationdirection);
 
@@ -491,9 +491,9 @@ namespace Assets.Scripts.Components.Synopsis
             #region /* Server result update */
 
             MediaResult media = null;
-            yield return RvolutionClient.GetMedia(Media.Id, (result) => { media = result; });
+            yield return ValvatroClient.GetMedia(Media.Id, (result) => { media = result; });
 
-            if (media == null || media.ErrorCode != Rvolution.Api.Common.ErrorCode.Ok)
+            if (media == null || media.ErrorCode != Valvatro.Api.Common.ErrorCode.Ok)
             {
                 MenuManagerComponent.Instance.GoToPreviousMenu();
                 yield break;
@@ -560,7 +560,7 @@ namespace Assets.Scripts.Components.Synopsis
         {
             // Disc-structured containers (DVD, Blu-ray, HD DVD) and offline mode have no favourite
             // scenes.
-            if (RvolutionBusiness.Instance.Configuration.IsOffline) return false;
+            if (ValvatroBusiness.Instance.Configuration.IsOffline) return false;
 
             try
             {

@@ -19,9 +19,9 @@ using Assets.Scripts.Helpers.PathHelpers;
 using Assets.Scripts.Helpers.PlayerHelpers;
 using Assets.Scripts.Helpers.TechnicalInfos;
 using Assets.Scripts.Models.Playback;
-using Rvolution.Api.Common;
-using Rvolution.Api.Common.Controllers;
-using Rvolution.Api.Common.Results;
+using Valvatro.Api.Common;
+using Valvatro.Api.Common.Controllers;
+using Valvatro.Api.Common.Results;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -57,7 +57,7 @@ namespace Assets.Scripts.Components.Synopsis
                 // whatever the outcome.
                 ToggleForegroundObjectsVisibility(false);
 
-                switch (RvolutionBusiness.Instance.PlayType)
+                switch (ValvatroBusiness.Instance.PlayType)
                 {
                     case PlayType.Natif:
 
@@ -99,9 +99,9 @@ namespace Assets.Scripts.Components.Synopsis
                     foreach (var mediaButton in GroupPlaylist.MediasToPlay)
                     {
                         MediaResult playlistMediaResult = null;
-                        yield return RvolutionClient.GetMedia(mediaButton.Id, (k) => playlistMediaResult = k);
+                        yield return ValvatroClient.GetMedia(mediaButton.Id, (k) => playlistMediaResult = k);
 
-                        if (playlistMediaResult != null && playlistMediaResult.ErrorCode == Rvolution.Api.Common.ErrorCode.Ok)
+                        if (playlistMediaResult != null && playlistMediaResult.ErrorCode == Valvatro.Api.Common.ErrorCode.Ok)
                         {
                             var playResult = Helpers.PlayerHelpers.PlayErrorCode.None;
 
@@ -127,16 +127,16 @@ namespace Assets.Scripts.Components.Synopsis
         {
             StartVideoExResult startVideoResult = null;
 
-            if (!String.IsNullOrEmpty(RvolutionRemoteControlClient.Target))
+            if (!String.IsNullOrEmpty(ValvatroRemoteControlClient.Target))
             {
-                yield return AbstractPlayerHelper.Instance.LaunchPlaybackVideoRemotely(Media.Id, Media.Path, RvolutionRemoteControlClient.Target, (result) => { startVideoResult = result; });
+                yield return AbstractPlayerHelper.Instance.LaunchPlaybackVideoRemotely(Media.Id, Media.Path, ValvatroRemoteControlClient.Target, (result) => { startVideoResult = result; });
             }
 
             // A null result covers both an empty target and a launch that returned nothing.
             if (startVideoResult == null)
             {
                 NotificatorComponent.Instance.Show("VirtualRemote.NoPlayerDetected", NotificationType.Information);
-                RvolutionController.Instance.VirtualRemote.HideOrShow(true);
+                ValvatroController.Instance.VirtualRemote.HideOrShow(true);
             }
             else if (startVideoResult.ErrorCode == Assets.Scripts.API.ErrorCode.Exist)
             {
@@ -194,13 +194,13 @@ namespace Assets.Scripts.Components.Synopsis
             if (!AbstractPlayerHelper.Instance.NeedsFourCC(contextualMediaPath)) yield break;
 
             //Ask user if content can be patched
-            if (!RvolutionBusiness.Instance.Configuration.AutoUseFourCC)
+            if (!ValvatroBusiness.Instance.Configuration.AutoUseFourCC)
             {
                 yield return AskIfAutoFourCCPathIsAllowed();
             }
 
             //Patch with FourCC if user allowed it
-            if (!RvolutionBusiness.Instance.Configuration.AutoUseFourCC) yield break;
+            if (!ValvatroBusiness.Instance.Configuration.AutoUseFourCC) yield break;
             if (!FourCC.Update(contextualMediaPath))
             {
                 NotificatorComponent.Instance.Show("Messages.FourCCFailed", NotificationType.Error);
@@ -216,8 +216,8 @@ namespace Assets.Scripts.Components.Synopsis
             if (confirmPop == null) yield break;
 
             confirmPop.Init("Synopsis.FourCCTitle", "Synopsis.FourCCDisclaimer");
-            confirmPop.OnYes = () => { RvolutionBusiness.Instance.Configuration.AutoUseFourCC = true; };
-            confirmPop.OnNo = () => { RvolutionBusiness.Instance.Configuration.AutoUseFourCC = false; };
+            confirmPop.OnYes = () => { ValvatroBusiness.Instance.Configuration.AutoUseFourCC = true; };
+            confirmPop.OnNo = () => { ValvatroBusiness.Instance.Configuration.AutoUseFourCC = false; };
 
             yield return confirmPop.WaitForClose();
         }
@@ -269,7 +269,7 @@ namespace Assets.Scripts.Components.Synopsis
             if (bookmarkInSeconds != -1)
             {
                 UpdateBookmarkPositionResult result = null;
-                yield return RvolutionClient.UpdateBookmarkPosition(bookmarkInSeconds, Media.Id, (k) => result = k);
+                yield return ValvatroClient.UpdateBookmarkPosition(bookmarkInSeconds, Media.Id, (k) => result = k);
             }
         }
 
@@ -287,20 +287,20 @@ namespace Assets.Scripts.Components.Synopsis
 
         IEnumerator UpdateAutoSeenState(Button button, float completionPercentage)
         {
-            if (RvolutionBusiness.Instance.Configuration.IsOffline) yield break;
+            if (ValvatroBusiness.Instance.Configuration.IsOffline) yield break;
 
-            if (!RvolutionBusiness.Instance.Settings.SeenStateAuto || !NoInternetWarnerComponent.Instance.IsInternetActive)
+            if (!ValvatroBusiness.Instance.Settings.SeenStateAuto || !NoInternetWarnerComponent.Instance.IsInternetActive)
             {
                 yield break;
             }
 
             if (HasBeenFullyWatched(completionPercentage))
             {
-                yield return RvolutionController.Instance.ChangeSeenStateCoroutine(button, SeenState.All);
+                yield return ValvatroController.Instance.ChangeSeenStateCoroutine(button, SeenState.All);
             }
             else if(completionPercentage > 10)
             {
-                yield return RvolutionController.Instance.ChangeSeenStateCoroutine(button, SeenState.Partial);
+                yield return ValvatroController.Instance.ChangeSeenStateCoroutine(button, SeenState.Partial);
             }
         }
 

@@ -2,8 +2,8 @@ using Assets.Scripts.Business;
 using Assets.Scripts.Components.FolderMobile;
 using static Assets.Scripts.Framework.ShareCollection;
 using Assets.Scripts.Helpers.PathHelpers;
-using Rvolution.Api.Common;
-using Rvolution.Api.Common.Results;
+using Valvatro.Api.Common;
+using Valvatro.Api.Common.Results;
 using System;
 using System.Collections.Generic;
 using System.Collections;
@@ -380,10 +380,10 @@ namespace Assets.Scripts.Helpers.BrowsingHelpers
 
             // Outside the cloud mode, labelled partitions reported by the player are added to the
             // list as well.
-            if (!RvolutionBusiness.Instance.IsRvolutionCloud)
+            if (!ValvatroBusiness.Instance.IsRvolutionCloud)
             {
                 //appel wcf pour recup les folders depuis le player
-                yield return RvolutionClient.GetFolderRequest(path.Path, User, path.Name, path.Workgroup, CryptedPassword,
+                yield return ValvatroClient.GetFolderRequest(path.Path, User, path.Name, path.Workgroup, CryptedPassword,
                     (k) =>
                     {
                         if (k != null && k.Folders != null)

@@ -4,8 +4,8 @@ using Assets.Scripts.Components.Menu;
 using Assets.Scripts.Framework;
 using Assets.Scripts.Helpers.BrowsingHelpers;
 using Assets.Scripts.Helpers.PathHelpers;
-using Rvolution.Api.Common;
-using Rvolution.Api.Common.Results;
+using Valvatro.Api.Common;
+using Valvatro.Api.Common.Results;
 using System;
 using System.Collections;
 using System.IO;
@@ -122,7 +122,7 @@ namespace Assets.Scripts.Helpers.NasHelpers
                 // of being re-pointed.
                 if (destinationPath == null)
                 {
-                    yield return RvolutionClient.Delete(_mediaId, DeleteType.Database, k => deleteItemResult = k);
+                    yield return ValvatroClient.Delete(_mediaId, DeleteType.Database, k => deleteItemResult = k);
                     if (deleteItemResult != null && deleteItemResult.ErrorCode == ErrorCode.NoError)
                         yield return MenuManagerComponent.Instance.ReloadActiveMenusCoroutine();
                 }
@@ -167,7 +167,7 @@ namespace Assets.Scripts.Helpers.NasHelpers
         private Folder GetDestinationFolderIfAlreadyInDatabase()
         {
             FolderType folderTypeWanted = _itemTypeWanted == ItemType.Movie ? FolderType.Movies : FolderType.Tv;
-            foreach (Folder destinationFolder in RvolutionBusiness.Instance.Settings.Folders.Where(k => k.Type == folderTypeWanted).ToArray())
+            foreach (Folder destinationFolder in ValvatroBusiness.Instance.Settings.Folders.Where(k => k.Type == folderTypeWanted).ToArray())
             {
                 if (destinationFolder.Host.ToLowerInvariant() != _hostname.ToLowerInvariant())
                     continue;

@@ -6,7 +6,7 @@ namespace Assets.Scripts.Helpers.PathHelpers
     using Assets.Scripts.Controllers;
     using Assets.Scripts.Helpers.PathHelpers.Login;
     using Assets.Scripts.Models.Popups;
-    using Rvolution.Api.Common;
+    using Valvatro.Api.Common;
     using System;
     using System.Collections;
     using System.IO;
@@ -27,7 +27,7 @@ namespace Assets.Scripts.Helpers.PathHelpers
                 var paths = databasePath.Split(new[] { '<', '>' }, StringSplitOptions.RemoveEmptyEntries);
                 try
                 {
-                    foreach (var folder in RvolutionBusiness.Instance.Settings.Folders)
+                    foreach (var folder in ValvatroBusiness.Instance.Settings.Folders)
                      if(folder.StorageId.ToString() == paths[0])
                         return folder;
                 }
@@ -39,7 +39,7 @@ namespace Assets.Scripts.Helpers.PathHelpers
             }
             else if(databasePath.StartsWith(@"\\"))
             {
-                foreach(var folder in RvolutionBusiness.Instance.Settings.Folders)
+                foreach(var folder in ValvatroBusiness.Instance.Settings.Folders)
                 {
                     if(IsFileBelowDirectory(databasePath, folder.Path, @"\"))
                         return folder;

@@ -1,5 +1,5 @@
 using Assets.Scripts.Helpers.BrowsingHelpers;
-using Rvolution.Api.Common;
+using Valvatro.Api.Common;
 using System;
 using System.Collections;
 using System.IO;

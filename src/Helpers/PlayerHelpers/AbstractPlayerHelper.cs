@@ -11,7 +11,7 @@ using Assets.Scripts.Controllers;
 using Assets.Scripts.Helpers.AnalyseHelpers;
 using Assets.Scripts.Helpers.PathHelpers;
 using Assets.Scripts.Helpers.PlayerHelpers;
-using Rvolution.Api.Common;
+using Valvatro.Api.Common;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -86,7 +86,7 @@ public abstract class AbstractPlayerHelper : MonoBehaviour
     /// is reported; on an empty or blank URL, a GenericError result. With no callback, nothing is
     /// extracted.
     /// </summary>
-    public IEnumerator GetYoutubeExtractedLaunchUrl(string videoId, Action<string, Rvolution.Api.Common.ErrorCode> onResult)
+    public IEnumerator GetYoutubeExtractedLaunchUrl(string videoId, Action<string, Valvatro.Api.Common.ErrorCode> onResult)
     {
         if (onResult == null) yield break;
         
@@ -105,18 +105,18 @@ public abstract class AbstractPlayerHelper : MonoBehaviour
 
         if (method.HasTimedOut)
         { 
-            onResult(null, Rvolution.Api.Common.ErrorCode.Timeout);
+            onResult(null, Valvatro.Api.Common.ErrorCode.Timeout);
             yield break;
         }
         else if (string.IsNullOrWhiteSpace(readableUrl))
         {
-            onResult(null, Rvolution.Api.Common.ErrorCode.GenericError);
+            onResult(null, Valvatro.Api.Common.ErrorCode.GenericError);
             yield break;
         }
 
         // onResult cannot be null here because of the early exit at the top.
         if(onResult != null)
-			onResult(readableUrl, Rvolution.Api.Common.ErrorCode.OK);
+			onResult(readableUrl, Valvatro.Api.Common.ErrorCode.OK);
     }
 
     public IEnumerator LaunchPlaybackVideoRemotely(Guid mediaId, string databasePath, string rvolutionPlayerIPAdress, Action<StartVideoExResult> onResult)
@@ -127,10 +127,10 @@ public abstract class AbstractPlayerHelper : MonoBehaviour
         var json = JsonFx.Json.JsonWriter.Serialize(new StartVideoExRequest
         {
             ApiKey = AbstractRvolutionClient.GetApiKey(),
-            AuthKey = RvolutionBusiness.Instance.AuthKey, 
-            Collection= RvolutionBusiness.Instance.Collection,
-            Ip = RvolutionBusiness.Instance.Configuration.Ip,
-            Port = RvolutionBusiness.Instance.Configuration.Port,
+            AuthKey = ValvatroBusiness.Instance.AuthKey, 
+            Collection= ValvatroBusiness.Instance.Collection,
+            Ip = ValvatroBusiness.Instance.Configuration.Ip,
+            Port = ValvatroBusiness.Instance.Configuration.Port,
             MediaId = mediaId,
             DatabasePath = databasePath,
             Folder = AbstractPathHelper.Instance.GetFolderFromDatabasePath(databasePath)

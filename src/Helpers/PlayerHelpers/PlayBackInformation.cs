@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Business.Services.StartVideo;
 using Assets.Scripts.Helpers.AnalyseHelpers;
-using Rvolution.Api.Common;
+using Valvatro.Api.Common;
 
 namespace Assets.Scripts.Helpers.PlayerHelpers
 {

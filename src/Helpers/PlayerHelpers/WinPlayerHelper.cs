@@ -70,7 +70,7 @@ namespace Assets.Scripts.Helpers.PlayerHelpers
 			_playbackProcess.Start();
 		}
 
-		public override System.Collections.IEnumerator PlayVideo(PlayBackOptions playbackOptions, string contextualMediaPath, Rvolution.Api.Common.Media media, Action<PlayErrorCode> onPlayResult)
+		public override System.Collections.IEnumerator PlayVideo(PlayBackOptions playbackOptions, string contextualMediaPath, Valvatro.Api.Common.Media media, Action<PlayErrorCode> onPlayResult)
 		{
 			// The options popup waits until it closes, but its choices are not read here; the file
 			// is opened afterwards in any case.
@@ -111,7 +111,7 @@ namespace Assets.Scripts.Helpers.PlayerHelpers
 				// A folder is played through the best file in its structure.
 				if (((File.GetAttributes(contextualMediaPath)) & FileAttributes.Directory) == FileAttributes.Directory)
 				{
-					var structureType = RvolutionBusiness.Instance.GetStructureType(contextualMediaPath);
+					var structureType = ValvatroBusiness.Instance.GetStructureType(contextualMediaPath);
 
 					string pathToPlay;
 					string bestFileInStructure = AnalyseHelper.GetBestFileInStructure(contextualMediaPath, out pathToPlay);
@@ -127,7 +127,7 @@ namespace Assets.Scripts.Helpers.PlayerHelpers
 				{
 					OpenWithDefaultSystemApplication(contextualMediaPath);
 				}
-				else if (RvolutionBusiness.Instance.Settings.UseIntegratedPlayer)
+				else if (ValvatroBusiness.Instance.Settings.UseIntegratedPlayer)
 				{
 					OpenWithMpv(contextualMediaPath);
 				}

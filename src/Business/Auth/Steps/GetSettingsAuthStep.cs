@@ -2,7 +2,7 @@ using System.Collections;
 using Assets.Scripts.Components;
 using System.Globalization;
 using Assets.Scripts.Framework;
-using Rvolution.Api.Common.Results;
+using Valvatro.Api.Common.Results;
 
 namespace Assets.Scripts.Business.Auth.Steps
 {
@@ -15,17 +15,17 @@ namespace Assets.Scripts.Business.Auth.Steps
         public IEnumerator DoWork(AuthSequenceContext context)
         {
             SettingsResult settings = null;
-            yield return RvolutionClient.GetSettings(result => settings = result);
+            yield return ValvatroClient.GetSettings(result => settings = result);
 
             // A null result means the callback never ran or returned nothing, so both cases are
             // treated as failure before settings are touched.
-            if (settings == null || settings.ErrorCode != Rvolution.Api.Common.ErrorCode.NoError)
+            if (settings == null || settings.ErrorCode != Valvatro.Api.Common.ErrorCode.NoError)
             {
                 context.CurrentConnectError = ConnectErrorEnum.UnableToGetSettings;
                 yield break;
             }
-            RvolutionBusiness.Instance.Settings = settings.Settings;
-            RvolutionBusiness.Instance.CleanFolderDuplicates();
+            ValvatroBusiness.Instance.Settings = settings.Settings;
+            ValvatroBusiness.Instance.CleanFolderDuplicates();
             context.Configuration.LastCultureUsed = settings.Settings.InterfaceLanguage;
             // CreateSpecificCulture throws on an unknown culture name, so the language string from
             // the server must be a valid culture name.

@@ -1,6 +1,6 @@
 using System.Collections;
 using Assets.Scripts.Components;
-using Rvolution.Api.Common.Results;
+using Valvatro.Api.Common.Results;
 
 namespace Assets.Scripts.Business.Auth.Steps
 {
@@ -18,8 +18,8 @@ namespace Assets.Scripts.Business.Auth.Steps
 			if (selectedManualCollection != null && selectedManualCollection.Type != Components.Auth.CollectionInitType.Initialized)
 			{
 				InitDatabaseResult initDatabaseResult = null;
-				yield return RvolutionClient.InitDatabase(selectedManualCollection.Alias, r => initDatabaseResult = r);
-				if (initDatabaseResult == null || initDatabaseResult.ErrorCode != Rvolution.Api.Common.ErrorCode.NoError)
+				yield return ValvatroClient.InitDatabase(selectedManualCollection.Alias, r => initDatabaseResult = r);
+				if (initDatabaseResult == null || initDatabaseResult.ErrorCode != Valvatro.Api.Common.ErrorCode.NoError)
 				{
 					context.CurrentConnectError = ConnectErrorEnum.InitDatabaseFailed;
 					yield break;

@@ -29,12 +29,12 @@ namespace Assets.Scripts.Business.Auth.Steps
         private IEnumerator InitFirstMenu()
         {
             ClientTasksController.ResetTaskController();
-            RvolutionPictureDownloadManager.Instance.ResetManager();
+            ValvatroPictureDownloadManager.Instance.ResetManager();
             // Theme settings must be loaded before the sprite buffer is baked and posters are
             // preloaded, since those follow the theme.
             yield return LoadThemeSettings();
-            RvolutionController.Instance.BakeCleverSpriteBuffer();
-            RvolutionController.Instance.PreloadPostersInCacheAndScan();
+            ValvatroController.Instance.BakeCleverSpriteBuffer();
+            ValvatroController.Instance.PreloadPostersInCacheAndScan();
             // Holds the sequence for a fixed five seconds after preloading starts.
             yield return new WaitForSeconds(5);
         }
@@ -46,53 +46,53 @@ namespace Assets.Scripts.Business.Auth.Steps
         /// </summary>
         private IEnumerator LoadThemeSettings()
         {
-            RvolutionVideoThemeManager.Initialize();
-            yield return RvolutionBusiness.Instance.LoadThemeSettingsResources(RvolutionBusiness.Instance.Configuration.ThemeVariation, (ThemeSettings settings) =>
+            ValvatroVideoThemeManager.Initialize();
+            yield return ValvatroBusiness.Instance.LoadThemeSettingsResources(ValvatroBusiness.Instance.Configuration.ThemeVariation, (ThemeSettings settings) =>
             {
-                RvolutionBusiness.Instance.ThemeSettings = settings;
+                ValvatroBusiness.Instance.ThemeSettings = settings;
             });
             // A variation is named theme_suffix; if the loaded one belongs to another theme, the
             // suffix is kept and the theme swapped, e.g. "Light_Blue" under theme "Dark" becomes
             // "Dark_Blue".
-            if (RvolutionBusiness.Instance.ThemeSettings != null && RvolutionBusiness.Instance.ThemeSettings.AssetsPackageName != RvolutionBusiness.Instance.Settings.Theme)
+            if (ValvatroBusiness.Instance.ThemeSettings != null && ValvatroBusiness.Instance.ThemeSettings.AssetsPackageName != ValvatroBusiness.Instance.Settings.Theme)
             {
                 Debug.LogError("The current variation isn't the one for the current theme");
                 // A variation name without an underscore makes index 1 throw here.
-                var themeVariationSplit = RvolutionBusiness.Instance.Configuration.ThemeVariation.Split('_');
-                string variationForCurrentTheme = string.Format("{0}_{1}", RvolutionBusiness.Instance.Settings.Theme, themeVariationSplit[1]);
-                Debug.LogError(string.Format("Load {0} for {1} theme, instead.", variationForCurrentTheme, RvolutionBusiness.Instance.Settings.Theme));
-                yield return RvolutionBusiness.Instance.LoadThemeSettingsResources(variationForCurrentTheme, (ThemeSettings settings) =>
+                var themeVariationSplit = ValvatroBusiness.Instance.Configuration.ThemeVariation.Split('_');
+                string variationForCurrentTheme = string.Format("{0}_{1}", ValvatroBusiness.Instance.Settings.Theme, themeVariationSplit[1]);
+                Debug.LogError(string.Format("Load {0} for {1} theme, instead.", variationForCurrentTheme, ValvatroBusiness.Instance.Settings.Theme));
+                yield return ValvatroBusiness.Instance.LoadThemeSettingsResources(variationForCurrentTheme, (ThemeSettings settings) =>
                 {
-                    RvolutionBusiness.Instance.ThemeSettings = settings;
+                    ValvatroBusiness.Instance.ThemeSettings = settings;
                 });
-                RvolutionBusiness.Instance.Configuration.ThemeVariation = variationForCurrentTheme;
+                ValvatroBusiness.Instance.Configuration.ThemeVariation = variationForCurrentTheme;
             }
-            if (RvolutionBusiness.Instance.ThemeSettings == null)
+            if (ValvatroBusiness.Instance.ThemeSettings == null)
             {
                 Debug.LogError("The current variation isn't found");
-                var variationForCurrentTheme = RvolutionBusiness.Instance.GetDefaultThemeVariation();
-                Debug.LogError(string.Format("Load {0} for {1} theme, instead.", variationForCurrentTheme, RvolutionBusiness.Instance.Settings.Theme));
-                yield return RvolutionBusiness.Instance.LoadThemeSettingsResources(variationForCurrentTheme, (ThemeSettings settings) =>
+                var variationForCurrentTheme = ValvatroBusiness.Instance.GetDefaultThemeVariation();
+                Debug.LogError(string.Format("Load {0} for {1} theme, instead.", variationForCurrentTheme, ValvatroBusiness.Instance.Settings.Theme));
+                yield return ValvatroBusiness.Instance.LoadThemeSettingsResources(variationForCurrentTheme, (ThemeSettings settings) =>
                 {
-                    RvolutionBusiness.Instance.ThemeSettings = settings;
+                    ValvatroBusiness.Instance.ThemeSettings = settings;
                 });
-                RvolutionBusiness.Instance.Configuration.ThemeVariation = variationForCurrentTheme;
+                ValvatroBusiness.Instance.Configuration.ThemeVariation = variationForCurrentTheme;
             }
 
             // Last resort: the theme itself is reset so the default variation matches it.
-            if (RvolutionBusiness.Instance.ThemeSettings == null)
+            if (ValvatroBusiness.Instance.ThemeSettings == null)
             {
                 Debug.LogError("Heavy fall back to default theme");
-                RvolutionBusiness.Instance.Settings.Theme = "Dark";
-                yield return RvolutionBusiness.Instance.LoadThemeSettingsResources(RvolutionBusiness.Instance.GetDefaultThemeVariation(),
+                ValvatroBusiness.Instance.Settings.Theme = "Dark";
+                yield return ValvatroBusiness.Instance.LoadThemeSettingsResources(ValvatroBusiness.Instance.GetDefaultThemeVariation(),
                     (ThemeSettings settings) =>
                     {
-                        RvolutionBusiness.Instance.ThemeSettings = settings;
+                        ValvatroBusiness.Instance.ThemeSettings = settings;
                     });
-                RvolutionBusiness.Instance.Configuration.ThemeVariation = RvolutionBusiness.Instance.GetDefaultThemeVariation();
+                ValvatroBusiness.Instance.Configuration.ThemeVariation = ValvatroBusiness.Instance.GetDefaultThemeVariation();
             }
             // Persists whichever variation ended up loaded so the next start uses it directly.
-            RvolutionBusiness.Instance.SaveConfiguration();
+            ValvatroBusiness.Instance.SaveConfiguration();
 
             RootController.Instance.UnloadUnusedAssets(); // clean when changing variations
         }

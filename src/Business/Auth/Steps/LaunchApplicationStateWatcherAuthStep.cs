@@ -14,7 +14,7 @@ namespace Assets.Scripts.Business.Auth.Steps
         {
             // InvokeRepeating looks the method up by name, so renaming GetApplicationState
             // silently stops the polling.
-            RvolutionController.Instance.InvokeRepeating("GetApplicationState", 0, 3);
+            ValvatroController.Instance.InvokeRepeating("GetApplicationState", 0, 3);
             context.CurrentConnectError = ConnectErrorEnum.None;
             yield break;
         }

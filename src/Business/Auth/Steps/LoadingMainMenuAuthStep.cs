@@ -2,8 +2,8 @@ using System.Collections;
 using Assets.Scripts.Components;
 using Assets.Scripts.Components.Menu;
 using Assets.Scripts.Helpers;
-using Rvolution.Api.Common;
-using Rvolution.Api.Common.Results;
+using Valvatro.Api.Common;
+using Valvatro.Api.Common.Results;
 using System.Collections.Generic;
 
 namespace Assets.Scripts.Business.Auth.Steps
@@ -21,10 +21,10 @@ namespace Assets.Scripts.Business.Auth.Steps
             AuthSequence.Instance.PreventCancellationFromUser();
             // The callback reads r.Result without a null check, so a null response throws inside
             // the callback.
-            yield return RvolutionClient.GetMenusSortAndFilters(r => FilteringAndSortingHelper.MenuSortAndFiltersByMenuName = r.Result);
+            yield return ValvatroClient.GetMenusSortAndFilters(r => FilteringAndSortingHelper.MenuSortAndFiltersByMenuName = r.Result);
             // Unless settings are saved for every menu, stored sorts and disabled filters are
             // dropped so menus open with defaults.
-            if (RvolutionBusiness.Instance.Settings.SaveMenusSortAndFilters != SaveMenusSortAndFiltersEnum.ForEveryMenus.ToString())
+            if (ValvatroBusiness.Instance.Settings.SaveMenusSortAndFilters != SaveMenusSortAndFiltersEnum.ForEveryMenus.ToString())
             {
                 // With no stored entries the step ends still Failed and the main menu is not
                 // loaded.

@@ -12,7 +12,7 @@ namespace Assets.Scripts.Business.Auth.Steps
     {
         public IEnumerator DoWork(AuthSequenceContext context)
         {
-            yield return RvolutionController.Instance.ShowNewMenuInfo();
+            yield return ValvatroController.Instance.ShowNewMenuInfo();
         }
 
         public string GetMessage(AuthSequenceContext context)

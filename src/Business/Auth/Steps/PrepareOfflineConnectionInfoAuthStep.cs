@@ -26,7 +26,7 @@ namespace Assets.Scripts.Business.Auth.Steps
         {
             context.Configuration.LastCollectionUsed = context.Configuration.CacheCollection;
             context.Configuration.AuthKey = context.Configuration.CacheAuthKey;
-            RvolutionBusiness.Instance.SaveConfiguration();
+            ValvatroBusiness.Instance.SaveConfiguration();
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Assets.Scripts.Business.Auth.Steps
 
             // Runs on the sequence object without waiting, so the step completes before the volume
             // is set.
-            AuthSequence.Instance.StartCoroutine(RvolutionController.Instance.SoundtrackHelper.SetVolumeSoundtrack());
+            AuthSequence.Instance.StartCoroutine(ValvatroController.Instance.SoundtrackHelper.SetVolumeSoundtrack());
             context.CurrentConnectError = ConnectErrorEnum.None;
             yield break;
         }

@@ -1,8 +1,8 @@
 using System.Collections;
 using Assets.Scripts.Components;
 using Assets.Scripts.Controllers.Applications;
-using Rvolution.Api.Common.Results;
-using Rvolution.Api.Common.UdpMessage;
+using Valvatro.Api.Common.Results;
+using Valvatro.Api.Common.UdpMessage;
 
 namespace Assets.Scripts.Business.Auth.Steps
 {
@@ -16,21 +16,21 @@ namespace Assets.Scripts.Business.Auth.Steps
         public IEnumerator DoWork(AuthSequenceContext context)
         {
             _context = context;
-            if (RvolutionBusiness.Instance.Configuration.ServerRuntimeType != ServerRuntimeType.Cloud)
+            if (ValvatroBusiness.Instance.Configuration.ServerRuntimeType != ServerRuntimeType.Cloud)
             {
                 _context.CurrentConnectError = ConnectErrorEnum.None;
                 yield break;
             }
 
             SaveDatabaseInCloudResult result = null;
-            yield return RvolutionCloudClient.SaveDatabaseInCloud(RvolutionBusiness.Instance.AuthKey, RvolutionBusiness.Instance.Collection, k => result = k);
+            yield return ValvatroCloudClient.SaveDatabaseInCloud(ValvatroBusiness.Instance.AuthKey, ValvatroBusiness.Instance.Collection, k => result = k);
 
             _context.CurrentConnectError = ConnectErrorEnum.None;
         }
 
         public string GetMessage(AuthSequenceContext context)
         {
-            return string.Format(LocalizationComponent.TranslateText("AuthView.CheckDatabase"), RvolutionBusiness.Instance.Configuration.LastCollectionUsedAlias);
+            return string.Format(LocalizationComponent.TranslateText("AuthView.CheckDatabase"), ValvatroBusiness.Instance.Configuration.LastCollectionUsedAlias);
         }
     }
 }

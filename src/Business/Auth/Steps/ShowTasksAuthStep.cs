@@ -15,10 +15,10 @@ namespace Assets.Scripts.Business.Auth.Steps
             {
                 // Starts as a non-null instance so a callback that never runs does not look like a
                 // null state.
-                var state = new Rvolution.Api.Common.Results.StateResult();
-                yield return RvolutionClient.GetState(result => state = result);
+                var state = new Valvatro.Api.Common.Results.StateResult();
+                yield return ValvatroClient.GetState(result => state = result);
                 if (state != null && state.TaskCount != 0)
-                    RvolutionController.Instance.ShowTaskList(null);
+                    ValvatroController.Instance.ShowTaskList(null);
             }
             context.CurrentConnectError = ConnectErrorEnum.None;
         }

@@ -25,9 +25,9 @@ namespace Assets.Scripts.Business.Auth.Steps
 
         void DisplayTip()
         {
-            if (!RvolutionBusiness.Instance.IsCurrentUserInTrialMode || RvolutionBusiness.Instance.Settings.Folders.Any())
+            if (!ValvatroBusiness.Instance.IsCurrentUserInTrialMode || ValvatroBusiness.Instance.Settings.Folders.Any())
                 return;
-            RvolutionController.Instance.StartTrialTipWithDelay(3);
+            ValvatroController.Instance.StartTrialTipWithDelay(3);
         }
     }
 }

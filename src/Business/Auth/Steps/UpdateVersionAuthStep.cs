@@ -5,8 +5,8 @@ using Assets.Scripts.Components;
 using Assets.Scripts.Components.Popups;
 using Assets.Scripts.Helpers.UpdateHelpers;
 using Assets.Scripts.Models.Popups;
-using Rvolution.Api.Common;
-using Rvolution.Api.Common.Results;
+using Valvatro.Api.Common;
+using Valvatro.Api.Common.Results;
 using UnityEngine;
 
 namespace Assets.Scripts.Business.Auth.Steps
@@ -100,7 +100,7 @@ namespace Assets.Scripts.Business.Auth.Steps
         {
             VersionChannel maxVersionChannel = VersionChannel.Stable;
             // Non-admins on lower channels stop at Stable; Alpha users and admins may reach Alpha.
-            if (channel == VersionChannel.Alpha || RvolutionBusiness.Instance.IsAdminUser)
+            if (channel == VersionChannel.Alpha || ValvatroBusiness.Instance.IsAdminUser)
                 maxVersionChannel = VersionChannel.Alpha;
 
             while (channel <= maxVersionChannel)
@@ -225,7 +225,7 @@ namespace Assets.Scripts.Business.Auth.Steps
         private IEnumerator StartServerDownload()
         {
             DownloadVersionResult result = null;
-            yield return RvolutionClient.DownloadVersion(r => result = r);
+            yield return ValvatroClient.DownloadVersion(r => result = r);
             // A null download result does not fail here; polling begins anyway.
             if (result != null)
             {
@@ -243,12 +243,12 @@ namespace Assets.Scripts.Business.Auth.Steps
             }
 
             CheckVersionResult versionResult = null;
-            yield return RvolutionClient.CheckVersion(r => versionResult = r);
+            yield return ValvatroClient.CheckVersion(r => versionResult = r);
             // Loops until a successful check no longer offers an upgrade; there is no timeout, so
             // a server that never updates keeps this waiting forever.
             while (versionResult == null || versionResult.ErrorCode != ErrorCode.NoError || versionResult.CanUpgrade)
             {
-                yield return RvolutionClient.CheckVersion(r => versionResult = r);
+                yield return ValvatroClient.CheckVersion(r => versionResult = r);
                 yield return new WaitForSeconds(5);
             }
 
