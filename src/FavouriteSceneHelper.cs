@@ -15,7 +15,6 @@ using System.Collections;
 using System.IO;
 using UnityEngine;
 using UnityEngine.Networking;
-using ValvatroPath = Valvatro.Api.Common.Path;
 
 /// <summary>
 /// Drives favourite-scene recording, playback and thumbnail capture; a recording fills the scene

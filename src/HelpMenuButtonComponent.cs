@@ -1,13 +1,9 @@
 using Assets.Scripts.Business;
-using Assets.Scripts.Business.FeatureFlip;
 using Assets.Scripts.Components;
 using Assets.Scripts.Components.Menu;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models.MenuBar;
-using Assets.Scripts.Resources;
-using Ookii.Dialogs;
 using Valvatro.Api.Common;
-using Valvatro.Api.Common.Apps;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;

@@ -6,7 +6,6 @@ using UnityEngine;
 using Assets.Scripts.Business;
 using Assets.Scripts.Controllers.Applications;
 using Valvatro.Api.Common;
-using Assets.Scripts.Extensions;
 
 namespace Assets.Scripts.Theme
 {

@@ -1,6 +1,5 @@
 using Assets.Scripts.Business.CrossBarEnums;
 using Assets.Scripts.Components.Menu;
-using Assets.Scripts.Components.Menu.MediaInformation;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models.MenuBar;
 using System;

@@ -1,5 +1,4 @@
 using Assets.Scripts.Business;
-using Assets.Scripts.Business.LocalTasks.Net;
 using Assets.Scripts.Business.Results;
 using Assets.Scripts.Components.Elements;
 using Assets.Scripts.Components.Popups;
@@ -9,7 +8,6 @@ using Assets.Scripts.Helpers;
 using Assets.Scripts.Models.Popups;
 using JsonFx.Json;
 using Valvatro.Api.Common.Results;
-using ValvatroSoundtrackHelper;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -12,7 +12,6 @@ using Assets.Scripts.Helpers;
 using Assets.Scripts.Helpers.PathHelpers;
 using Assets.Scripts.Models;
 using Valvatro.Api.Common;
-using Valvatro.Api.Common.Requests;
 using Valvatro.Api.Common.Results;
 using UnityEngine;
 using UnityEngine.UI;

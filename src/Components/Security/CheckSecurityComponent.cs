@@ -1,6 +1,4 @@
 using Assets.Scripts.Business;
-using Assets.Scripts.Business.Ipanel;
-using Assets.Scripts.Business.Settings;
 using Assets.Scripts.Controllers;
 using UnityEngine;
 using UnityEngine.UI;

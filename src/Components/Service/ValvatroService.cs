@@ -8,12 +8,12 @@ using Assets.Scripts.Helpers.PlayerHelpers;
 using Valvatro.Api.Common;
 using Valvatro.Api.Common.Enums;
 using Valvatro.Api.Common.Results;
-using Valvatro.Api.Common.Triggers;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using UnityEngine;
+using ErrorCode = Assets.Scripts.API.ErrorCode;
 
 namespace Assets.Scripts.Components.Service
 {
@@ -193,7 +193,7 @@ namespace Assets.Scripts.Components.Service
 
                 // Queued rather than run here, so None means the playback was scheduled, not that
                 // it started.
-                AddCoroutine(AbstractPlayerHelper.Instance.PlayVideo(new PlayBackOptions(true, true, true), contextualMediaDatabasePath, contextualMediaResult.MediaInfo));
+                AddCoroutine(AbstractPlayerHelper.Instance.PlayVideo(new PlayBackOptions(true, true, true), contextualMediaDatabasePath, contextualMediaResult.MediaInfo, null));
 
                 result.ErrorCode = ErrorCode.None;
             }

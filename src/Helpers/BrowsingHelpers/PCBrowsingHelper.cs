@@ -14,7 +14,6 @@ using System.Net;
 using System.Text;
 using UnityEngine;
 using Assets.Scripts.Framework;
-using Rvolution;
 using Ude;
 using System.Xml.Serialization;
 using Ude.Core;

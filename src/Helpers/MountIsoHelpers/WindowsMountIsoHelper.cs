@@ -1,4 +1,3 @@
-using Assets.Scripts.Helpers.FileHelpers;
 using System;
 using System.Diagnostics;
 using System.Text;

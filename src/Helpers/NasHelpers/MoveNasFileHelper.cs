@@ -1,5 +1,4 @@
 using Assets.Scripts.Business;
-using Assets.Scripts.Components.Common;
 using Assets.Scripts.Components.Menu;
 using Assets.Scripts.Framework;
 using Assets.Scripts.Helpers.BrowsingHelpers;

@@ -4,7 +4,6 @@ namespace Assets.Scripts.Helpers.PathHelpers
     using Assets.Scripts.Components;
     using Assets.Scripts.Components.Popups;
     using Assets.Scripts.Controllers;
-    using Assets.Scripts.Helpers.PathHelpers.Login;
     using Assets.Scripts.Models.Popups;
     using Valvatro.Api.Common;
     using System;

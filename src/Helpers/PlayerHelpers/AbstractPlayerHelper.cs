@@ -1,12 +1,9 @@
 using Assets.Scripts.API;
 using Assets.Scripts.Business;
-using Assets.Scripts.Business.AutoMount;
-using Assets.Scripts.Business.Http;
 using Assets.Scripts.Business.Services.StartVideo;
 using Assets.Scripts.Business.Youtube.YoutubeExtractor;
 using Assets.Scripts.Components;
 using Assets.Scripts.Components.Popups;
-using Assets.Scripts.Components.Supports.Info;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Helpers.AnalyseHelpers;
 using Assets.Scripts.Helpers.PathHelpers;

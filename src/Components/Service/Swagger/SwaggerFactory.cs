@@ -34,6 +34,10 @@ namespace Assets.Scripts.Components.Service.Swagger
                 // Quotes the text as is; quotes or backslashes inside it are not escaped.
                 return "\"" + value + "\"";
             }
+            if (value is bool)
+            {
+                return (bool)value ? "true" : "false";
+            }
             return value.ToString();
         }
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using Assets.Scripts.Theme;
 using Ionic.Zip;
-using Ookii.Dialogs;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.Helpers;
@@ -10,9 +9,7 @@ using Assets.Scripts.Components.SetPicture;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using Assets.Scripts.Controllers.Applications;
-using RVideo.Helpers;
 using Assets.Scripts.Controllers;
-using Michsky.UI.Frost;
 using TMPro;
 
 namespace Assets.Scripts.Components.Settings.Theme

@@ -1,0 +1,69 @@
+using System.IO;
+using UnityEngine;
+
+namespace Assets.Scripts.Business
+{
+    /// <summary>
+    /// Where the local data lives, under the persistent data path.
+    /// </summary>
+    public static class BusinessPath
+    {
+        public static string PersistentDataPath
+        {
+            get { return Application.persistentDataPath; }
+        }
+
+        /// <summary>
+        /// The personal soundtracks downloaded from the server.
+        /// </summary>
+        public static string SoundtrackPath
+        {
+            get { return Path.Combine(PersistentDataPath, "Soundtracks"); }
+        }
+
+        /// <summary>
+        /// Cached answers of server requests.
+        /// </summary>
+        public static string RequestCachePath
+        {
+            get { return Path.Combine(PersistentDataPath, "RequestCache"); }
+        }
+
+        /// <summary>
+        /// Cached menus.
+        /// </summary>
+        public static string MediaMenuRequestCachePath
+        {
+            get { return Path.Combine(PersistentDataPath, "MediaMenuRequestCache"); }
+        }
+
+        /// <summary>
+        /// The folder of one account; it holds a folder per collection.
+        /// </summary>
+        public static string GetUserPath(string authKey)
+        {
+            return Path.Combine(PersistentDataPath, authKey);
+        }
+
+        /// <summary>
+        /// The folder of one kind of cached file (pictures by type, thumbnails...).
+        /// </summary>
+        public static string GetContextualPath(string subFolder)
+        {
+            return Path.Combine(PersistentDataPath, subFolder);
+        }
+
+        public static void DeleteAllFilesInsideFolder(string folder)
+        {
+            if (!Directory.Exists(folder))
+            {
+                return;
+            }
+
+            foreach (var file in Directory.GetFiles(folder))
+            {
+                File.Delete(file);
+            }
+        }
+    }
+}

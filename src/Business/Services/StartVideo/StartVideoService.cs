@@ -1,0 +1,39 @@
+using System;
+using System.Collections;
+
+namespace Assets.Scripts.Business.Services.StartVideo
+{
+    /// <summary>
+    /// Records which media is being displayed or played, for the HTTP API's start requests.
+    /// </summary>
+    public static class StartVideoService
+    {
+        /// <summary>
+        /// UI path of the media being played; null when nothing plays.
+        /// </summary>
+        public static string MediaToDisplay { get; private set; }
+
+        public static void SetMedia(string mediaToDisplay)
+        {
+            MediaToDisplay = mediaToDisplay;
+        }
+
+        public static bool IsVideoAlreadyRunning()
+        {
+            return MediaToDisplay != null;
+        }
+
+        public static bool IsSameVideoRunning(string mediaPath)
+        {
+            return MediaToDisplay == mediaPath;
+        }
+
+        /// <summary>
+        /// Stops the running playback, waiting at most timeoutInSeconds; reports whether it stopped.
+        /// </summary>
+        public static IEnumerator StopPlayBack(int timeoutInSeconds, Action<bool> onResult)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

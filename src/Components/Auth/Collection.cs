@@ -1,0 +1,29 @@
+using Valvatro.Api.Common.Results;
+
+namespace Assets.Scripts.Components.Auth
+{
+    /// <summary>
+    /// A collection the user can connect to.
+    /// </summary>
+    public class Collection
+    {
+        public string Id { get; set; }
+
+        public string Alias { get; set; }
+
+        public CollectionInitType Type { get; set; }
+
+        /// <summary>
+        /// A collection the server knows.
+        /// </summary>
+        public static Collection From(CollectionInfo collectionInfo)
+        {
+            return new Collection
+            {
+                Id = collectionInfo.Collection,
+                Alias = collectionInfo.Alias,
+                Type = CollectionInitType.Cloud
+            };
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Components.CacheManager
+{
+    /// <summary>
+    /// View of the local cache.
+    /// </summary>
+    public class CacheManagerComponent : MonoBehaviour
+    {
+    }
+}

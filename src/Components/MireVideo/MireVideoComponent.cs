@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+
+namespace Assets.Scripts.Components.MireVideo
+{
+    /// <summary>
+    /// Test-pattern videos, downloaded from a base address.
+    /// </summary>
+    public class MireVideoComponent : MonoBehaviour
+    {
+        /// <summary>
+        /// Base address of the test-pattern video files.
+        /// </summary>
+        public static string GetPrefix()
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Components.NasStats
+{
+    /// <summary>
+    /// Statistics of the collection.
+    /// </summary>
+    public class CollectionStatsComponent : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Components.RestrictMode
+{
+    /// <summary>
+    /// The restricted mode view.
+    /// </summary>
+    public class RestrictModeComponent : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+
+namespace Assets.Scripts.Components
+{
+    /// <summary>
+    /// The watermark drawn over the application, hidden while a video plays.
+    /// </summary>
+    public class WatermarkComponent : MonoBehaviour
+    {
+        public static WatermarkComponent Instance { get; private set; }
+
+        private void Awake()
+        {
+            Instance = this;
+        }
+
+        public void SwitchToMode(WatermarkMode mode)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

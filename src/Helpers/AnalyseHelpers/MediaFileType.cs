@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Helpers.AnalyseHelpers
+{
+    public enum MediaFileType
+    {
+        IsoBluray,
+        StructureBluray
+    }
+}

@@ -1,0 +1,7 @@
+namespace Assets.Scripts.Helpers.BrowsingHelpers
+{
+    public enum BrowsingError
+    {
+        AccessDenied
+    }
+}

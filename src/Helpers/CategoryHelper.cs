@@ -1,0 +1,6 @@
+namespace Assets.Scripts.Helpers
+{
+    public class CategoryHelper
+    {
+    }
+}

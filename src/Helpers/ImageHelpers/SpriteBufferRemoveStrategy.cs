@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Helpers.ImageHelpers
+{
+    public enum SpriteBufferRemoveStrategy
+    {
+        FIFO,
+        LIFO,
+        RandomRemove
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for the Unity engine: Random.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        private static System.Random _random = new System.Random();
+
+        public static float value => (float)_random.NextDouble();
+
+        public static void InitState(int seed)
+        {
+            _random = new System.Random(seed);
+        }
+
+        /// <summary>An int in [minInclusive, maxExclusive), or minInclusive when the range is empty.</summary>
+        public static int Range(int minInclusive, int maxExclusive)
+        {
+            return maxExclusive <= minInclusive ? minInclusive : _random.Next(minInclusive, maxExclusive);
+        }
+
+        public static float Range(float minInclusive, float maxInclusive)
+        {
+            return minInclusive + (float)_random.NextDouble() * (maxInclusive - minInclusive);
+        }
+    }
+}
