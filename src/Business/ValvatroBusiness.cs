@@ -19,7 +19,7 @@ namespace Assets.Scripts.Business
     /// The session of the application: the local configuration, the server's settings, the user's
     /// rights and modes. One instance, made again after Reset.
     /// </summary>
-    public class ValvatroBusiness
+    public partial class ValvatroBusiness
     {
         private const string ConfigurationFileName = "configuration.dat";
 

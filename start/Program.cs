@@ -1,0 +1,114 @@
+using System;
+using System.Threading;
+using Assets.Scripts.Components;
+using Assets.Scripts.Components.Menu;
+using Assets.Scripts.Components.StatusMessage;
+using Assets.Scripts.Components.TaskList;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Helpers.AnalyseHelpers.MediaInfoHelpers;
+using Assets.Scripts.Helpers.BrowsingHelpers;
+using Assets.Scripts.Helpers.DeviceHelpers;
+using Assets.Scripts.Helpers.MountIsoHelpers;
+using Assets.Scripts.Helpers.PathHelpers;
+using Assets.Scripts.Helpers.PlayerHelpers;
+using Assets.Scripts.Theme;
+using UnityEngine;
+
+namespace Valvatro.Start
+{
+    /// <summary>
+    /// Plays the Unity player's part: builds the scene's objects, feeds the typed keys to the input
+    /// queue, runs the frame loop and prints the screen once input has settled.
+    /// </summary>
+    public static class Program
+    {
+        /// <summary>
+        /// The scene: a root object (a placeholder, as the scene file would hold its references)
+        /// with RootController, the PC platform helpers, the theme manager, the request API and the
+        /// UI singletons.
+        /// </summary>
+        public static GameObject BuildScene()
+        {
+            var root = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/Root"));
+            root.name = "Root";
+            root.AddComponent<RvolutionPCDeviceHelper>();
+            root.AddComponent<PcPathHelper>();
+            root.AddComponent<WinPlayerHelper>();
+            root.AddComponent<PCBrowsingHelper>();
+            root.AddComponent<PcMediaInfoHelper>();
+            root.AddComponent<WindowsMountIsoHelper>();
+            var dark = ScriptableObject.CreateInstance<ThemeDefinition>();
+            dark.name = "Dark";
+            dark.ThemeName = "Dark";
+            dark.Available = true;
+            root.AddComponent<ValvatroVideoThemeManager>().SetThemes(new[] { dark });
+            root.AddComponent<Prefabs>();
+            root.AddComponent<NotificatorComponent>();
+            root.AddComponent<NoInternetWarnerComponent>();
+            root.AddComponent<WatermarkComponent>();
+            root.AddComponent<TaskNotificatorComponent>();
+            root.AddComponent<NavigationController>();
+            root.AddComponent<InputsController>();
+            root.AddComponent<MenuManagerComponent>();
+            root.AddComponent<ModulesComponent>();
+            // The request API's class is internal to the scripts' assembly, as a scene holds it.
+            root.AddComponent(typeof(RootController).Assembly.GetType("Assets.Scripts.Components.Service.ValvatroService"));
+            root.AddComponent<RootController>();
+            return root;
+        }
+
+        /// <summary>
+        /// A line is a key name (UpArrow, Return, Escape, Menu, ...) or "type text"; anything else
+        /// is reported and skipped.
+        /// </summary>
+        public static bool QueueLine(string line)
+        {
+            line = line.Trim();
+            if (line.StartsWith("type ", StringComparison.Ordinal))
+            {
+                Input.QueueText(line.Substring(5));
+                return true;
+            }
+            KeyCode key;
+            if (Enum.TryParse(line, true, out key))
+            {
+                Input.QueueKey(key);
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>Runs frames until the input queue is empty and a few quiet frames have passed.</summary>
+        public static void Settle(int frames = 120)
+        {
+            for (int i = 0; i < frames && !EngineHost.QuitRequested; i++)
+            {
+                EngineHost.RunFrame();
+                Thread.Sleep(5);
+            }
+        }
+
+        public static void Main(string[] args)
+        {
+            BuildScene();
+            Settle();
+            Console.WriteLine(EngineHost.RenderScreen());
+            string line;
+            while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                if (line.Trim().Length == 0)
+                {
+                    continue;
+                }
+                if (!QueueLine(line))
+                {
+                    Console.WriteLine("unknown key: " + line.Trim());
+                    continue;
+                }
+                Settle();
+                Console.WriteLine("----");
+                Console.WriteLine(EngineHost.RenderScreen());
+            }
+        }
+    }
+}
