@@ -1,10 +1,12 @@
 using System;
+using System.Reflection;
 using System.Threading;
 using Assets.Scripts.Components;
 using Assets.Scripts.Components.Menu;
 using Assets.Scripts.Components.StatusMessage;
 using Assets.Scripts.Components.TaskList;
 using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.Applications;
 using Assets.Scripts.Helpers.AnalyseHelpers.MediaInfoHelpers;
 using Assets.Scripts.Helpers.BrowsingHelpers;
 using Assets.Scripts.Helpers.DeviceHelpers;
@@ -41,7 +43,15 @@ namespace Valvatro.Start
             dark.name = "Dark";
             dark.ThemeName = "Dark";
             dark.Available = true;
+            dark.MovieSynopsis = Resources.Load<GameObject>("Themes/Dark/MovieSynopsis");
+            dark.SearchRootMenu = Resources.Load<GameObject>("Themes/Dark/SearchRootMenu");
             root.AddComponent<ValvatroVideoThemeManager>().SetThemes(new[] { dark });
+            var darkSettings = ScriptableObject.CreateInstance<ThemeSettings>();
+            darkSettings.name = "Dark_Default";
+            darkSettings.AssetsPackageName = "Dark";
+            darkSettings.MenuSettings = new Assets.Scripts.Models.MenuSettings[0];
+            darkSettings.MovieSynopsisSettings = new Assets.Scripts.Models.SynopsisSettings();
+            EngineHost.AddAsset("ThemeSettings/Dark_Default", darkSettings);
             root.AddComponent<Prefabs>();
             root.AddComponent<NotificatorComponent>();
             root.AddComponent<NoInternetWarnerComponent>();
@@ -53,7 +63,19 @@ namespace Valvatro.Start
             root.AddComponent<ModulesComponent>();
             // The request API's class is internal to the scripts' assembly, as a scene holds it.
             root.AddComponent(typeof(RootController).Assembly.GetType("Assets.Scripts.Components.Service.ValvatroService"));
-            root.AddComponent<RootController>();
+            var rootController = root.AddComponent<RootController>();
+            // The application controller's prefab holds its ValvatroController disabled: RootController
+            // enables it once the application has started (after the language choice).
+            // Its sections are canvases, which the screensaver hides.
+            var applicationPrefab = Resources.Load<GameObject>("Scene/ValvatroController");
+            var application = applicationPrefab.AddComponent<ValvatroController>();
+            application.enabled = false;
+            foreach (var section in new[] { application.PopupSection, application.MenuSection, application.ForegroundSection, application.ModulesSection })
+            {
+                section.AddComponent<Canvas>();
+                section.AddComponent<CanvasGroup>();
+            }
+            typeof(RootController).GetField("_valvatroControllerPrefab", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rootController, applicationPrefab);
             return root;
         }
 

@@ -1,4 +1,4 @@
-using System;
+using JsonFx.Json;
 using Valvatro.Api.Common;
 
 namespace Assets.Scripts.API
@@ -8,9 +8,12 @@ namespace Assets.Scripts.API
     /// </summary>
     public static class ApiHelper
     {
+        /// <summary>
+        /// A copy of the media, so the answer does not share the recorded one.
+        /// </summary>
         public static Media Convert(Media media)
         {
-            throw new NotImplementedException();
+            return JsonReader.Deserialize<Media>(JsonWriter.Serialize(media));
         }
     }
 }

@@ -22,6 +22,14 @@ namespace Assets.Scripts.Business
         }
 
         /// <summary>
+        /// Downloads in progress; what is left there at start is dropped.
+        /// </summary>
+        public static string DownloadCachePath
+        {
+            get { return Path.Combine(PersistentDataPath, "DownloadCache"); }
+        }
+
+        /// <summary>
         /// Cached answers of server requests.
         /// </summary>
         public static string RequestCachePath

@@ -38,6 +38,11 @@ namespace Assets.Scripts.Business
 
         public int Port { get; set; }
 
+        /// <summary>
+        /// Port of this device's request API.
+        /// </summary>
+        public int ServicePort { get; set; } = 8990;
+
         public ServerRuntimeType ServerRuntimeType { get; set; }
 
         public string LastCollectionUsed { get; set; }
@@ -55,11 +60,18 @@ namespace Assets.Scripts.Business
 
         public VersionChannel VersionChannel { get; set; }
 
+        /// <summary>
+        /// Address of the update feed that lists the client versions (none: no update check).
+        /// </summary>
+        public string UpdateFeedUrl { get; set; }
+
         public bool AutoUseFourCC { get; set; }
 
         public bool UseTradeshowScreenSaver { get; set; }
 
         public int LastGlobalAlertIndex { get; set; }
+
+        public float OverscanRatio { get; set; } = 1;
 
         /// <summary>
         /// Share logins by path.

@@ -1,11 +1,12 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using Assets.Scripts.Business.Migration;
 using Assets.Scripts.Business.Pictures;
-using Assets.Scripts.Components.ClientTasks;
+using Assets.Scripts.Helpers;
 using Assets.Scripts.Helpers.AnalyseHelpers;
 using Assets.Scripts.Theme;
 using JsonFx.Json;
@@ -22,6 +23,12 @@ namespace Assets.Scripts.Business
     public partial class ValvatroBusiness
     {
         private const string ConfigurationFileName = "configuration.dat";
+
+        /// <summary>
+        /// Resources folder of the theme variations, and the suffix of each theme's default one.
+        /// </summary>
+        private const string ThemeSettingsFolder = "ThemeSettings/";
+        private const string DefaultVariation = "Default";
 
         private static ValvatroBusiness _instance;
 
@@ -55,7 +62,11 @@ namespace Assets.Scripts.Business
         /// </summary>
         public static string GetDeviceId()
         {
-            throw new NotImplementedException();
+            using (var sha = SHA1.Create())
+            {
+                var hash = sha.ComputeHash(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + SystemInfo.deviceModel));
+                return BitConverter.ToString(hash).Replace("-", string.Empty).ToLowerInvariant();
+            }
         }
 
         public Configuration Configuration { get; private set; }
@@ -158,7 +169,9 @@ namespace Assets.Scripts.Business
         /// </summary>
         public IEnumerator LoadThemeSettingsResources(string themeVariation, Action<ThemeSettings> onLoaded)
         {
-            throw new NotImplementedException();
+            var settings = string.IsNullOrEmpty(themeVariation) ? null : Resources.Load<ThemeSettings>(ThemeSettingsFolder + themeVariation);
+            onLoaded(settings);
+            yield break;
         }
 
         /// <summary>
@@ -166,7 +179,7 @@ namespace Assets.Scripts.Business
         /// </summary>
         public string GetDefaultThemeVariation()
         {
-            throw new NotImplementedException();
+            return string.Format("{0}_{1}", Settings.Theme, DefaultVariation);
         }
 
         /// <summary>
@@ -175,27 +188,37 @@ namespace Assets.Scripts.Business
         /// </summary>
         public IEnumerator GetSprite(string hash, PictureTypeEnum pictureType, int width, int height, Action<Sprite> onResult, bool isPriority)
         {
-            throw new NotImplementedException();
-        }
+            if (string.IsNullOrEmpty(hash))
+            {
+                onResult(null);
+                yield break;
+            }
 
-        /// <summary>
-        /// Walks one library folder for the scan (on a worker thread): new files go to
-        /// prescannedMedias, files already known are taken out of the three database lists, and
-        /// the trial limits per folder type apply.
-        /// </summary>
-        public void ScanOptimized(Dictionary<string, NewMediaContainer> prescannedMedias,
-                                  Dictionary<string, string> moviesInDatabase,
-                                  Dictionary<string, string> customVideosInDatabase,
-                                  Dictionary<string, string> tvShowsInDatabase,
-                                  Folder folder, string contextualFolderPath, string prefix,
-                                  InternalScanTask scanTask,
-                                  out bool isEmpty,
-                                  ref int newMediaCount,
-                                  List<MediaScas> mediaScasErrors, bool isWantingToScanMediaScasError,
-                                  Dictionary<FolderType, int> limitsPerFolderType,
-                                  out List<MediaScas> mediaScasErrorsToDelete)
-        {
-            throw new NotImplementedException();
+            var path = Path.Combine(BusinessPath.GetContextualPath(pictureType.ToString()), hash + ".jpg");
+            if (!File.Exists(path))
+            {
+                yield return ValvatroPictureDownloadManager.Instance.AskDownloadPicture(hash, width, height, path, isPriority);
+            }
+
+            if (!File.Exists(path))
+            {
+                onResult(null);
+                yield break;
+            }
+
+            byte[] bytes = null;
+            var read = new ThreadedMethod(() => bytes = File.ReadAllBytes(path));
+            yield return read.WaitThreadOver();
+
+            var texture = new Texture2D(width, height);
+            if (bytes == null || !texture.LoadImage(bytes))
+            {
+                onResult(null);
+                yield break;
+            }
+
+            texture.name = hash;
+            onResult(Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f)));
         }
 
         /// <summary>
@@ -203,7 +226,12 @@ namespace Assets.Scripts.Business
         /// </summary>
         public IEnumerator LaunchApp(string packageName, Action<bool> onResult)
         {
-            throw new NotImplementedException();
+            string answer = null;
+            var launch = new ThreadedMethod(() => answer = new ValvatroPluginFirmwareBridge().ExecuteCommand("monkey -p " + packageName + " -c android.intent.category.LAUNCHER 1"));
+            yield return launch.WaitThreadOver();
+
+            // The shell prints "No activities found" when the package has nothing to start.
+            onResult(launch.Exception == null && answer != null && !answer.Contains("No activities found"));
         }
 
         /// <summary>
@@ -211,7 +239,12 @@ namespace Assets.Scripts.Business
         /// </summary>
         public StructureType GetStructureType(string path)
         {
-            throw new NotImplementedException();
+            if (Directory.Exists(Path.Combine(path, "BDMV")))
+            {
+                return StructureType.BDMV;
+            }
+
+            return StructureType.Simple;
         }
 
         /// <summary>
@@ -219,13 +252,37 @@ namespace Assets.Scripts.Business
         /// </summary>
         public IEnumerator ClearDownloadCacheCoroutine()
         {
-            throw new NotImplementedException();
+            var folder = BusinessPath.DownloadCachePath;
+            if (!Directory.Exists(folder))
+            {
+                yield break;
+            }
+
+            foreach (var file in Directory.GetFiles(folder))
+            {
+                File.Delete(file);
+                yield return null;
+            }
         }
 
         private void LoadConfiguration()
         {
             var path = Path.Combine(BusinessPath.PersistentDataPath, ConfigurationFileName);
-            Configuration = File.Exists(path) ? JsonReader.Deserialize<Configuration>(File.ReadAllText(path)) : new Configuration();
+            try
+            {
+                Configuration = File.Exists(path) ? JsonReader.Deserialize<Configuration>(File.ReadAllText(path)) : null;
+            }
+            catch (Exception e)
+            {
+                Debug.LogWarning("Unreadable configuration, a new one is made: " + e.Message);
+                Configuration = null;
+            }
+
+            if (Configuration == null)
+            {
+                Configuration = new Configuration { DbVersion = MigrationRunner.LastVersion };
+            }
+
             MigrationRunner.Run(Configuration);
         }
     }

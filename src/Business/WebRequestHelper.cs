@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
 
 namespace Assets.Scripts.Business
 {
@@ -8,12 +10,19 @@ namespace Assets.Scripts.Business
     /// </summary>
     public class WebRequestHelper
     {
+        private static readonly HttpClient Client = new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
+
+        /// <summary>
+        /// Timeout of GetData.
+        /// </summary>
+        private const int DefaultTimeoutInMilliseconds = 30000;
+
         /// <summary>
         /// GETs the url and returns the body.
         /// </summary>
         public byte[] GetData(string url)
         {
-            throw new NotImplementedException();
+            return Send(url, null, null, DefaultTimeoutInMilliseconds);
         }
 
         /// <summary>
@@ -21,7 +30,39 @@ namespace Assets.Scripts.Business
         /// </summary>
         public string GetStringUtf8(string url, IDictionary<string, string> headers, byte[] body, int timeoutInMilliseconds)
         {
-            throw new NotImplementedException();
+            var data = Send(url, headers, body, timeoutInMilliseconds);
+            return data == null || data.Length == 0 ? null : Encoding.UTF8.GetString(data);
+        }
+
+        /// <summary>
+        /// Sends the request and waits for the whole answer; a failed status, a refused connection
+        /// or the timeout throws.
+        /// </summary>
+        private static byte[] Send(string url, IDictionary<string, string> headers, byte[] body, int timeoutInMilliseconds)
+        {
+            using (var request = new HttpRequestMessage(body == null ? HttpMethod.Get : HttpMethod.Post, url))
+            using (var cancel = new System.Threading.CancellationTokenSource(timeoutInMilliseconds))
+            {
+                if (body != null)
+                {
+                    request.Content = new ByteArrayContent(body);
+                    request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/json");
+                }
+
+                if (headers != null)
+                {
+                    foreach (var header in headers)
+                    {
+                        request.Headers.TryAddWithoutValidation(header.Key, header.Value);
+                    }
+                }
+
+                using (var response = Client.SendAsync(request, cancel.Token).GetAwaiter().GetResult())
+                {
+                    response.EnsureSuccessStatusCode();
+                    return response.Content.ReadAsByteArrayAsync(cancel.Token).GetAwaiter().GetResult();
+                }
+            }
         }
     }
 }

@@ -1,5 +1,5 @@
-using System;
 using System.Globalization;
+using Assets.Scripts.Framework;
 
 namespace Assets.Scripts.Components
 {
@@ -15,7 +15,13 @@ namespace Assets.Scripts.Components
         /// </summary>
         public static string TranslateText(this string key, params object[] args)
         {
-            throw new NotImplementedException();
+            var text = TranslateText(key, LanguageContext.Instance.Culture);
+            if (args == null || args.Length == 0)
+            {
+                return text;
+            }
+
+            return string.Format(text, args);
         }
 
         /// <summary>
@@ -23,7 +29,7 @@ namespace Assets.Scripts.Components
         /// </summary>
         public static string TranslateText(string key, CultureInfo culture)
         {
-            throw new NotImplementedException();
+            return LanguageLoader.GetText(key, culture) ?? key;
         }
     }
 }

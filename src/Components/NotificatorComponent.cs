@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 using Valvatro.Api.Common;
 
 namespace Assets.Scripts.Components
@@ -9,9 +11,16 @@ namespace Assets.Scripts.Components
     /// </summary>
     public class NotificatorComponent : MonoBehaviour
     {
+        /// <summary>
+        /// Seconds a notification stays on screen.
+        /// </summary>
+        private const float DisplaySeconds = 5f;
+
         public static NotificatorComponent Instance { get; private set; }
 
         public NotificatorMode Mode { get; set; }
+
+        private readonly HashSet<Guid> _shownServerNotifications = new HashSet<Guid>();
 
         private void Awake()
         {
@@ -20,15 +29,26 @@ namespace Assets.Scripts.Components
 
         public void Show(string keyOrText, NotificationType type)
         {
-            throw new NotImplementedException();
+            if (Mode == NotificatorMode.Silent)
+            {
+                return;
+            }
+
+            var notification = new GameObject("Notification" + type);
+            notification.transform.SetParent(transform);
+            notification.AddComponent<Text>().text = type + ": " + LocalizationComponent.TranslateText(keyOrText);
+            Destroy(notification, DisplaySeconds);
         }
 
         /// <summary>
-        /// Shows a notification that the media server sent with its state.
+        /// Shows a notification that the media server sent with its state, once.
         /// </summary>
         public void ShowNotificationFromServer(Notification notification)
         {
-            throw new NotImplementedException();
+            if (_shownServerNotifications.Add(notification.Id))
+            {
+                Show(notification.Message, NotificationType.Information);
+            }
         }
     }
 }

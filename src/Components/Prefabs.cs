@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Assets.Scripts.Components.NavigationHelpers;
 using Assets.Scripts.Controllers.Applications;
 using UnityEngine;
 
@@ -29,7 +30,12 @@ namespace Assets.Scripts.Components
         /// </summary>
         public IEnumerator InstanciatePopupComponentWithGrid<T>(string resourcePath, Action<T> onLoaded)
         {
-            return InstanciateAssetBundleView(resourcePath, ValvatroController.Instance.PopupSection, onLoaded);
+            // A popup takes the focus; it gives it back when it is destroyed.
+            return InstanciateAssetBundleView<T>(resourcePath, ValvatroController.Instance.PopupSection, component =>
+            {
+                ((Component)(object)component).GetComponent<ViewComponent>().FocusIn();
+                onLoaded?.Invoke(component);
+            });
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace Assets.Scripts.Components
@@ -10,6 +9,9 @@ namespace Assets.Scripts.Components
     {
         public static WatermarkComponent Instance { get; private set; }
 
+        [SerializeField]
+        private GameObject _watermark;
+
         private void Awake()
         {
             Instance = this;
@@ -17,7 +19,7 @@ namespace Assets.Scripts.Components
 
         public void SwitchToMode(WatermarkMode mode)
         {
-            throw new NotImplementedException();
+            _watermark.SetActive(mode != WatermarkMode.None);
         }
     }
 }

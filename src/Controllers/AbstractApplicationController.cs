@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using Assets.Scripts.Components.TaskList;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Assets.Scripts.Controllers
 {
@@ -26,7 +27,7 @@ namespace Assets.Scripts.Controllers
         /// </summary>
         public IEnumerator ShowTaskListCoroutine(string collection, Action<TaskNotificatorComponent> onLoaded)
         {
-            throw new NotImplementedException();
+            return TaskNotificatorComponent.Instance.Show(collection, onLoaded);
         }
 
         /// <summary>
@@ -34,7 +35,10 @@ namespace Assets.Scripts.Controllers
         /// </summary>
         public void SetCanvasRaycasterActive(bool isActive)
         {
-            throw new NotImplementedException();
+            foreach (GraphicRaycaster raycaster in FindObjectsOfType<GraphicRaycaster>())
+            {
+                raycaster.enabled = isActive;
+            }
         }
     }
 }

@@ -1,4 +1,6 @@
-using System;
+using System.Collections.Generic;
+using System.Linq;
+using Assets.Scripts.Components.ClientTasks;
 
 namespace Assets.Scripts.Controllers
 {
@@ -8,6 +10,8 @@ namespace Assets.Scripts.Controllers
     public class ClientTasksController
     {
         public static ClientTasksController Instance { get; private set; } = new ClientTasksController();
+
+        private readonly List<ClientTask> _tasks = new List<ClientTask>();
 
         /// <summary>
         /// Starts again with no task known.
@@ -22,7 +26,43 @@ namespace Assets.Scripts.Controllers
         /// </summary>
         public int Count
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                lock (_tasks)
+                {
+                    return _tasks.Count;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The client tasks still queued or running, oldest first.
+        /// </summary>
+        public ClientTask[] Tasks
+        {
+            get
+            {
+                lock (_tasks)
+                {
+                    return _tasks.ToArray();
+                }
+            }
+        }
+
+        public void Add(ClientTask task)
+        {
+            lock (_tasks)
+            {
+                if (!_tasks.Contains(task)) _tasks.Add(task);
+            }
+        }
+
+        public void Remove(ClientTask task)
+        {
+            lock (_tasks)
+            {
+                _tasks.Remove(task);
+            }
         }
 
         /// <summary>
@@ -30,7 +70,10 @@ namespace Assets.Scripts.Controllers
         /// </summary>
         public void CancelInternalScanIfNecessary()
         {
-            throw new NotImplementedException();
+            foreach (var scanTask in Tasks.OfType<InternalScanTask>())
+            {
+                scanTask.Cancel();
+            }
         }
     }
 }

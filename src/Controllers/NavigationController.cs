@@ -1,4 +1,3 @@
-using System;
 using Assets.Scripts.Components.NavigationHelpers;
 using UnityEngine;
 
@@ -28,7 +27,7 @@ namespace Assets.Scripts.Controllers
         /// </summary>
         public bool IsCurrentViewForbidsScreenSaver()
         {
-            throw new NotImplementedException();
+            return CurrentActiveView != null && CurrentActiveView.ForbidsScreenSaver;
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -9,12 +8,17 @@ namespace Assets.Scripts.Framework
     /// </summary>
     public static class LanguageDictionary
     {
+        private static readonly string[] QuickAccessOrder = { "en-US", "fr-FR", "de-DE", "es-ES", "it-IT", "nl-NL", "pt-PT" };
+
         /// <summary>
         /// The languages, in the order the language selector lists them.
         /// </summary>
         public static IEnumerable<CultureInfo> GetQuickAccessOrderLanguages()
         {
-            throw new NotImplementedException();
+            foreach (var name in QuickAccessOrder)
+            {
+                yield return CultureInfo.GetCultureInfo(name);
+            }
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Valvatro.Api.Common;
 
@@ -11,12 +10,12 @@ namespace Assets.Scripts.Scriptable
     {
         public string GetButtonPrefab(MenuCode menuCode)
         {
-            throw new NotImplementedException();
+            return menuCode + "Button";
         }
 
         public string GetSelectorPrefab(MenuCode menuCode)
         {
-            throw new NotImplementedException();
+            return menuCode + "Selector";
         }
     }
 }

@@ -68,7 +68,15 @@ namespace Valvatro.Api.Common
         TagsAddedByUser,
         SortFilterOrientation,
         SortFilterPerson,
-        SortFilterSorting
+        SortFilterSorting,
+        HomeMenu,
+        NextMenu,
+        TvShowsCollectionMenu,
+        TvShowMenu,
+        SeasonMenu,
+        GroupMenu,
+        CategoryMenu,
+        SearchMenu
     }
 
     public enum MenuType

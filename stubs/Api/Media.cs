@@ -6,6 +6,9 @@ namespace Valvatro.Api.Common
     public class Media
     {
         public Guid Id { get; set; }
+        public string Title { get; set; }
+        /// <summary>Release date as DateTime ticks; 0 when unknown.</summary>
+        public long ReleaseDate { get; set; }
         /// <summary>Database path of the file or folder.</summary>
         public string Path { get; set; }
         public MediaType Type { get; set; }

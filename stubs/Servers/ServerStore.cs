@@ -20,6 +20,7 @@ namespace Assets.Scripts.Business
         public Settings Settings { get; set; } = new Settings { InterfaceLanguage = "en-US", Language = "en-US", Theme = "Dark" };
         public List<StoredMedia> Medias { get; set; } = new List<StoredMedia>();
         public List<StoredGroup> Groups { get; set; } = new List<StoredGroup>();
+        public List<StoredFavouriteScene> FavouriteScenes { get; set; } = new List<StoredFavouriteScene>();
         /// <summary>Ids of the items in the "next" module.</summary>
         public List<Guid> NextModule { get; set; } = new List<Guid>();
         public List<TaskInfo> Tasks { get; set; } = new List<TaskInfo>();
@@ -27,14 +28,23 @@ namespace Assets.Scripts.Business
         public List<MediaScas> ScasErrors { get; set; } = new List<MediaScas>();
         public DateTime LastMediasScasErrorUpdate { get; set; }
         public List<Notification> Notifications { get; set; } = new List<Notification>();
+        /// <summary>Notifications already delivered, kept for the notifications center.</summary>
+        public List<Notification> DeliveredNotifications { get; set; } = new List<Notification>();
         public List<DemoTrailer> DemoTrailers { get; set; } = new List<DemoTrailer>();
         public List<DemoTrailerAssociation> DemoTrailerAssociations { get; set; } = new List<DemoTrailerAssociation>();
         public Dictionary<string, MenuSortAndFilters> MenusSortAndFilters { get; set; } = new Dictionary<string, MenuSortAndFilters>();
+        /// <summary>Modules of the home menu, in display order; a module's id is that of the menu it opens.</summary>
+        public List<StoredModule> Modules { get; set; } = StoredModule.Defaults();
+        /// <summary>The module whose menu the home showcase shows (empty: the first enabled one).</summary>
+        public Guid ShowcasedModuleId { get; set; }
+        public List<StoredCategory> Categories { get; set; } = new List<StoredCategory>();
         public bool IsCurrentUserInTrialMode { get; set; } = true;
         /// <summary>Ticks (UTC) of the last licence check.</summary>
         public long LastUserLicenceCheckUTC { get; set; }
         public string ServerVersion { get; set; } = "1.0";
         public string AvailableVersion { get; set; } = "1.0";
+        /// <summary>The oldest client version this server works with.</summary>
+        public string UnityVersionRequired { get; set; } = "1.0";
 
         private static readonly object Lock = new object();
         private static readonly JsonSerializerSettings JsonSettings = new JsonSerializerSettings
@@ -97,13 +107,64 @@ namespace Assets.Scripts.Business
     /// </summary>
     public class StoredMedia : Media
     {
-        public string Title { get; set; }
         public string Hash { get; set; }
         /// <summary>"SxE" for an episode.</summary>
         public string Episode { get; set; }
         public int Bookmark { get; set; }
         public string PersonalSoundtrackId { get; set; }
         public bool IsAnimatedBackgroundEnabled { get; set; }
+        /// <summary>The background picture's hash.</summary>
+        public string Background { get; set; }
+        /// <summary>The posters and backgrounds the server has for the media.</summary>
+        public List<PictureResult> Pictures { get; set; } = new List<PictureResult>();
+    }
+
+    public class StoredModule
+    {
+        public static readonly Guid HomeMenuId = new Guid("00000000-0000-0000-0000-000000000100");
+        public static readonly Guid MoviesMenuId = new Guid("00000000-0000-0000-0000-000000000101");
+        public static readonly Guid TvShowsMenuId = new Guid("00000000-0000-0000-0000-000000000102");
+        public static readonly Guid GroupsMenuId = new Guid("00000000-0000-0000-0000-000000000103");
+        public static readonly Guid CategoriesMenuId = new Guid("00000000-0000-0000-0000-000000000104");
+        public static readonly Guid NextMenuId = new Guid("00000000-0000-0000-0000-000000000105");
+
+        public Guid Id { get; set; }
+        public string Name { get; set; }
+        /// <summary>One of the built-in modules (a user's module shows a group or a category).</summary>
+        public bool IsLegacy { get; set; }
+        public bool IsEnabled { get; set; } = true;
+
+        public static List<StoredModule> Defaults()
+        {
+            return new List<StoredModule>
+            {
+                new StoredModule { Id = NextMenuId, Name = "Modules.Next", IsLegacy = true },
+                new StoredModule { Id = MoviesMenuId, Name = "Modules.Movies", IsLegacy = true },
+                new StoredModule { Id = TvShowsMenuId, Name = "Modules.TvShows", IsLegacy = true },
+                new StoredModule { Id = GroupsMenuId, Name = "Modules.Groups", IsLegacy = true },
+                new StoredModule { Id = CategoriesMenuId, Name = "Modules.Categories", IsLegacy = true }
+            };
+        }
+    }
+
+    public class StoredCategory
+    {
+        public Guid Id { get; set; }
+        public string Name { get; set; }
+        public List<Guid> MediaIds { get; set; } = new List<Guid>();
+    }
+
+    /// <summary>
+    /// A favourite scene of a media: its name (empty until named) and its time range in seconds.
+    /// </summary>
+    public class StoredFavouriteScene
+    {
+        public Guid Id { get; set; }
+        public Guid MediaId { get; set; }
+        public string Name { get; set; }
+        public int StartTimer { get; set; }
+        public int EndTimer { get; set; }
+        public int MovieDuration { get; set; }
     }
 
     public class StoredGroup
@@ -113,5 +174,7 @@ namespace Assets.Scripts.Business
         public List<Guid> MediaIds { get; set; } = new List<Guid>();
         public Guid PictureMediaId { get; set; }
         public Guid SagaMediaId { get; set; }
+        /// <summary>The poster's hash, chosen among the saga media's pictures.</summary>
+        public string Poster { get; set; }
     }
 }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Valvatro.Api.Common;
+using Valvatro.Api.Common.Containers;
 using Valvatro.Api.Common.Results;
 
 namespace Assets.Scripts.Business
@@ -50,6 +51,21 @@ namespace Assets.Scripts.Business
                 if (!s.Collections.Any(c => c.Alias == alias))
                     s.Collections.Add(new CollectionInfo { Collection = Guid.NewGuid().ToString(), Alias = alias });
                 return new InitDatabaseResult();
+            }, onResult);
+        }
+
+        /// <summary>The version this server runs and the client version it needs.</summary>
+        public static IEnumerator IsAlive(Action<IsAliveResult> onResult)
+        {
+            return Call(s => new IsAliveResult { ServerVersion = s.ServerVersion, UnityVersionRequired = s.UnityVersionRequired }, onResult);
+        }
+
+        /// <summary>Of the client's personal soundtrack files, those that no stored media uses any more.</summary>
+        public static IEnumerator CheckDatabase(string[] soundtracks, Action<CheckDatabaseResult> onResult)
+        {
+            return Call(s => new CheckDatabaseResult
+            {
+                ListSoundtrackToDelete = soundtracks.Where(t => !s.Medias.Any(m => m.PersonalSoundtrackId == t)).ToArray()
             }, onResult);
         }
 
@@ -134,10 +150,17 @@ namespace Assets.Scripts.Business
                     IsCurrentUserInTrialMode = s.IsCurrentUserInTrialMode,
                     LastMediasScasErrorUpdate = s.LastMediasScasErrorUpdate
                 };
+                s.DeliveredNotifications.AddRange(s.Notifications);
                 s.Notifications.Clear();
                 s.Tasks.Clear();
                 return result;
             }, onResult);
+        }
+
+        /// <summary>Every notification delivered with a state so far, oldest first.</summary>
+        public static IEnumerator GetNotifications(Action<NotificationsResult> onResult)
+        {
+            return Call(s => new NotificationsResult { Notifications = s.DeliveredNotifications.ToArray() }, onResult);
         }
 
         public static IEnumerator SetTrialMode(bool isInTrialMode, Action<ErrorCodeResult> onResult)
@@ -192,17 +215,56 @@ namespace Assets.Scripts.Business
 
         #region Menus and media
 
-        /// <summary>The menu of a group: its media, only those allowed for children when parental control is on.</summary>
+        /// <summary>
+        /// A menu by id: a module's collection (movies and custom videos, TV shows, groups, categories,
+        /// next), a group, a category, a TV show (its seasons) or a season (its episodes). Media
+        /// not allowed for children are left out while parental control is on.
+        /// </summary>
         public static IEnumerator GetMenu(Guid id, MenuType menuType, bool isParentalControlActive, Action<MenuResult> onResult)
+        {
+            return Call(s => BuildMenu(s, id, isParentalControlActive) is Menu menu ? new MenuResult { Menu = menu } : Failed<MenuResult>(), onResult);
+        }
+
+        /// <summary>The home menu: one button per enabled module.</summary>
+        public static IEnumerator GetModules(Action<MenuResult> onResult)
+        {
+            return Call(s => new MenuResult { Menu = BuildMenu(s, StoredModule.HomeMenuId, false) }, onResult);
+        }
+
+        /// <summary>The menu of the showcased module, or of the first enabled one.</summary>
+        public static IEnumerator GetShowcase(bool isParentalControlActive, Action<MenuResult> onResult)
         {
             return Call(s =>
             {
-                var group = s.Groups.FirstOrDefault(g => g.Id == id);
-                if (group == null) return Failed<MenuResult>();
-                var buttons = group.MediaIds.Select(m => Find(s, m))
-                    .Where(m => m != null && (!isParentalControlActive || m.AllowedForChildren))
-                    .Select(ToButton).ToArray();
-                return new MenuResult { Menu = new Menu { Id = group.Id, Code = MenuCode.GroupMenu, Buttons = buttons } };
+                var module = s.Modules.FirstOrDefault(m => m.IsEnabled && m.Id == s.ShowcasedModuleId) ?? s.Modules.FirstOrDefault(m => m.IsEnabled);
+                return module == null ? Failed<MenuResult>() : new MenuResult { Menu = BuildMenu(s, module.Id, isParentalControlActive) };
+            }, onResult);
+        }
+
+        /// <summary>The media whose title contains the text (case ignored), by title.</summary>
+        public static IEnumerator Search(string text, bool isParentalControlActive, Action<MenuResult> onResult)
+        {
+            return Call(s => new MenuResult
+            {
+                Menu = new Menu
+                {
+                    Id = Guid.Empty,
+                    Code = MenuCode.Synopsis,
+                    Name = MenuName.SearchMenu,
+                    Buttons = Allowed(s.Medias, isParentalControlActive)
+                        .Where(m => !string.IsNullOrEmpty(text) && m.Title != null && m.Title.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
+                        .OrderBy(m => m.Title).Select(ToButton).ToArray()
+                }
+            }, onResult);
+        }
+
+        /// <summary>Stores the sorts and disabled filters by menu name; menus are built with them.</summary>
+        public static IEnumerator SaveMenusSortAndFilters(System.Collections.Generic.Dictionary<string, MenuSortAndFilters> menusSortAndFilters, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                s.MenusSortAndFilters = menusSortAndFilters ?? new System.Collections.Generic.Dictionary<string, MenuSortAndFilters>();
+                return new ErrorCodeResult();
             }, onResult);
         }
 
@@ -217,6 +279,8 @@ namespace Assets.Scripts.Business
             {
                 var m = Find(s, media.Id);
                 if (m == null) return false;
+                m.Title = media.Title;
+                m.ReleaseDate = media.ReleaseDate;
                 m.Path = media.Path;
                 m.Type = media.Type;
                 m.Poster = media.Poster;
@@ -229,7 +293,9 @@ namespace Assets.Scripts.Business
 
         public static IEnumerator GetPathMedia(Guid id, ButtonType buttonType, Action<PathHashMediaResult> onResult)
         {
-            return Call(s => Find(s, id) is StoredMedia m ? new PathHashMediaResult { MediaPathHash = PathHash(m) } : Failed<PathHashMediaResult>(), onResult);
+            return Call(s => Find(s, id) is StoredMedia m ? new PathHashMediaResult { MediaPathHash = PathHash(m) }
+                : buttonType == ButtonType.MediaScas && s.ScasErrors.FirstOrDefault(e => e.Id == id) is MediaScas e ? new PathHashMediaResult { MediaPathHash = new MediaPathHash { Path = e.Path, Hash = e.Hash } }
+                : Failed<PathHashMediaResult>(), onResult);
         }
 
         /// <summary>Path and hash of every movie and custom video.</summary>
@@ -358,6 +424,65 @@ namespace Assets.Scripts.Business
             }, onResult);
         }
 
+        /// <summary>
+        /// Stores the media under the title and type the user gave (a file of the identification
+        /// errors becomes a media) and takes it off the errors.
+        /// </summary>
+        public static IEnumerator RescrapItem(string path, string hash, ItemType itemType, string title, Action<RescrapResult> onResult)
+        {
+            return Call(s =>
+            {
+                var m = s.Medias.FirstOrDefault(x => x.Path == path || hash != null && x.Hash == hash);
+                if (m == null && s.ScasErrors.Any(e => e.Path == path))
+                {
+                    m = new StoredMedia { Id = Guid.NewGuid(), Path = path, Hash = hash, Type = TypeOfPath(s, path) };
+                    s.Medias.Add(m);
+                }
+                if (m == null || string.IsNullOrWhiteSpace(title)) return Failed<RescrapResult>();
+                m.Title = title.Trim();
+                if (itemType == ItemType.Movie) m.Type = MediaType.Movie;
+                if (itemType == ItemType.TvShow || itemType == ItemType.Series) m.Type = MediaType.Series;
+                if (s.ScasErrors.RemoveAll(e => e.Path == path) > 0) s.LastMediasScasErrorUpdate = DateTime.UtcNow;
+                return new RescrapResult { ButtonToRefresh = new[] { Refresh(s, m, true) } };
+            }, onResult);
+        }
+
+        /// <summary>The pictures of a media, or of a group's saga media.</summary>
+        public static IEnumerator GetPictures(Guid id, ButtonType buttonType, Action<PicturesResult> onResult)
+        {
+            return Call(s =>
+            {
+                var m = buttonType == ButtonType.Group ? s.Groups.Where(g => g.Id == id).Select(g => Find(s, g.SagaMediaId)).FirstOrDefault() : Find(s, id);
+                return m == null ? Failed<PicturesResult>() : new PicturesResult { Pictures = m.Pictures.ToArray() };
+            }, onResult);
+        }
+
+        /// <summary>Makes one of the item's pictures its poster or background (a group's poster).</summary>
+        public static IEnumerator SetPicture(Guid id, ButtonType buttonType, PictureResult picture, Action<SetPictureResult> onResult)
+        {
+            return Call(s =>
+            {
+                var group = buttonType == ButtonType.Group ? s.Groups.FirstOrDefault(g => g.Id == id) : null;
+                var m = group != null ? Find(s, group.SagaMediaId) : Find(s, id);
+                if (m == null || !m.Pictures.Any(p => p.Hash == picture.Hash)) return Failed<SetPictureResult>();
+                if (group != null)
+                {
+                    group.Poster = picture.Hash;
+                    return new SetPictureResult { ButtonsToRefresh = new ButtonRefresh[0] };
+                }
+                if (picture.IsBackground) m.Background = picture.Hash;
+                else m.Poster = picture.Hash;
+                return new SetPictureResult { ButtonsToRefresh = new[] { Refresh(s, m, true) } };
+            }, onResult);
+        }
+
+        /// <summary>Gives the media the personal soundtrack the client copied under this id.</summary>
+        public static IEnumerator AddPersonalSoundtrack(Guid id, string personalSoundtrackId, Action<AddPersonalSoundtrackResult> onResult)
+        {
+            return Call(s => Change(s, id, m => m.PersonalSoundtrackId = personalSoundtrackId) is ButtonRefresh refresh
+                ? new AddPersonalSoundtrackResult { ButtonsToRefresh = new[] { refresh } } : Failed<AddPersonalSoundtrackResult>(), onResult);
+        }
+
         #endregion
 
         #region Groups
@@ -408,9 +533,42 @@ namespace Assets.Scripts.Business
             }, onResult);
         }
 
+        /// <summary>Takes the identification errors off the list (the client's scan found them resolved).</summary>
+        public static IEnumerator RemoveMediaScasErrors(Guid[] ids, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                if (s.ScasErrors.RemoveAll(e => ids.Contains(e.Id)) == 0) return Failed<ErrorCodeResult>();
+                s.LastMediasScasErrorUpdate = DateTime.UtcNow;
+                return new ErrorCodeResult();
+            }, onResult);
+        }
+
+        /// <summary>Adds the demo trailers whose path the server does not know yet.</summary>
+        public static IEnumerator AddDemoTrailers(DemoTrailer[] demoTrailers, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                s.DemoTrailers.AddRange(demoTrailers.Where(d => !s.DemoTrailers.Any(k => k.Path == d.Path)));
+                return new ErrorCodeResult();
+            }, onResult);
+        }
+
         public static IEnumerator GetAllDemoTrailers(Action<GetAllDemoTrailersResult> onResult)
         {
             return Call(s => new GetAllDemoTrailersResult { DemoTrailers = s.DemoTrailers.ToArray() }, onResult);
+        }
+
+        /// <summary>Replaces the demo trailers played before the media.</summary>
+        public static IEnumerator SaveDemoTrailersAssociatedToMedia(Guid mediaId, Guid[] demoTrailerIds, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                if (Find(s, mediaId) == null) return Failed<ErrorCodeResult>();
+                s.DemoTrailerAssociations.RemoveAll(a => a.MediaId == mediaId);
+                s.DemoTrailerAssociations.AddRange(demoTrailerIds.Select(d => new DemoTrailerAssociation { DemoTrailerId = d, MediaId = mediaId }));
+                return new ErrorCodeResult();
+            }, onResult);
         }
 
         public static IEnumerator GetDemoTrailersAssociatedToMedia(Guid mediaId, Action<DemoTrailerAssociationsResult> onResult)
@@ -424,6 +582,74 @@ namespace Assets.Scripts.Business
             return Call(s => Directory.Exists(path)
                 ? new FoldersResult { Folders = Directory.GetDirectories(path).OrderBy(d => d).Select(d => FolderInfo.Create(Path.GetFileName(d), d, FolderInfoType.Folder)).ToArray() }
                 : Failed<FoldersResult>(), onResult);
+        }
+
+        #endregion
+
+        #region Pictures
+
+        /// <summary>The picture of the hash: Pictures/&lt;hash&gt;.jpg in the server's data folder (the size is not applied); null when there is none.</summary>
+        public static IEnumerator GetPicture(string hash, int width, int height, Action<byte[]> onResult)
+        {
+            return Call(s =>
+            {
+                string path = Path.Combine(ServerStore.DataFolder, "Pictures", hash + ".jpg");
+                return File.Exists(path) ? File.ReadAllBytes(path) : null;
+            }, onResult);
+        }
+
+        #endregion
+
+        #region Favourite scenes
+
+        /// <summary>The favourite scenes menu of a media: one button per scene, by start time; a scene not yet named has an empty text.</summary>
+        public static IEnumerator GetFavouriteScenes(Guid mediaId, Action<MenuResult> onResult)
+        {
+            return Call(s => Find(s, mediaId) == null ? Failed<MenuResult>() : new MenuResult
+            {
+                Menu = new Menu
+                {
+                    Id = mediaId,
+                    Code = MenuCode.FavouriteScenesMenu,
+                    Buttons = s.FavouriteScenes.Where(f => f.MediaId == mediaId).OrderBy(f => f.StartTimer)
+                        .Select(f => (Button)new FavouriteSceneButton { Id = f.Id, Type = ButtonType.VideoFromFavouriteScene, Text = f.Name ?? string.Empty }).ToArray()
+                }
+            }, onResult);
+        }
+
+        /// <summary>The time range of a scene, or null when there is no such scene.</summary>
+        public static IEnumerator GetFavouriteScene(Guid sceneId, Action<FavouriteSceneContainer> onResult)
+        {
+            return Call(s => s.FavouriteScenes.FirstOrDefault(f => f.Id == sceneId) is StoredFavouriteScene f
+                ? new FavouriteSceneContainer { StartTimer = f.StartTimer, EndTimer = f.EndTimer, DurationInSeconds = f.EndTimer - f.StartTimer, MovieDuration = f.MovieDuration }
+                : null, onResult);
+        }
+
+        /// <summary>Stores a recorded scene of a media, not yet named.</summary>
+        public static IEnumerator CreateFavouriteScene(Guid mediaId, FavouriteSceneContainer scene, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                if (Find(s, mediaId) == null) return Failed<ErrorCodeResult>();
+                s.FavouriteScenes.Add(new StoredFavouriteScene { Id = Guid.NewGuid(), MediaId = mediaId, Name = string.Empty, StartTimer = scene.StartTimer, EndTimer = scene.EndTimer, MovieDuration = scene.MovieDuration });
+                return new ErrorCodeResult();
+            }, onResult);
+        }
+
+        public static IEnumerator RenameFavouriteScene(Guid sceneId, string name, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                var scene = s.FavouriteScenes.FirstOrDefault(f => f.Id == sceneId);
+                if (scene == null) return Failed<ErrorCodeResult>();
+                scene.Name = name;
+                return new ErrorCodeResult();
+            }, onResult);
+        }
+
+        public static IEnumerator DeleteFavouriteScene(Guid sceneId, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s => s.FavouriteScenes.RemoveAll(f => f.Id == sceneId) > 0 ? new ErrorCodeResult() : Failed<ErrorCodeResult>(), onResult);
         }
 
         #endregion
@@ -474,6 +700,92 @@ namespace Assets.Scripts.Business
             s.NextModule.Remove(m.Id);
         }
 
+        private static System.Collections.Generic.IEnumerable<StoredMedia> Allowed(System.Collections.Generic.IEnumerable<StoredMedia> medias, bool isParentalControlActive)
+        {
+            return medias.Where(m => m != null && (!isParentalControlActive || m.AllowedForChildren));
+        }
+
+        private static Menu NewMenu(Guid id, MenuCode code, MenuName name, System.Collections.Generic.IEnumerable<Button> buttons)
+        {
+            return new Menu { Id = id, Code = code, Name = name, Buttons = buttons.ToArray() };
+        }
+
+        private static Button GroupButton(Guid id, string text, ButtonType type = ButtonType.Group)
+        {
+            return new Button { Id = id, Type = type, Text = text };
+        }
+
+        /// <summary>The menu with this id built from the collection, or null.</summary>
+        private static Menu BuildMenu(ServerStore s, Guid id, bool parental)
+        {
+            var episodes = Allowed(s.Medias, parental).Where(m => m.Type == MediaType.Series).ToList();
+            if (id == StoredModule.HomeMenuId)
+                return NewMenu(id, MenuCode.Groups, MenuName.HomeMenu, s.Modules.Where(m => m.IsEnabled)
+                    .Select(m => GroupButton(m.Id, m.Name, m.IsLegacy ? ButtonType.Group : ButtonType.Playlist)));
+            if (id == StoredModule.MoviesMenuId)
+                return NewMenu(id, MenuCode.Synopsis, MenuName.MoviesCollectionMenu, Filtered(s, MenuName.MoviesCollectionMenu,
+                    Allowed(s.Medias, parental).Where(m => m.Type != MediaType.Series)).Select(ToButton));
+            if (id == StoredModule.NextMenuId)
+                return NewMenu(id, MenuCode.Synopsis, MenuName.NextMenu, Allowed(s.NextModule.Select(n => Find(s, n)), parental).Select(ToButton));
+            if (id == StoredModule.TvShowsMenuId)
+                return NewMenu(id, MenuCode.Groups, MenuName.TvShowsCollectionMenu, episodes.GroupBy(Show).OrderBy(g => g.Key)
+                    .Select(g => new Button { Id = ShowId(g.Key), Type = ButtonType.Series, Text = FileTitle(g.Key), SeenState = SeenOf(g) }));
+            if (id == StoredModule.GroupsMenuId)
+                return NewMenu(id, MenuCode.Groups, MenuName.MoviesGroupsMenu, s.Groups.Select(g => GroupButton(g.Id, g.Name)));
+            if (id == StoredModule.CategoriesMenuId)
+                return NewMenu(id, MenuCode.Groups, MenuName.TagsAddedByUser, s.Categories.Select(c => GroupButton(c.Id, c.Name)));
+            var group = s.Groups.FirstOrDefault(g => g.Id == id);
+            if (group != null)
+                return NewMenu(id, MenuCode.GroupMenu, MenuName.GroupMenu, Allowed(group.MediaIds.Select(m => Find(s, m)), parental).Select(ToButton));
+            var category = s.Categories.FirstOrDefault(c => c.Id == id);
+            if (category != null)
+                return NewMenu(id, MenuCode.Synopsis, MenuName.CategoryMenu, Filtered(s, MenuName.CategoryMenu,
+                    Allowed(category.MediaIds.Select(m => Find(s, m)), parental)).Select(ToButton));
+            var show = episodes.GroupBy(Show).FirstOrDefault(g => ShowId(g.Key) == id);
+            if (show != null)
+                return NewMenu(id, MenuCode.Groups, MenuName.TvShowMenu, show.GroupBy(SeasonNumber).OrderBy(g => g.Key)
+                    .Select(g => new Button { Id = SeasonId(show.Key, g.Key), Type = ButtonType.Series, Text = "Season " + g.Key, SeenState = SeenOf(g) }));
+            var season = episodes.GroupBy(m => SeasonId(Show(m), SeasonNumber(m))).FirstOrDefault(g => g.Key == id);
+            if (season != null)
+                return NewMenu(id, MenuCode.TvShowSeasonsMenu, MenuName.SeasonMenu, season.OrderBy(EpisodeNumber).Select(ToButton));
+            return null;
+        }
+
+        /// <summary>Custom videos are left out when the menu's stored filters disable them.</summary>
+        private static System.Collections.Generic.IEnumerable<StoredMedia> Filtered(ServerStore s, MenuName name, System.Collections.Generic.IEnumerable<StoredMedia> medias)
+        {
+            MenuSortAndFilters filters;
+            bool noCustomVideo = s.MenusSortAndFilters.TryGetValue(name.ToString(), out filters) && filters?.DisabledFilters != null && filters.DisabledFilters.Contains("CustomVideo");
+            return medias.Where(m => !noCustomVideo || m.Type != MediaType.Other);
+        }
+
+        private static SeenState SeenOf(System.Collections.Generic.IEnumerable<StoredMedia> medias)
+        {
+            if (medias.All(m => m.SeenState == SeenState.Seen)) return SeenState.Seen;
+            return medias.Any(m => m.SeenState != SeenState.Unseen) ? SeenState.Partial : SeenState.Unseen;
+        }
+
+        private static Guid ShowId(string show)
+        {
+            return NameId("show:" + show);
+        }
+
+        private static Guid SeasonId(string show, int season)
+        {
+            return NameId("season:" + show + ":" + season);
+        }
+
+        private static Guid NameId(string name)
+        {
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+                return new Guid(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(name)));
+        }
+
+        private static int SeasonNumber(StoredMedia m)
+        {
+            return EpisodeNumber(m) / 10000;
+        }
+
         private static Button ToButton(StoredMedia m)
         {
             return new Button
@@ -490,14 +802,19 @@ namespace Assets.Scripts.Business
             };
         }
 
-        /// <summary>The media's new button for every group holding it (isInMenu false: to be removed).</summary>
+        /// <summary>The media's new button for every menu holding it: its collection, season, groups, categories and the next module (isInMenu false: to be removed).</summary>
         private static ButtonRefresh Refresh(ServerStore s, StoredMedia m, bool isInMenu)
         {
+            var targets = s.Groups.Where(g => g.MediaIds.Contains(m.Id)).Select(g => Tuple.Create(g.Id, g.MediaIds.IndexOf(m.Id)))
+                .Concat(s.Categories.Where(c => c.MediaIds.Contains(m.Id)).Select(c => Tuple.Create(c.Id, c.MediaIds.IndexOf(m.Id))))
+                .Concat(s.NextModule.Contains(m.Id) ? new[] { Tuple.Create(StoredModule.NextMenuId, s.NextModule.IndexOf(m.Id)) } : new Tuple<Guid, int>[0])
+                .Concat(new[] { m.Type == MediaType.Series
+                    ? Tuple.Create(SeasonId(Show(m), SeasonNumber(m)), s.Medias.Where(x => x.Type == MediaType.Series && Show(x) == Show(m) && SeasonNumber(x) == SeasonNumber(m)).Count(x => EpisodeNumber(x) < EpisodeNumber(m)))
+                    : Tuple.Create(StoredModule.MoviesMenuId, s.Medias.Where(x => x.Type != MediaType.Series).ToList().IndexOf(m)) });
             return new ButtonRefresh
             {
                 Button = ToButton(m),
-                ActionsToPerform = s.Groups.Where(g => g.MediaIds.Contains(m.Id))
-                    .Select(g => new ActionToPerform { IsInThisMenu = isInMenu, TargetMenuId = g.Id, PositionInMenu = g.MediaIds.IndexOf(m.Id) }).ToArray()
+                ActionsToPerform = targets.Select(t => new ActionToPerform { IsInThisMenu = isInMenu, TargetMenuId = t.Item1, PositionInMenu = t.Item2 }).ToArray()
             };
         }
 

@@ -113,6 +113,12 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Makes an asset that the scene holds and no file does loadable by Resources.Load at its path.</summary>
+        public static void AddAsset(string path, Object asset)
+        {
+            Resources.Add(path, asset);
+        }
+
         /// <summary>Destroys every object (OnDisable/OnDestroy run), and clears input, time, coroutines, Invoke calls and loaded assets.</summary>
         public static void Reset()
         {

@@ -6,9 +6,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     /// <summary>Runtime listeners only (no persistent calls: no scene files are written).</summary>
     [Serializable]
@@ -38,11 +35,6 @@ namespace UnityEngine.Events
         public void RemoveAllListeners()
         {
             _listeners.Clear();
-        }
-
-        public int GetPersistentEventCount()
-        {
-            return 0;
         }
     }
 
@@ -86,50 +78,6 @@ namespace UnityEngine.Events
             foreach (Delegate call in Calls())
             {
                 ((UnityAction<T0>)call)(arg0);
-            }
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call)
-        {
-            AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1> call)
-        {
-            RemoveCall(call);
-        }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            foreach (Delegate call in Calls())
-            {
-                ((UnityAction<T0, T1>)call)(arg0, arg1);
-            }
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2> call)
-        {
-            AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1, T2> call)
-        {
-            RemoveCall(call);
-        }
-
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2)
-        {
-            foreach (Delegate call in Calls())
-            {
-                ((UnityAction<T0, T1, T2>)call)(arg0, arg1, arg2);
             }
         }
     }

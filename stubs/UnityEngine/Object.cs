@@ -30,11 +30,6 @@ namespace UnityEngine
             _name = value;
         }
 
-        public int GetInstanceID()
-        {
-            return _instanceId;
-        }
-
         /// <summary>A copy of every field with a new instance id (assets: sprites, textures, text).</summary>
         internal Object CloneShallow()
         {

@@ -17,9 +17,5 @@ namespace UnityEngine
         public int time { get; }
 
         public string ip { get; }
-
-        public void DestroyPing()
-        {
-        }
     }
 }

@@ -5,12 +5,6 @@ namespace UnityEngine
     {
         private static System.Random _random = new System.Random();
 
-        public static float value => (float)_random.NextDouble();
-
-        public static void InitState(int seed)
-        {
-            _random = new System.Random(seed);
-        }
 
         /// <summary>An int in [minInclusive, maxExclusive), or minInclusive when the range is empty.</summary>
         public static int Range(int minInclusive, int maxExclusive)

@@ -19,12 +19,6 @@ namespace UnityEngine
             m_Height = height;
         }
 
-        public Rect(Vector2 position, Vector2 size)
-            : this(position.x, position.y, size.x, size.y)
-        {
-        }
-
-        public static Rect zero => new Rect(0, 0, 0, 0);
 
         public float x
         {
@@ -50,18 +44,7 @@ namespace UnityEngine
             set { m_Height = value; }
         }
 
-        public Vector2 position => new Vector2(m_XMin, m_YMin);
         public Vector2 size => new Vector2(m_Width, m_Height);
-        public Vector2 center => new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f);
-        public float xMin => m_XMin;
-        public float yMin => m_YMin;
-        public float xMax => m_XMin + m_Width;
-        public float yMax => m_YMin + m_Height;
-
-        public bool Contains(Vector2 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        }
 
         public static bool operator ==(Rect a, Rect b) => a.Equals(b);
         public static bool operator !=(Rect a, Rect b) => !a.Equals(b);

@@ -39,6 +39,12 @@ namespace UnityEngine
             return asset;
         }
 
+        /// <summary>An asset that the scene holds and no file does, made by the host (see EngineHost.AddAsset).</summary>
+        internal static void Add(string path, Object asset)
+        {
+            Loaded[(asset.GetType(), path)] = asset;
+        }
+
         private static Object Create(string path, Type type)
         {
             string name = path.Substring(path.LastIndexOf('/') + 1);

@@ -13,7 +13,6 @@ namespace UnityEngine
 
         public Vector2 pivot { get; private set; }
 
-        public float pixelsPerUnit { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
@@ -22,7 +21,7 @@ namespace UnityEngine
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = string.Empty };
+            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = string.Empty };
         }
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public static string deviceModel => "PC";
 
-        public static string deviceName => Environment.MachineName;
 
         public static string operatingSystem => RuntimeInformation.OSDescription + (Environment.Is64BitOperatingSystem ? " 64bit" : string.Empty);
     }

@@ -14,6 +14,14 @@ namespace Assets.Scripts.Components.Auth
         public CollectionInitType Type { get; set; }
 
         /// <summary>
+        /// What the choice lists show.
+        /// </summary>
+        public override string ToString()
+        {
+            return Alias;
+        }
+
+        /// <summary>
         /// A collection the server knows.
         /// </summary>
         public static Collection From(CollectionInfo collectionInfo)

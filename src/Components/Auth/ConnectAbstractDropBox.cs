@@ -1,8 +1,9 @@
-using System;
 using System.Collections;
+using System.Collections.Generic;
 using Assets.Scripts.Components.Popups;
 using Assets.Scripts.Components.UI;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Assets.Scripts.Components.Auth
 {
@@ -13,13 +14,55 @@ namespace Assets.Scripts.Components.Auth
     {
         public DropDown DropDown;
 
+        /// <summary>
+        /// Set by the connect screen that holds the drop-down.
+        /// </summary>
+        [System.NonSerialized]
         public ConnectComponent ConnectComponent;
 
         public Popup Popup { get; protected set; }
 
+        private Text _caption;
+
+        /// <summary>
+        /// The choice of the selected key, or null.
+        /// </summary>
+        public object SelectedItem
+        {
+            get
+            {
+                object item = null;
+                if (Popup.SelectedKey != null)
+                {
+                    Popup.Items.TryGetValue(Popup.SelectedKey, out item);
+                }
+
+                return item;
+            }
+        }
+
         public virtual void Init()
         {
-            throw new NotImplementedException();
+            Popup = new Popup();
+            _caption = DropDown.Button.GetComponentInChildren<Text>();
+            DropDown.Button.onClick.AddListener(() => StartCoroutine(ShowPopup()));
+        }
+
+        /// <summary>
+        /// The list opens on the selected choice; closed without a choice, the selection stays.
+        /// </summary>
+        private IEnumerator ShowPopup()
+        {
+            string selectedKey = Popup.SelectedKey;
+            Popup.SetSelectedKey(selectedKey, true);
+            Popup.Show(true);
+            yield return Popup.WaitForClose();
+            if (Popup.SelectedKey == null)
+            {
+                Popup.SetSelectedKey(selectedKey);
+            }
+
+            ConnectComponent.SetDefaultSelectedElement();
         }
 
         /// <summary>
@@ -28,11 +71,16 @@ namespace Assets.Scripts.Components.Auth
         public abstract IEnumerator Fill();
 
         /// <summary>
-        /// Called by the subclass each frame.
+        /// Called by the subclass each frame: the drop-down shows the selected choice.
         /// </summary>
         protected void BaseUpdate()
         {
-            throw new NotImplementedException();
+            var item = SelectedItem;
+            string caption = item != null ? item.ToString() : string.Empty;
+            if (_caption.text != caption)
+            {
+                _caption.text = caption;
+            }
         }
 
         /// <summary>
@@ -40,7 +88,9 @@ namespace Assets.Scripts.Components.Auth
         /// </summary>
         protected void ReloadPopup()
         {
-            throw new NotImplementedException();
+            string selectedKey = Popup.SelectedKey;
+            Popup.Fill(new Dictionary<string, object>(Popup.Items));
+            Popup.SetSelectedKey(selectedKey);
         }
     }
 }

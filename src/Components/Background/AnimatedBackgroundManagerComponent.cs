@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace Assets.Scripts.Components.Background
@@ -8,9 +7,14 @@ namespace Assets.Scripts.Components.Background
     /// </summary>
     public class AnimatedBackgroundManagerComponent : MonoBehaviour
     {
+        /// <summary>
+        /// The animated backgrounds the scene ships.
+        /// </summary>
+        public GameObject[] AnimatedBackgrounds;
+
         public bool IsAnimatedBackgroundsAvailable()
         {
-            throw new NotImplementedException();
+            return AnimatedBackgrounds != null && AnimatedBackgrounds.Length > 0;
         }
     }
 }

@@ -1,5 +1,7 @@
+using Assets.Scripts.Components.Popups;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.Components.CollectionChoice
@@ -8,7 +10,7 @@ namespace Assets.Scripts.Components.CollectionChoice
     /// A popup with a title, a disclaimer and one text field; OnSubmit is raised when the text is
     /// confirmed.
     /// </summary>
-    public class PopupInputFieldComponent : MonoBehaviour
+    public class PopupInputFieldComponent : MonoBehaviour, ICancelHandler
     {
         public Text Title;
 
@@ -19,5 +21,41 @@ namespace Assets.Scripts.Components.CollectionChoice
         public InputField TargetField;
 
         public UnityEvent OnSubmit = new UnityEvent();
+
+        private void Start()
+        {
+            Title.text = LocalizationComponent.TranslateText(Title.text);
+            PlaceHolder.text = LocalizationComponent.TranslateText(PlaceHolder.text);
+            TargetField.onEndEdit.AddListener(OnEndEdit);
+            PopupControls.Select(TargetField);
+        }
+
+        /// <summary>
+        /// Escape closes the popup without submitting.
+        /// </summary>
+        public void OnCancel(BaseEventData eventData)
+        {
+            Destroy(gameObject);
+        }
+
+        /// <summary>
+        /// Return ends the edit with the text: an empty text is refused and the field stays open.
+        /// </summary>
+        private void OnEndEdit(string text)
+        {
+            if (!Input.GetKeyDown(KeyCode.Return) && !Input.GetKeyDown(KeyCode.KeypadEnter))
+            {
+                return;
+            }
+
+            if (string.IsNullOrEmpty(text))
+            {
+                TargetField.ActivateInputField();
+                return;
+            }
+
+            Destroy(gameObject);
+            OnSubmit.Invoke();
+        }
     }
 }

@@ -1,5 +1,8 @@
 using System;
 using System.Collections;
+using Assets.Scripts.Helpers;
+using Assets.Scripts.Helpers.AnalyseHelpers.MediaInfoHelpers;
+using Assets.Scripts.Helpers.PathHelpers;
 using UnityEngine;
 
 namespace Assets.Scripts.Components.MediaInfo
@@ -21,7 +24,14 @@ namespace Assets.Scripts.Components.MediaInfo
         /// </summary>
         public IEnumerator AnalyseFile(string path, bool mountIso, Action<MediaInfoAnalyseResult> onResult)
         {
-            throw new NotImplementedException();
+            MediaInfoAnalyseResult result = null;
+            var analysis = new ThreadedMethod(() => result = AbstractMediaInfoHelper.Instance.Analyse(path, mountIso));
+            yield return analysis.WaitThreadOver();
+            if (analysis.Exception != null)
+            {
+                Debug.LogError("Analysis of " + path + " failed => " + analysis.Exception.Message);
+            }
+            if (onResult != null) onResult(result);
         }
 
         /// <summary>
@@ -29,7 +39,17 @@ namespace Assets.Scripts.Components.MediaInfo
         /// </summary>
         public IEnumerator MountAndAnalyse(string databasePath, bool retryPopUp, Action<MediaInfoAnalyseResult> onResult, Guid mediaId)
         {
-            throw new NotImplementedException();
+            var mountResult = new MountResult();
+            yield return AbstractPathHelper.Instance.GetContextualMediaPathCoroutine(databasePath, retryPopUp, result => mountResult.CopyFrom(result));
+            using (mountResult)
+            {
+                if (mountResult.MountedPath == null)
+                {
+                    if (onResult != null) onResult(null);
+                    yield break;
+                }
+                yield return AnalyseFile(mountResult.MountedPath, true, onResult);
+            }
         }
     }
 }

@@ -2,8 +2,14 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Scripts.Business;
+using Assets.Scripts.Components.NavigationHelpers;
+using Assets.Scripts.Components.Menu.SeasonDetails;
 using Assets.Scripts.Components.Synopsis;
+using Assets.Scripts.Controllers.Applications;
+using Assets.Scripts.Theme;
 using Valvatro.Api.Common;
+using Valvatro.Api.Common.Results;
 using UnityEngine;
 using Button = Valvatro.Api.Common.Button;
 
@@ -14,6 +20,9 @@ namespace Assets.Scripts.Components.Menu
     /// </summary>
     public class MenuManagerComponent : MonoBehaviour
     {
+        const string GridMenuPath = "ContextualViews/GridMenu/GridMenu";
+        const string FavouriteScenesMenuPath = "ContextualViews/FavouriteScenes/FavouriteScenesMenu";
+
         public static MenuManagerComponent Instance { get; private set; }
 
         private readonly List<BaseMenuComponent> _menus = new List<BaseMenuComponent>();
@@ -64,39 +73,148 @@ namespace Assets.Scripts.Components.Menu
             Instance = this;
         }
 
+        /// <summary>
+        /// Builds the home: the modules and the showcased module's content, from the server.
+        /// </summary>
         public IEnumerator LoadMainMenu()
         {
-            throw new NotImplementedException();
+            foreach (var menu in _menus.AsEnumerable().Reverse().ToList())
+            {
+                Close(menu);
+            }
+
+            ShowcaseMenuComponent showcase = null;
+            yield return Prefabs.Instance.InstanciateAssetBundleView<ShowcaseMenuComponent>(ResourcesList.Prefabs.ShowcaseMenu,
+                ValvatroController.Instance.MenuSection, k => showcase = k);
+            MainShowcaseMenuComponent = showcase;
+            _menus.Add(showcase);
+            yield return showcase.LoadCoroutine();
         }
 
         public IEnumerator LoadSearchMenu()
         {
-            throw new NotImplementedException();
+            if (LastMenuComponent is SearchMenuComponent) yield break;
+
+            var search = Instantiate(ValvatroVideoThemeManager.GetSearchRootMenu(), ValvatroController.Instance.MenuSection.transform).GetComponent<SearchMenuComponent>();
+            search.MenuModel = new Valvatro.Api.Common.Menu { Id = Guid.Empty, Code = MenuCode.Synopsis, Name = MenuName.SearchMenu, Buttons = new Button[0] };
+            yield return PushMenuCoroutine(search);
         }
 
+        /// <summary>
+        /// Loads the favourite scenes menu of a movie. Handed to onLoaded, it stays hidden until it
+        /// shows itself; with no onLoaded it is shown at once.
+        /// </summary>
         public IEnumerator LoadFavouriteScenesMenu(Button movieButton, Action<FavouriteScenesMenuComponent> onLoaded)
         {
-            throw new NotImplementedException();
+            FavouriteScenesMenuComponent favouriteScenes = null;
+            yield return Prefabs.Instance.InstanciateAssetBundleView<FavouriteScenesMenuComponent>(FavouriteScenesMenuPath,
+                ValvatroController.Instance.MenuSection, k => favouriteScenes = k);
+            favouriteScenes.MenuModel = new Valvatro.Api.Common.Menu { Id = movieButton.Id, Code = MenuCode.FavouriteScenesMenu, Buttons = new[] { movieButton } };
+
+            if (onLoaded == null)
+            {
+                yield return ShowMenuCoroutine(favouriteScenes);
+                yield break;
+            }
+
+            favouriteScenes.gameObject.SetActive(false);
+            onLoaded(favouriteScenes);
         }
 
+        /// <summary>
+        /// Puts a loaded menu on top of the stack and shows it (the favourite scenes menu's Show).
+        /// </summary>
+        public IEnumerator ShowMenuCoroutine(BaseMenuComponent menu)
+        {
+            menu.gameObject.SetActive(true);
+            yield return PushMenuCoroutine(menu);
+        }
+
+        /// <summary>
+        /// Return on a button: a media opens its synopsis, anything else the menu it stands for.
+        /// </summary>
+        public void OpenButton(Button button)
+        {
+            switch (button.Type)
+            {
+                case ButtonType.Movie:
+                case ButtonType.TvShowEpisode:
+                    StartCoroutine(ShowMediaCoroutine(button, null));
+                    break;
+                default:
+                    StartCoroutine(ShowMenuCoroutine(button));
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Opens the server menu of a button (collection, group, category, TV show, season).
+        /// </summary>
+        public IEnumerator ShowMenuCoroutine(Button button)
+        {
+            MenuResult result = null;
+            yield return ValvatroClient.GetMenu(button.Id, MenuType.Video, ValvatroBusiness.Instance.IsParentalControlActive, k => result = k);
+            if (result == null || result.ErrorCode != ErrorCode.Ok)
+            {
+                NotificatorComponent.Instance.Show("Messages.MenuNotFound", NotificationType.Error);
+                yield break;
+            }
+
+            BaseMenuComponent menu = null;
+            if (result.Menu.Code == MenuCode.TvShowSeasonsMenu)
+            {
+                yield return Prefabs.Instance.InstanciateAssetBundleView<SeasonDetailsMenu>(ResourcesList.Prefabs.SeasonDetailsMenu,
+                    ValvatroController.Instance.MenuSection, k => menu = k);
+            }
+            else
+            {
+                yield return Prefabs.Instance.InstanciateAssetBundleView<GridMenuComponent>(GridMenuPath,
+                    ValvatroController.Instance.MenuSection, k => menu = k);
+            }
+
+            menu.MenuModel = result.Menu;
+            ((GridMenuComponent)menu).Title = LocalizationComponent.TranslateText(button.Text);
+            yield return PushMenuCoroutine(menu);
+        }
+
+        /// <summary>
+        /// Opens the synopsis of a media, browsing the ordering of the menu it is opened from.
+        /// </summary>
         public IEnumerator ShowMediaCoroutine(Button mediaButton, string animationDirection)
         {
-            throw new NotImplementedException();
+            var from = LastMenuComponent;
+            var synopsis = Instantiate(ValvatroVideoThemeManager.GetMovieSynopsis(), ValvatroController.Instance.MenuSection.transform).GetComponent<SynopsisComponent>();
+            synopsis.MenuModel = new Valvatro.Api.Common.Menu { Id = mediaButton.Id, Code = MenuCode.DetailSynopsis, Buttons = new[] { mediaButton } };
+            synopsis.CurrentOrdering = from?.CurrentOrdering?.ToList() ?? new List<Button> { mediaButton };
+            synopsis.SynopsisAnimationDirection = animationDirection;
+            synopsis.Media = new Media { Id = mediaButton.Id };
+            yield return PushMenuCoroutine(synopsis);
         }
 
         public IEnumerator RefreshMenu(Guid menuId)
         {
-            throw new NotImplementedException();
+            foreach (var menu in GetMenusFromId(menuId))
+            {
+                yield return menu.AskToRefreshMenuCoroutine();
+            }
         }
 
         public IEnumerator ReloadCurrentMenu()
         {
-            throw new NotImplementedException();
+            if (LastMenuComponent == null) yield break;
+            yield return LastMenuComponent.AskMenuFromServerCoroutine();
         }
 
+        /// <summary>
+        /// Reloads every open menu from the server, the oldest first.
+        /// </summary>
         public IEnumerator ReloadActiveMenusCoroutine()
         {
-            throw new NotImplementedException();
+            foreach (var menu in _menus.ToList())
+            {
+                if (menu == null) continue;
+                yield return menu.AskMenuFromServerCoroutine();
+            }
         }
 
         /// <summary>
@@ -107,9 +225,12 @@ namespace Assets.Scripts.Components.Menu
             return _menus.Where(menu => menu.MenuModel != null && menu.MenuModel.Id == menuId).ToList();
         }
 
+        /// <summary>
+        /// The letter menu of the menu on screen, if it has one.
+        /// </summary>
         public BaseMenuComponent GetLetterMenu()
         {
-            throw new NotImplementedException();
+            return (LastMenuComponent as GridMenuComponent)?.LetterMenu;
         }
 
         public bool IsPreviousMenuASynopsis()
@@ -117,24 +238,69 @@ namespace Assets.Scripts.Components.Menu
             return PreviousMenuComponent is SynopsisComponent;
         }
 
+        /// <summary>
+        /// True when the menu on screen shows the "next" module.
+        /// </summary>
         public bool IsCurrentMenuContainsNextShowcase()
         {
-            throw new NotImplementedException();
+            return LastMenuComponent?.MenuModel?.Name == MenuName.NextMenu;
         }
 
+        /// <summary>
+        /// Removes a synopsis from the stack; the menu under it comes back when it was on screen.
+        /// </summary>
         public void CloseSynopsis(SynopsisComponent synopsis)
         {
-            throw new NotImplementedException();
+            bool wasLast = synopsis == LastMenuComponent;
+            Close(synopsis);
+            if (wasLast && LastMenuComponent != null)
+            {
+                StartCoroutine(LastMenuComponent.FadeInCoroutine());
+            }
         }
 
         public void GoToPreviousMenu()
         {
-            throw new NotImplementedException();
+            if (_menus.Count < 2) return;
+
+            Close(LastMenuComponent);
+            StartCoroutine(LastMenuComponent.FadeInCoroutine());
         }
 
         public void GoToHomeMenu()
         {
-            throw new NotImplementedException();
+            if (_menus.Count < 2) return;
+
+            foreach (var menu in _menus.Skip(1).Reverse().ToList())
+            {
+                Close(menu);
+            }
+            StartCoroutine(LastMenuComponent.FadeInCoroutine());
+        }
+
+        /// <summary>
+        /// Takes a menu off the stack, giving the focus back to the view it was taken from.
+        /// </summary>
+        void Close(BaseMenuComponent menu)
+        {
+            _menus.Remove(menu);
+            menu.GetComponent<ViewComponent>().FocusOut();
+            Destroy(menu.gameObject);
+        }
+
+        /// <summary>
+        /// Loads a menu over the one on screen, then hides the one under it.
+        /// </summary>
+        IEnumerator PushMenuCoroutine(BaseMenuComponent menu)
+        {
+            var previous = LastMenuComponent;
+            _menus.Add(menu);
+            menu.gameObject.AddComponent<MenuBackComponent>();
+            if (previous != null)
+            {
+                yield return previous.FadeOutCoroutine();
+            }
+            yield return menu.LoadCoroutine();
         }
     }
 }

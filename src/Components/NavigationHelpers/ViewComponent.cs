@@ -1,6 +1,9 @@
 using System;
+using Assets.Scripts.Controllers;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Assets.Scripts.Components.NavigationHelpers
 {
@@ -18,11 +21,31 @@ namespace Assets.Scripts.Components.NavigationHelpers
         public UnityEvent OnSubmit = new UnityEvent();
 
         /// <summary>
+        /// Set on the prefab of a view that must not be covered by the screensaver.
+        /// </summary>
+        public bool ForbidsScreenSaver;
+
+        private ViewComponent _previousView;
+        private GameObject _previousSelection;
+
+        /// <summary>
         /// Gives the focus to this view.
         /// </summary>
         public void FocusIn()
         {
-            throw new NotImplementedException();
+            NavigationController navigation = NavigationController.Instance;
+            if (navigation.CurrentActiveView != this)
+            {
+                _previousView = navigation.CurrentActiveView;
+                _previousSelection = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
+                navigation.CurrentActiveView = this;
+            }
+
+            GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
+            if (selected == null || !Contains(selected))
+            {
+                SelectFirst();
+            }
         }
 
         /// <summary>
@@ -30,7 +53,80 @@ namespace Assets.Scripts.Components.NavigationHelpers
         /// </summary>
         public void FocusOut()
         {
-            throw new NotImplementedException();
+            NavigationController navigation = NavigationController.Instance;
+            if (navigation == null || navigation.CurrentActiveView != this)
+            {
+                return;
+            }
+
+            // A view closed before this one hands its own previous view on.
+            ViewComponent previous = _previousView;
+            GameObject previousSelection = _previousSelection;
+            while (!(previous is null) && previous == null)
+            {
+                previousSelection = previous._previousSelection;
+                previous = previous._previousView;
+            }
+
+            navigation.CurrentActiveView = previous;
+            if (EventSystem.current == null)
+            {
+                return;
+            }
+
+            if (previousSelection != null && previousSelection.activeInHierarchy)
+            {
+                EventSystem.current.SetSelectedGameObject(previousSelection);
+            }
+            else if (previous != null)
+            {
+                previous.SelectFirst();
+            }
+            else
+            {
+                EventSystem.current.SetSelectedGameObject(null);
+            }
+        }
+
+        /// <summary>
+        /// Selects the first active, interactable selectable of the view.
+        /// </summary>
+        private void SelectFirst()
+        {
+            if (EventSystem.current == null)
+            {
+                return;
+            }
+
+            foreach (Selectable selectable in GetComponentsInChildren<Selectable>())
+            {
+                if (selectable.isActiveAndEnabled && selectable.IsInteractable())
+                {
+                    EventSystem.current.SetSelectedGameObject(selectable.gameObject);
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// True when the object is this view's or below it.
+        /// </summary>
+        public bool Contains(GameObject target)
+        {
+            for (Transform t = target.transform; t != null; t = t.parent)
+            {
+                if (t == transform)
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        private void OnDestroy()
+        {
+            FocusOut();
         }
     }
 }

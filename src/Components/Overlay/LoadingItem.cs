@@ -1,4 +1,7 @@
 using System;
+using Assets.Scripts.Controllers.Applications;
+using UnityEngine;
+using UnityEngine.UI;
 
 namespace Assets.Scripts.Components.Overlay
 {
@@ -7,14 +10,29 @@ namespace Assets.Scripts.Components.Overlay
     /// </summary>
     public class LoadingItem : IDisposable
     {
+        /// <summary>
+        /// The loading items alive: the loader stays while one is.
+        /// </summary>
+        private static int _count;
+
         public LoadingItem()
         {
-            throw new NotImplementedException();
+            _count++;
+            GameObject loader = ValvatroController.Instance.Loader;
+            if (loader.GetComponents<Text>().Length == 0)
+            {
+                loader.AddComponent<Text>().text = LocalizationComponent.TranslateText("Messages.Loading");
+            }
+            loader.SetActive(true);
         }
 
         public void Dispose()
         {
-            throw new NotImplementedException();
+            _count--;
+            if (_count == 0)
+            {
+                ValvatroController.Instance.Loader.SetActive(false);
+            }
         }
     }
 }

@@ -1,25 +1,51 @@
 using System;
 using System.Collections;
+using Assets.Scripts.Business;
+using Assets.Scripts.Components.Popups;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Assets.Scripts.Components.PinCode
 {
     /// <summary>
     /// A popup that asks for a PIN code.
     /// </summary>
-    public class SimpleFlexiblePinCodeComponent : MonoBehaviour
+    public class SimpleFlexiblePinCodeComponent : MonoBehaviour, ICancelHandler
     {
+        private const int CodeLength = 4;
+
         /// <summary>
         /// Raised when the user cancels.
         /// </summary>
         public event Action OnCancel;
+
+        private Action<string> _onCodeComplete;
+        private InputField _codeField;
+        private Text _message;
 
         /// <summary>
         /// onCodeComplete receives the code once it is typed in full.
         /// </summary>
         public void Init(string titleKey, string disclaimerKey, string cancelLabelKey, Action<string> onCodeComplete)
         {
-            throw new NotImplementedException();
+            _onCodeComplete = onCodeComplete;
+            PopupControls.AddText(transform, "Title", LocalizationComponent.TranslateText(titleKey));
+            PopupControls.AddText(transform, "Disclaimer", LocalizationComponent.TranslateText(disclaimerKey));
+            _message = PopupControls.AddText(transform, "Message", string.Empty);
+            var fieldObject = new GameObject("Code");
+            fieldObject.transform.SetParent(transform);
+            _codeField = fieldObject.AddComponent<InputField>();
+            _codeField.characterLimit = CodeLength;
+            _codeField.onValueChanged.AddListener(code =>
+            {
+                if (code.Length == CodeLength)
+                {
+                    _onCodeComplete?.Invoke(code);
+                }
+            });
+            PopupControls.AddButton(transform, LocalizationComponent.TranslateText(cancelLabelKey), Cancel);
+            PopupControls.Select(_codeField);
         }
 
         /// <summary>
@@ -27,7 +53,8 @@ namespace Assets.Scripts.Components.PinCode
         /// </summary>
         public void OnCodeComplete(string code)
         {
-            throw new NotImplementedException();
+            ValvatroBusiness.Instance.SetParentalCode(code);
+            DestroyThis();
         }
 
         /// <summary>
@@ -35,7 +62,9 @@ namespace Assets.Scripts.Components.PinCode
         /// </summary>
         public void Reset(string messageKey)
         {
-            throw new NotImplementedException();
+            _message.text = LocalizationComponent.TranslateText(messageKey);
+            _codeField.text = string.Empty;
+            _codeField.ActivateInputField();
         }
 
         public void DestroyThis()
@@ -45,7 +74,20 @@ namespace Assets.Scripts.Components.PinCode
 
         public IEnumerator WaitForClose()
         {
-            throw new NotImplementedException();
+            while (this != null)
+            {
+                yield return null;
+            }
+        }
+
+        void ICancelHandler.OnCancel(BaseEventData eventData)
+        {
+            Cancel();
+        }
+
+        private void Cancel()
+        {
+            OnCancel?.Invoke();
         }
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Assets.Scripts.Components.PutInCache
 {
@@ -7,6 +8,13 @@ namespace Assets.Scripts.Components.PutInCache
     /// </summary>
     public class LoadingOverlayComponent : MonoBehaviour
     {
+        private void Awake()
+        {
+            var loader = new GameObject("Loader");
+            loader.transform.SetParent(transform);
+            loader.AddComponent<Text>().text = LocalizationComponent.TranslateText("Messages.Loading");
+        }
+
         public void Destroy()
         {
             Destroy(gameObject);

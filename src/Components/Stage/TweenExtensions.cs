@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace Assets.Scripts.Components.Stage
@@ -8,9 +7,18 @@ namespace Assets.Scripts.Components.Stage
     /// </summary>
     public static class TweenExtensions
     {
+        /// <summary>
+        /// Runs the tweens named tweenName on the component's object and below it.
+        /// </summary>
         public static void RunTween(this Component component, string tweenName)
         {
-            throw new NotImplementedException();
+            foreach (TweenRectTransform tween in component.GetComponentsInChildren<TweenRectTransform>())
+            {
+                if (tween.name == tweenName)
+                {
+                    tween.DoRun();
+                }
+            }
         }
     }
 }

@@ -1,5 +1,6 @@
-using System;
 using Assets.Scripts.Components.Menu;
+using Assets.Scripts.Controllers.Applications;
+using UnityEngine;
 
 namespace Assets.Scripts.Components.Synopsis
 {
@@ -9,18 +10,24 @@ namespace Assets.Scripts.Components.Synopsis
     public partial class SynopsisComponent
     {
         /// <summary>
-        /// Set once the page is shown and can start playback.
+        /// True once the page shows its media (faded in) and can start playback.
         /// </summary>
-        public bool IsReady { get; private set; }
+        public bool IsReady
+        {
+            get { return Media != null && GetComponent<CanvasGroup>().alpha > 0; }
+        }
 
         GlobalSynopsisComponent GlobalSynopsisComponent
         {
             get { return GetComponent<GlobalSynopsisComponent>(); }
         }
 
+        /// <summary>
+        /// Plays the page's media through the play overlay.
+        /// </summary>
         public void OnPlayPress()
         {
-            throw new NotImplementedException();
+            ValvatroController.Instance.PlaySelectedMedia(Media, GetCurrentlySelectedButton());
         }
     }
 }

@@ -3,6 +3,10 @@ namespace Assets.Scripts.Helpers.AnalyseHelpers
     public enum MediaFileType
     {
         IsoBluray,
-        StructureBluray
+        StructureBluray,
+        /// <summary>
+        /// A plain file or folder.
+        /// </summary>
+        Other
     }
 }

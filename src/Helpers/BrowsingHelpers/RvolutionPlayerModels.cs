@@ -1,15 +1,26 @@
 using System;
+using System.Linq;
 
 namespace Assets.Scripts.Helpers.BrowsingHelpers
 {
     public static class RvolutionPlayerModels
     {
         /// <summary>
+        /// The NetBIOS name prefixes that the vendor's players announce on the network.
+        /// </summary>
+        private static readonly string[] NetbiosPrefixes = { "ZAPPITI", "RVOLUTION", "R_VOLUTION" };
+
+        /// <summary>
         /// Whether the NetBIOS name is one of the vendor's players.
         /// </summary>
         public static bool IsPlayerRvolution(string netbiosName)
         {
-            throw new NotImplementedException();
+            if (string.IsNullOrWhiteSpace(netbiosName))
+            {
+                return false;
+            }
+
+            return NetbiosPrefixes.Any(k => netbiosName.Trim().StartsWith(k, StringComparison.OrdinalIgnoreCase));
         }
     }
 }

@@ -70,7 +70,7 @@ namespace Assets.Scripts.Helpers.PathHelpers
                     // Swaps the host part of folder.Path for the accessor's remote name; Substring
                     // skips the leading two backslashes plus the host, so "\\nas\Videos" keeps
                     // "\Videos".
-                    string mountedPath = "\\\\" + shareAccess.RemoteComputerName + folder.Path.Substring(folder.Host.Length + 2);
+                    string mountedPath = folder.Host == null ? folder.Path : "\\\\" + shareAccess.RemoteComputerName + folder.Path.Substring(folder.Host.Length + 2);
                     // A connection that cannot read the share counts as a failure and is released
                     // below.
                     if (!DirectoryHelper.CheckReadAccess(mountedPath))

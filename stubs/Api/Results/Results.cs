@@ -53,6 +53,11 @@ namespace Valvatro.Api.Common.Results
         public DateTime LastMediasScasErrorUpdate { get; set; }
     }
 
+    public class NotificationsResult : ErrorCodeResult
+    {
+        public Notification[] Notifications { get; set; }
+    }
+
     public class MenusSortAndFiltersResult : ErrorCodeResult
     {
         /// <summary>Sort and filters by menu name.</summary>

@@ -57,7 +57,6 @@ namespace UnityEngine.Networking
             _path = path;
         }
 
-        public bool removeFileOnAbort { get; set; }
 
         internal override void ReceiveData(byte[] bytes)
         {

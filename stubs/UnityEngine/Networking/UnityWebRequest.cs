@@ -13,8 +13,6 @@ namespace UnityEngine.Networking
         public const string kHttpVerbGET = "GET";
         public const string kHttpVerbHEAD = "HEAD";
         public const string kHttpVerbPOST = "POST";
-        public const string kHttpVerbPUT = "PUT";
-        public const string kHttpVerbDELETE = "DELETE";
 
         public enum Result
         {
@@ -34,17 +32,6 @@ namespace UnityEngine.Networking
         private Result _result = Result.InProgress;
         private long _responseCode;
         private CancellationTokenSource _cancel;
-
-        public UnityWebRequest()
-        {
-            method = kHttpVerbGET;
-        }
-
-        public UnityWebRequest(string url)
-            : this()
-        {
-            this.url = url;
-        }
 
         public UnityWebRequest(string url, string method)
         {
@@ -97,13 +84,6 @@ namespace UnityEngine.Networking
         {
             UploadHandlerRaw upload = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(Uri.EscapeDataString(postData ?? string.Empty)));
             upload.contentType = "application/x-www-form-urlencoded";
-            return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), upload);
-        }
-
-        public static UnityWebRequest Post(string uri, string postData, string contentType)
-        {
-            UploadHandlerRaw upload = new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(postData ?? string.Empty));
-            upload.contentType = contentType;
             return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), upload);
         }
 
@@ -239,11 +219,6 @@ namespace UnityEngine.Networking
         {
             _error = message;
             _result = failure;
-        }
-
-        public void Abort()
-        {
-            _cancel?.Cancel();
         }
 
         public void Dispose()

@@ -10,12 +10,6 @@ namespace UnityEngine.SceneManagement
 
         public string name { get; }
 
-        public bool isLoaded => true;
-
-        public bool IsValid()
-        {
-            return true;
-        }
 
         /// <summary>The scene's root objects in order (not those kept by DontDestroyOnLoad).</summary>
         public GameObject[] GetRootGameObjects()

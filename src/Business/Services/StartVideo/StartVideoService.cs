@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Assets.Scripts.Helpers;
 
 namespace Assets.Scripts.Business.Services.StartVideo
 {
@@ -29,11 +30,16 @@ namespace Assets.Scripts.Business.Services.StartVideo
         }
 
         /// <summary>
-        /// Stops the running playback, waiting at most timeoutInSeconds; reports whether it stopped.
+        /// Stops the running playback with the player's back key and reports whether it stopped.
+        /// The firmware command returns once the key is handled, so timeoutInSeconds is not waited.
         /// </summary>
         public static IEnumerator StopPlayBack(int timeoutInSeconds, Action<bool> onResult)
         {
-            throw new NotImplementedException();
+            new ValvatroPluginFirmwareBridge().ExecuteCommand("input keyevent BACK");
+            SetMedia(null);
+            yield return null;
+
+            onResult(!IsVideoAlreadyRunning());
         }
     }
 }

@@ -1,5 +1,5 @@
-using System;
 using System.Collections;
+using System.Text.RegularExpressions;
 
 namespace Assets.Scripts.Business.Youtube.YoutubeExtractor
 {
@@ -8,17 +8,30 @@ namespace Assets.Scripts.Business.Youtube.YoutubeExtractor
     /// </summary>
     public static class YoutubeExtractorHelper
     {
+        private static readonly Regex StreamUrl = new Regex("\"streamingData\".*?\"url\":\"(?<url>[^\"]+)\"", RegexOptions.Singleline);
+
+        /// <summary>
+        /// The extractor reads the page as it is; nothing needs loading first.
+        /// </summary>
         public static IEnumerator Init()
         {
-            throw new NotImplementedException();
+            yield break;
         }
 
         /// <summary>
-        /// Blocking: returns the stream address of the watch page at watchUrl.
+        /// Blocking: returns the stream address of the watch page at watchUrl, or null when the page
+        /// holds none.
         /// </summary>
         public static string GetDownloadUrl(string watchUrl)
         {
-            throw new NotImplementedException();
+            string page = new WebRequestHelper().GetStringUtf8(watchUrl, null, null, 10000);
+            if (page == null)
+            {
+                return null;
+            }
+
+            Match match = StreamUrl.Match(page);
+            return match.Success ? Regex.Unescape(match.Groups["url"].Value) : null;
         }
     }
 }

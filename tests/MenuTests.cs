@@ -1,0 +1,378 @@
+using System;
+using System.Collections;
+using System.Linq;
+using Assets.Scripts.Business;
+using Assets.Scripts.Components;
+using Assets.Scripts.Components.Menu;
+using Assets.Scripts.Controllers.Applications;
+using Assets.Scripts.Helpers;
+using Assets.Scripts.Theme;
+using Valvatro.Api.Common;
+using Valvatro.Api.Common.Results;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Valvatro.Tests
+{
+    public class MenuTests : SceneFixture
+    {
+        static readonly Guid Alien = new Guid("10000000-0000-0000-0000-000000000001");
+        static readonly Guid Brazil = new Guid("10000000-0000-0000-0000-000000000002");
+        static readonly Guid Casablanca = new Guid("10000000-0000-0000-0000-000000000003");
+        static readonly Guid Holiday = new Guid("10000000-0000-0000-0000-000000000004");
+        static readonly Guid Pilot = new Guid("10000000-0000-0000-0000-000000000005");
+        static readonly Guid Second = new Guid("10000000-0000-0000-0000-000000000006");
+        static readonly Guid Group = new Guid("20000000-0000-0000-0000-000000000001");
+
+        /// <summary>
+        /// The server's collection: three movies (Brazil seen, Casablanca half seen), a custom
+        /// video, two episodes of one show, a group and a category.
+        /// </summary>
+        void Collection()
+        {
+            ServerStore.Run(s =>
+            {
+                s.Medias.Add(Media(Brazil, "Brazil", MediaType.Movie, "/m/Brazil.mkv", SeenState.Seen));
+                s.Medias.Add(Media(Alien, "Alien", MediaType.Movie, "/m/Alien.mkv", SeenState.Unseen));
+                s.Medias.Add(Media(Casablanca, "Casablanca", MediaType.Movie, "/m/Casablanca.mkv", SeenState.Partial));
+                s.Medias.Add(Media(Holiday, "Holiday", MediaType.Other, "/v/Holiday.mp4", SeenState.Unseen));
+                s.Medias.Add(Media(Second, "Show S01E02", MediaType.Series, "/t/Show/Show S01E02.mkv", SeenState.Unseen, "1x2"));
+                s.Medias.Add(Media(Pilot, "Show S01E01", MediaType.Series, "/t/Show/Show S01E01.mkv", SeenState.Seen, "1x1"));
+                s.Groups.Add(new StoredGroup { Id = Group, Name = "Classics", MediaIds = { Casablanca, Brazil } });
+                s.Categories.Add(new StoredCategory { Id = Guid.NewGuid(), Name = "Family", MediaIds = { Holiday } });
+                s.ShowcasedModuleId = StoredModule.MoviesMenuId;
+                return 0;
+            });
+        }
+
+        static StoredMedia Media(Guid id, string title, MediaType type, string path, SeenState seen, string episode = null)
+        {
+            return new StoredMedia
+            {
+                Id = id, Title = title, Type = type, Path = path, SeenState = seen, Episode = episode, AllowedForChildren = id != Alien,
+                ReleaseDate = new DateTime(1985, 2, 20).Ticks, TechnicalInfo = new TechnicalInfo { Container = "Matroska", Runtime = 8520 }
+            };
+        }
+
+        /// <summary>
+        /// The start's scene with the home menu loaded as the sign-in's last steps do (settings,
+        /// theme, stored sorts and filters, then LoadMainMenu).
+        /// </summary>
+        void Home()
+        {
+            Console.SetError(new System.IO.StreamWriter("/tmp/m8/err.txt") { AutoFlush = true }); // DEBUG
+            Collection();
+            StartScene();
+            Assert.True(RunUntil(() => ValvatroController.Instance != null && ValvatroController.Instance.MenuSection != null));
+            Run(ValvatroClient.GetSettings(r => ValvatroBusiness.Instance.Settings = r.Settings));
+            ValvatroBusiness.Instance.ThemeSettings = ScriptableObject.CreateInstance<ThemeSettings>();
+            ValvatroVideoThemeManager.Initialize();
+            Run(ValvatroClient.GetMenusSortAndFilters(r => FilteringAndSortingHelper.MenuSortAndFiltersByMenuName = r.Result));
+            Run(MenuManagerComponent.Instance.LoadMainMenu());
+        }
+
+        void Run(IEnumerator coroutine)
+        {
+            bool done = false;
+            MenuManagerComponent.Instance.StartCoroutine(Wrap(coroutine, () => done = true));
+            Assert.True(RunUntil(() => done));
+            EngineHost.RunFrames(3, 0.1f);
+        }
+
+        static IEnumerator Wrap(IEnumerator coroutine, Action done)
+        {
+            yield return coroutine;
+            done();
+        }
+
+        static string Selected()
+        {
+            return Screen().Split('\n').FirstOrDefault(k => k.StartsWith("> "))?.Substring(2).Trim();
+        }
+
+        static BaseMenuComponent Last
+        {
+            get { return MenuManagerComponent.Instance.LastMenuComponent; }
+        }
+
+        [Fact]
+        public void HomeShowsModulesAndShowcaseAndArrowsMoveBetweenThem()
+        {
+            Home();
+
+            var screen = Screen();
+            System.IO.File.WriteAllText("/tmp/m8/home.txt", screen); // DEBUG
+            Assert.Contains("Modules.Movies", screen);
+            Assert.Contains("Modules.TvShows", screen);
+            Assert.Equal("Brazil", Selected());
+            Assert.True(MenuManagerComponent.Instance.IsCurrentMenuIsMainMenu);
+
+            Press("RightArrow");
+            Assert.Equal("Alien", Selected());
+            Press("UpArrow");
+            Assert.Equal("Modules.Movies", Selected());
+            Assert.True(ModulesComponent.Instance.IsCurrentlyFocused());
+            Press("RightArrow");
+            Assert.Equal("Modules.TvShows", Selected());
+            Press("DownArrow");
+            Assert.Equal("Brazil", Selected());
+        }
+
+        [Fact]
+        public void ReturnOpensMenusAndSynopsisEscapeGoesBackLettersJump()
+        {
+            Home();
+            Press("UpArrow");
+            Press("Return");
+            Assert.Equal(MenuName.MoviesCollectionMenu, Last.MenuModel.Name);
+            Assert.Equal("Brazil", Selected());
+            System.IO.File.WriteAllText("/tmp/m8/grid.txt", Screen()); // DEBUG
+            Assert.DoesNotContain("Modules.TvShows", Screen());
+
+            // Left goes to the initial's letter, Return on a letter selects its first button.
+            Press("LeftArrow");
+            Assert.Equal("B", Selected());
+            Press("DownArrow");
+            Press("Return");
+            Assert.Equal("Casablanca", Selected());
+
+            Press("Return");
+            Assert.IsType<Assets.Scripts.Components.Synopsis.SynopsisComponent>(Last);
+            var screen = Screen();
+            System.IO.File.WriteAllText("/tmp/m8/syn.txt", screen); // DEBUG
+            Assert.Contains("Casablanca", screen);
+            Assert.Contains("1985", screen);
+            Assert.Contains("2:22", screen);
+            Assert.Contains("Matroska", screen);
+
+            Press("Escape");
+            Assert.Equal(MenuName.MoviesCollectionMenu, Last.MenuModel.Name);
+            Assert.Equal("Casablanca", Selected());
+            Press("Escape");
+            Assert.True(MenuManagerComponent.Instance.IsCurrentMenuIsMainMenu);
+            Assert.Equal("Modules.Movies", Selected());
+
+            // A TV show opens its seasons, a season its episodes in order.
+            Press("RightArrow");
+            Press("Return");
+            Assert.Equal("Show", Selected());
+            Press("Return");
+            Assert.Equal("Season 1", Selected());
+            Press("Return");
+            Assert.IsType<Assets.Scripts.Components.Menu.SeasonDetails.SeasonDetailsMenu>(Last);
+            Assert.Equal("1x1 Show S01E01", Selected());
+            Press("DownArrow");
+            Assert.Equal("1x2 Show S01E02", Selected());
+            Assert.Equal(4, MenuManagerComponent.Instance.Menus.Count());
+        }
+
+        [Fact]
+        public void SynopsisBrowsesTheMenuItCameFromAndReturnPlays()
+        {
+            Home();
+            Press("UpArrow");
+            Press("Return");
+            Press("Return");
+            var synopsis = (Assets.Scripts.Components.Synopsis.SynopsisComponent)Last;
+            Assert.Equal(Brazil, synopsis.Media.Id);
+
+            Press("RightArrow");
+            Assert.True(RunUntil(() => (Last as Assets.Scripts.Components.Synopsis.SynopsisComponent)?.Media?.Title == "Alien"));
+            Assert.Contains("Alien", Screen());
+            Assert.DoesNotContain("Brazil", Screen());
+            // Still one synopsis over the menu it came from.
+            Assert.Equal(3, MenuManagerComponent.Instance.Menus.Count());
+            Assert.True(RunUntil(() => ((Assets.Scripts.Components.Synopsis.SynopsisComponent)Last).IsReady));
+            Press("LeftArrow");
+            Assert.True(RunUntil(() => (Last as Assets.Scripts.Components.Synopsis.SynopsisComponent)?.Media?.Title == "Brazil"));
+            Assert.True(RunUntil(() => ((Assets.Scripts.Components.Synopsis.SynopsisComponent)Last).IsReady));
+            // The first media has no previous one.
+            Press("LeftArrow");
+            Assert.Equal(Brazil, ((Assets.Scripts.Components.Synopsis.SynopsisComponent)Last).Media.Id);
+
+            Press("Return", 1);
+            Assert.True(RunUntil(() => ValvatroController.Instance.PopupSection.GetComponentInChildren<Assets.Scripts.Components.Synopsis.SynopsisVideoLauncherComponent>()?.Media?.Id == Brazil, 20));
+        }
+
+        static string[] Shown(BaseMenuComponent menu)
+        {
+            return menu.CurrentOrdering.Select(k => k.Text).ToArray();
+        }
+
+        /// <summary>From the home, the module that many steps right of Movies, opened.</summary>
+        void OpenModule(int right)
+        {
+            Press("UpArrow");
+            for (int i = 0; i < right; i++) Press("RightArrow");
+            Press("Return");
+        }
+
+        [Fact]
+        public void SortPopupListsTheMenusOptionsAndTheChoiceIsKeptForTheMenuName()
+        {
+            Home();
+            OpenModule(0);
+            var movies = Last;
+
+            ValvatroController.Instance.StartCoroutine(ValvatroController.Instance.ShowSortPopup());
+            Assert.True(RunUntil(() => Screen().Contains("Sort.SortTitle")));
+            Assert.Contains("Sort.AlphabeticalDescending", Screen());
+            Assert.Equal("Sort.ByPosition", Selected());
+            Press("DownArrow");
+            Press("Return");
+
+            Assert.Equal(new[] { "Alien", "Brazil", "Casablanca", "Holiday" }, Shown(movies));
+            Assert.Equal("Alphabetical", movies.SortMethod);
+            Assert.Equal("Alphabetical", ServerStore.Run(s => s.MenusSortAndFilters["MoviesCollectionMenu"].Sort));
+
+            // Another menu of that name opens sorted so; a menu of another name keeps its order.
+            movies.GetComponent<MenuBackComponent>().OnCancel(null);
+            RunUntil(() => MenuManagerComponent.Instance.IsCurrentMenuIsMainMenu);
+            Run(MenuManagerComponent.Instance.ShowMenuCoroutine(new Button { Id = StoredModule.MoviesMenuId, Type = ButtonType.Group }));
+            Assert.Equal(new[] { "Alien", "Brazil", "Casablanca", "Holiday" }, Shown(Last));
+            Run(MenuManagerComponent.Instance.ShowMenuCoroutine(new Button { Id = Group, Type = ButtonType.Group }));
+            Assert.Equal(new[] { "Casablanca", "Brazil" }, Shown(Last));
+            Assert.Equal(3, FilteringAndSortingHelper.GetSortOptionFromMenu(Last).Count);
+            Assert.Empty(FilteringAndSortingHelper.GetSortOptionFromMenu(MenuManagerComponent.Instance.MainShowcaseMenuComponent));
+        }
+
+        [Fact]
+        public void FiltersHideButtonsLocallyOrThroughTheServer()
+        {
+            Home();
+            OpenModule(2);
+            Press("Return");
+            var group = Last;
+            Assert.Equal(new[] { "Casablanca", "Brazil" }, Shown(group));
+
+            ValvatroController.Instance.OnFilterChanged("Seen", false);
+            EngineHost.RunFrames(5, 0.1f);
+            Assert.DoesNotContain("Brazil", Screen());
+            Assert.Contains("Casablanca", Screen());
+            ValvatroController.Instance.OnFilterChanged("Ongoing", false);
+            EngineHost.RunFrames(5, 0.1f);
+            Assert.Empty(Shown(group));
+            // Hidden by filters is not empty: the menu stays.
+            Assert.Same(group, Last);
+            ValvatroController.Instance.OnFilterChanged("Seen", true);
+            EngineHost.RunFrames(5, 0.1f);
+            Assert.Equal(new[] { "Brazil" }, Shown(group));
+
+            // Custom videos are told apart by the server only.
+            Run(MenuManagerComponent.Instance.ShowMenuCoroutine(new Button { Id = StoredModule.MoviesMenuId, Type = ButtonType.Group }));
+            Assert.Contains("Holiday", Shown(Last));
+            ValvatroController.Instance.OnFilterChanged("CustomVideo", false, true);
+            EngineHost.RunFrames(5, 0.1f);
+            Assert.Equal(new[] { "Brazil", "Alien", "Casablanca" }, Shown(Last));
+            Assert.Equal(new[] { "CustomVideo" }, ServerStore.Run(s => s.MenusSortAndFilters["MoviesCollectionMenu"].DisabledFilters));
+        }
+
+        [Fact]
+        public void SearchListsMatchesInTabsNoMatchSaysSoAndAResultOpensItsSynopsis()
+        {
+            Home();
+            ValvatroController.Instance.SearchCoroutine();
+            Assert.True(RunUntil(() => Last is SearchMenuComponent));
+            EngineHost.RunFrames(3, 0.1f);
+
+            Press("type zz");
+            Assert.True(RunUntil(() => Screen().Contains("Search.NoResults")), Screen());
+            Press("Escape");
+            Assert.DoesNotContain("Search.NoResults", Screen());
+            Assert.IsType<SearchMenuComponent>(Last);
+
+            Press("Return");
+            Press("type ca");
+            Assert.True(RunUntil(() => Screen().Contains("Casablanca")), Screen());
+            Assert.Contains("Search.Movie", Screen());
+            Assert.DoesNotContain("Alien", Screen());
+            Press("Return");
+            Press("DownArrow");
+            Assert.Equal("Casablanca", Selected());
+            Press("Return");
+            Assert.Equal(Casablanca, ((Assets.Scripts.Components.Synopsis.SynopsisComponent)Last).Media.Id);
+        }
+
+        [Fact]
+        public void ButtonRefreshesAddUpdateAndRemoveButtonsInEveryOpenMenu()
+        {
+            Home();
+            OpenModule(2);
+            Press("Return");
+            var group = Last;
+            var home = MenuManagerComponent.Instance.MainShowcaseMenuComponent;
+            ValvatroController.Instance.OnFilterChanged("Seen", false);
+            EngineHost.RunFrames(5, 0.1f);
+
+            // Update: Casablanca seen, in the group (now hidden by its filter) and on the home.
+            ValvatroController.Instance.ChangeSeenState(group.CurrentOrdering[0], SeenState.Seen);
+            Assert.True(RunUntil(() => group.CurrentOrdering.Count == 0));
+            Assert.Equal(SeenState.Seen, home.MenuModel.Buttons.Single(k => k.Id == Casablanca).SeenState);
+            ValvatroController.Instance.OnFilterChanged("Seen", true);
+            EngineHost.RunFrames(5, 0.1f);
+
+            // Remove: a file gone from the library leaves both menus.
+            Run(ValvatroClient.RemoveMedias(new[] { "/m/Brazil.mkv" }, r => ValvatroController.Instance.StartCoroutine(ValvatroController.Instance.ApplyButtonRefresh(r.ButtonsToRefresh))));
+            Assert.Equal(new[] { "Casablanca" }, Shown(group));
+            Assert.DoesNotContain(home.MenuModel.Buttons, k => k.Id == Brazil);
+
+            // Add: at its position.
+            var added = new Button { Id = Guid.NewGuid(), Type = ButtonType.Movie, Text = "Zelig" };
+            Run(ValvatroController.Instance.ApplyButtonRefresh(new[] { new ButtonRefresh { Button = added, ActionsToPerform = new[] { new ActionToPerform { IsInThisMenu = true, TargetMenuId = Group, PositionInMenu = 0 } } } }));
+            Assert.Equal(new[] { "Zelig", "Casablanca" }, Shown(group));
+            Assert.Contains("Zelig", Screen());
+            Assert.Same(group, Last);
+        }
+
+        [Fact]
+        public void ChildrenModeUnknownMenusDeletedMediaAndEmptiedMenus()
+        {
+            Home();
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "1\n"); // DEBUG
+            var home = MenuManagerComponent.Instance.MainShowcaseMenuComponent;
+
+            // Children mode: what is not allowed for children leaves the home.
+            ValvatroController.Instance.SwitchChildrenMode(true);
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "2\n"); // DEBUG
+            Assert.True(RunUntil(() => !Shown(home).Contains("Alien")));
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "3\n"); // DEBUG
+            Assert.DoesNotContain("Alien", Screen());
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "4\n"); // DEBUG
+
+            // A menu the server does not know opens nothing.
+            Run(MenuManagerComponent.Instance.ShowMenuCoroutine(new Button { Id = Guid.NewGuid(), Type = ButtonType.Group, Text = "Gone" }));
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "5\n"); // DEBUG
+            Assert.Same(home, Last);
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "6\n"); // DEBUG
+
+            // A deleted media: on reload its synopsis closes and its button leaves the menus.
+            OpenModule(2);
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "7\n"); // DEBUG
+            Press("Return");
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "8\n"); // DEBUG
+            var group = Last;
+            Press("Return");
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "9\n"); // DEBUG
+            Assert.Equal(Casablanca, ((Assets.Scripts.Components.Synopsis.SynopsisComponent)Last).Media.Id);
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "10\n"); // DEBUG
+            Run(ValvatroClient.Delete(Casablanca, DeleteType.Database, null));
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "11\n"); // DEBUG
+            Run(MenuManagerComponent.Instance.ReloadActiveMenusCoroutine());
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "12\n"); // DEBUG
+            Assert.Same(group, Last);
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "13\n"); // DEBUG
+            Assert.Equal(new[] { "Brazil" }, Shown(group));
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "14\n"); // DEBUG
+            Assert.DoesNotContain(home.MenuModel.Buttons, k => k.Id == Casablanca);
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "15\n"); // DEBUG
+
+            // A menu that a refresh leaves with no button goes back.
+            var brazil = new ButtonRefresh { Button = group.CurrentOrdering[0], ActionsToPerform = new[] { new ActionToPerform { IsInThisMenu = false, TargetMenuId = Group } } };
+            Run(ValvatroController.Instance.ApplyButtonRefresh(new[] { brazil }));
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "16\n"); // DEBUG
+            Assert.True(MenuManagerComponent.Instance.IsCurrentMenuIsMainMenu);
+            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "17\n"); // DEBUG
+        }
+    }
+}

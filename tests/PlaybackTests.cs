@@ -1,0 +1,429 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Collections;
+using System.IO;
+using Assets.Scripts.Business;
+using Assets.Scripts.Components.Menu;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.Applications;
+using Assets.Scripts.Helpers;
+using Assets.Scripts.Helpers.BrowsingHelpers;
+using Assets.Scripts.Helpers.PlayerHelpers;
+using Valvatro.Api.Common;
+using Valvatro.Api.Common.Results;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+using Button = Valvatro.Api.Common.Button;
+
+namespace Valvatro.Tests
+{
+    public class PlaybackTests : SceneFixture
+    {
+        private static readonly HttpClient Http = new HttpClient();
+        private int _port;
+
+        /// <summary>Builds the scene with the request API on a free port and lets it start listening.</summary>
+        private void StartWithApi(int port = 0)
+        {
+            StartScene();
+            _port = port != 0 ? port : FreePort();
+            ValvatroBusiness.Instance.Configuration.ServicePort = _port;
+            EngineHost.RunFrames(3, 0.1f);
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>Runs frames while the request is answered (handlers may wait for the main thread).</summary>
+        private static T Await<T>(Task<T> task)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!task.IsCompleted && watch.Elapsed < TimeSpan.FromSeconds(20))
+            {
+                EngineHost.RunFrame(0.1f);
+                Thread.Sleep(2);
+            }
+            Assert.True(task.IsCompleted, "no answer");
+            return task.Result;
+        }
+
+        private (HttpStatusCode Status, string Body) Send(HttpMethod method, string name, string body = null)
+        {
+            var message = new HttpRequestMessage(method, "http://127.0.0.1:" + _port + "/" + name);
+            if (body != null)
+            {
+                message.Content = new StringContent(body, Encoding.UTF8, "application/json");
+            }
+            var response = Await(Http.SendAsync(message));
+            return (response.StatusCode, Await(response.Content.ReadAsStringAsync()));
+        }
+
+        private JObject Post(string name, string body = "{}")
+        {
+            var answer = Send(HttpMethod.Post, name, body);
+            Assert.Equal(HttpStatusCode.OK, answer.Status);
+            return JObject.Parse(answer.Body);
+        }
+
+        // --- a signed-in program with a library of its own ---
+
+        private const string Key = "22222222-2222-2222-2222-222222222222";
+        private string _library;
+
+        /// <summary>
+        /// A server with this account and collection (the configuration holds the key, so the start
+        /// signs in by itself), then the home menu.
+        /// </summary>
+        private void SignIn(bool useIntegratedPlayer = true, int port = 0)
+        {
+            ServerStore.Run(s =>
+            {
+                s.Account = new ServerAccount { Email = "me@home.net", Key = Guid.Parse(Key) };
+                s.Collections.Add(new CollectionInfo { Collection = "c1", Alias = "Films" });
+                s.Settings.Email = "me@home.net";
+                s.Settings.UseIntegratedPlayer = useIntegratedPlayer;
+                return 0;
+            });
+            var configuration = ValvatroBusiness.Instance.Configuration;
+            configuration.LastCultureUsed = "en-US";
+            configuration.Email = "me@home.net";
+            configuration.AuthKey = Key;
+            configuration.KnowedUsers["me@home.net"] = Key;
+            configuration.LastCollectionUsed = "c1";
+            configuration.LastCollectionUsedAlias = "Films";
+            configuration.ServerName = "Server";
+            configuration.Ip = "127.0.0.1";
+            configuration.ServicePort = port != 0 ? port : FreePort();
+            _port = configuration.ServicePort;
+            ValvatroBusiness.Instance.SaveConfiguration();
+            ValvatroBusiness.Reset();
+            StartScene();
+            Assert.True(RunUntil(() => ValvatroBusiness.Instance.Settings != null && MenuManagerComponent.Instance.LastMenuComponent != null, 600), Screen());
+        }
+
+        /// <summary>
+        /// A movie of the library folder (a folder of this machine, found by its storage id), with
+        /// its file unless told otherwise.
+        /// </summary>
+        private StoredMedia AddMovie(string title, bool withFile = true)
+        {
+            if (_library == null)
+            {
+                _library = Path.Combine(Path.GetDirectoryName(DataPath), "Movies");
+                Directory.CreateDirectory(_library);
+                var storageId = AbstractBrowsingHelper.Instance.GetStorageId(_library, true);
+                ValvatroBusiness.Instance.Settings.Folders.Add(new Folder { Path = _library.TrimStart('/'), StorageId = storageId, Type = FolderType.Movie });
+            }
+            string file = Path.Combine(_library, title + ".mkv");
+            if (withFile)
+            {
+                File.WriteAllText(file, "video");
+            }
+            var folder = ValvatroBusiness.Instance.Settings.Folders[0];
+            var media = new StoredMedia { Id = Guid.NewGuid(), Title = title, Type = MediaType.Movie, Path = "<" + folder.StorageId + ">/" + title + ".mkv", TechnicalInfo = new TechnicalInfo { Container = "Matroska", Runtime = 5400 } };
+            ServerStore.Run(s =>
+            {
+                s.Medias.Add(media);
+                return 0;
+            });
+            return media;
+        }
+
+        private static Button ButtonOf(StoredMedia media)
+        {
+            return new Button { Id = media.Id, Type = ButtonType.Movie, Text = media.Title };
+        }
+
+        /// <summary>The integrated player's starts, as its stand-in records them.</summary>
+        private string[] PlayerStarts()
+        {
+            string log = Path.Combine(DataPath, "mpv.log");
+            return File.Exists(log) ? File.ReadAllLines(log) : new string[0];
+        }
+
+        private bool PlayerStarted(int count)
+        {
+            return RunUntilReal(() => PlayerStarts().Length >= count);
+        }
+
+        /// <summary>Runs frames until the condition holds, letting outside processes and threads work.</summary>
+        private static bool RunUntilReal(Func<bool> condition, int seconds = 20)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(seconds))
+            {
+                EngineHost.RunFrame(0.1f);
+                Thread.Sleep(2);
+            }
+            return condition();
+        }
+
+        private void Run(IEnumerator coroutine)
+        {
+            bool done = false;
+            ValvatroController.Instance.StartCoroutine(Wrap(coroutine, () => done = true));
+            Assert.True(RunUntilReal(() => done), Screen());
+        }
+
+        private static IEnumerator Wrap(IEnumerator coroutine, Action done)
+        {
+            yield return coroutine;
+            done();
+        }
+
+        // --- the jobs ---
+
+        [Fact]
+        public void PlayAsksTheOptionsThenStartsTheIntegratedPlayerAndRecordsTheMedia()
+        {
+            SignIn();
+            var movie = AddMovie("Alien");
+            Run(MenuManagerComponent.Instance.ShowMediaCoroutine(ButtonOf(movie), null));
+
+            // Return on the synopsis plays its media: the overlay asks the options first.
+            Press("Return");
+            Assert.True(RunUntil(() => Screen().Contains("Alien.mkv")), Screen());
+            Assert.Empty(PlayerStarts());
+
+            Press("Return");
+
+            Assert.True(PlayerStarted(1), Screen());
+            Assert.StartsWith("--fs --cache=yes --demuxer-readahead-secs=20 ", PlayerStarts()[0]);
+            Assert.EndsWith(Path.Combine(_library, "Alien.mkv"), PlayerStarts()[0]);
+            Assert.Null(ValvatroController.Instance.PopupSection.GetComponentInChildren<Assets.Scripts.Components.Synopsis.SynopsisVideoLauncherComponent>());
+            var last = Post("LastMedia");
+            Assert.Equal(0, (int)last["ErrorCode"]);
+            Assert.Equal(movie.Id, (Guid)last["Media"]["Id"]);
+        }
+
+        [Fact]
+        public void PlayOfAMissingFileShowsItsMessageAndStartsNothing()
+        {
+            SignIn();
+            var movie = AddMovie("Gone", withFile: false);
+
+            ValvatroController.Instance.PlaySelected(ButtonOf(movie));
+            Assert.True(RunUntil(() => Screen().Contains("Gone.mkv")), Screen());
+            Press("Return");
+
+            Assert.True(RunUntil(() => Screen().Contains("Messages.ErrorMissingMedia")), Screen());
+            Assert.Empty(PlayerStarts());
+        }
+
+        [Fact]
+        public void WithoutTheIntegratedPlayerTheBundledPlayerIsNotUsed()
+        {
+            SignIn(useIntegratedPlayer: false);
+            var movie = AddMovie("Heat");
+
+            ValvatroController.Instance.PlaySelected(ButtonOf(movie));
+            Assert.True(RunUntil(() => Screen().Contains("Heat.mkv")), Screen());
+            Press("Return", 60);
+
+            Assert.Empty(PlayerStarts());
+            Assert.Equal(movie.Id, LastVideoPlayedInfo.Media.Id);
+        }
+
+        [Fact]
+        public void GroupPlaylistPlaysTheGroupInOrderAndLoopsWhenSet()
+        {
+            SignIn();
+            var first = AddMovie("First");
+            var second = AddMovie("Second");
+            var group = Guid.NewGuid();
+            ServerStore.Run(s =>
+            {
+                s.Groups.Add(new StoredGroup { Id = group, Name = "Saga", MediaIds = { first.Id, second.Id } });
+                return 0;
+            });
+            ValvatroBusiness.Instance.Settings.IsGroupPlaylistLooping = true;
+            var groupButton = new Button { Id = group, Type = ButtonType.Group, Text = "Saga" };
+            Run(MenuManagerComponent.Instance.ShowMenuCoroutine(groupButton));
+
+            ValvatroController.Instance.PlayGroupPlaylist(groupButton);
+            for (int i = 1; i <= 3; i++)
+            {
+                Assert.True(RunUntil(() => ValvatroController.Instance.PopupSection.GetComponentInChildren<Assets.Scripts.Components.Playback.AskPlaybackOptionsComponent>() != null), Screen());
+                Press("Return");
+                Assert.True(PlayerStarted(i), Screen());
+            }
+
+            var played = PlayerStarts().Select(k => Path.GetFileNameWithoutExtension(k.Trim('"'))).ToArray();
+            Assert.Equal(new[] { "First", "Second", "First" }, played);
+        }
+
+        [Fact]
+        public void RemotePlaybackSendsTheStartRequestToThePlayerWhoseApiPlaysIt()
+        {
+            // The launcher's address is the player's port 8990: this program's own request API.
+            SignIn(port: 8990);
+            var movie = AddMovie("Brazil");
+            ValvatroBusiness.Instance.PlayType = PlayType.Remote;
+            ValvatroRemoteControlClient.Target = "127.0.0.1";
+
+            ValvatroController.Instance.PlaySelected(ButtonOf(movie));
+            Assert.True(RunUntilReal(() => Screen().Contains("Brazil.mkv")), Screen());
+            Press("Return");
+            Assert.True(PlayerStarted(1), Screen());
+            Assert.EndsWith(Path.Combine(_library, "Brazil.mkv"), PlayerStarts()[0]);
+
+            // The same media again: the player answers that it already plays it.
+            ValvatroController.Instance.PlaySelected(ButtonOf(movie));
+            Assert.True(RunUntilReal(() => Screen().Contains("VirtualRemote.VideoAlreadyRunning")), Screen());
+        }
+
+        /// <summary>A movie with a named scene (60 to 90 s) and an unnamed one, its scenes menu open.</summary>
+        private StoredMedia OpenScenesOfAMovie()
+        {
+            SignIn();
+            var movie = AddMovie("Ronin");
+            ServerStore.Run(s =>
+            {
+                s.FavouriteScenes.Add(new StoredFavouriteScene { Id = Guid.NewGuid(), MediaId = movie.Id, Name = "Chase", StartTimer = 60, EndTimer = 90 });
+                s.FavouriteScenes.Add(new StoredFavouriteScene { Id = Guid.NewGuid(), MediaId = movie.Id, Name = "", StartTimer = 300, EndTimer = 320 });
+                return 0;
+            });
+            ValvatroController.Instance.ShowFavouriteScenesFromItem(ButtonOf(movie));
+            Assert.True(RunUntil(() => MenuManagerComponent.Instance.LastMenuComponent is FavouriteScenesMenuComponent && Screen().Contains("Chase")), Screen());
+            return movie;
+        }
+
+        private static FavouriteSceneButton Scene(int index)
+        {
+            return (FavouriteSceneButton)MenuManagerComponent.Instance.LastMenuComponent.CurrentOrdering[index];
+        }
+
+        private static string[] StoredSceneNames()
+        {
+            return ServerStore.Run(s => s.FavouriteScenes.OrderBy(f => f.StartTimer).Select(f => f.Name).ToArray());
+        }
+
+        [Fact]
+        public void FavouriteScenesMenuListsTheScenesAndReturnPlaysTheSelectedOne()
+        {
+            var movie = OpenScenesOfAMovie();
+            Assert.Contains("> Chase", Screen());
+            Assert.Contains("FavouriteScenes.EmptySlot", Screen());
+
+            Press("Return");
+
+            Assert.True(PlayerStarted(1), Screen());
+            Assert.Equal("--fs --cache=yes --demuxer-readahead-secs=20 --script-opts=osc-visibility=never --start=60 --length=31 " + Path.Combine(_library, "Ronin.mkv"), PlayerStarts()[0]);
+        }
+
+        [Fact]
+        public void FavouriteScenesAreAssociatedRenamedAndDeletedOnTheServerAndInTheMenu()
+        {
+            OpenScenesOfAMovie();
+
+            ValvatroController.Instance.AssociateFavouriteScene(Scene(1));
+            Press("type Ending");
+            Press("Return");
+            Assert.True(RunUntil(() => StoredSceneNames()[1] == "Ending" && Screen().Contains("Ending")), Screen());
+
+            ValvatroController.Instance.RenameFavouriteScene(Scene(0));
+            Press("type  car");
+            Press("Return");
+            Assert.True(RunUntil(() => StoredSceneNames()[0] == "Chase car" && Screen().Contains("Chase car")), Screen());
+
+            ValvatroController.Instance.DeleteFavouriteScene(Scene(0));
+            Assert.True(RunUntil(() => StoredSceneNames().Length == 1 && !Screen().Contains("Chase")), Screen());
+            Assert.Equal(new[] { "Ending" }, StoredSceneNames());
+        }
+
+        [Fact]
+        public void CreatingAFavouriteScenePlaysTheMovieAndStoresNothingWhenNoRangeWasRecorded()
+        {
+            OpenScenesOfAMovie();
+
+            ValvatroController.Instance.CreateFavouriteScene();
+            Assert.True(PlayerStarted(1), Screen());
+            Assert.Contains("--start=0 --length=1", PlayerStarts()[0]);
+            Assert.True(RunUntil(() => Screen().Contains("FavouriteScenes.EndRecording")), Screen());
+            Press("Return");
+
+            Assert.True(RunUntil(() => Screen().Contains("FavouriteScenes.NoSceneRecorded")), Screen());
+            Assert.Equal(2, StoredSceneNames().Length);
+        }
+
+        [Fact]
+        public void StartVideoRequestOfAnUnknownMediaFails()
+        {
+            StartWithApi();
+
+            Assert.Equal(1, (int)Post("StartVideo", "{\"MediaId\":\"" + Guid.NewGuid() + "\"}")["ErrorCode"]);
+        }
+
+        [Fact]
+        public void TrailerWithNoTrailerFoundShowsItsMessage()
+        {
+            SignIn();
+            var movie = AddMovie("Ran");
+
+            ValvatroController.Instance.LaunchSelectedTrailer(ButtonOf(movie));
+
+            Assert.True(RunUntil(() => Screen().Contains("Messages.TrailerNotFound")), Screen());
+        }
+
+        [Fact]
+        public void RequestApiAnswersOnMethodsAsJsonOnLoopback()
+        {
+            StartWithApi();
+
+            Assert.Equal(0, (int)Post("IsAlive")["ErrorCode"]);
+            // Nothing played yet.
+            Assert.Equal(1, (int)Post("LastMedia")["ErrorCode"]);
+            // A name that is no package name fails without starting anything.
+            Assert.Equal(1, (int)Post("LaunchApp", "{\"ApplicationName\":\"Kodi\"}")["ErrorCode"]);
+            // The launch runs as a coroutine on the main thread while the request waits for it.
+            Assert.Equal(0, (int)Post("LaunchApp", "{\"ApplicationName\":\"YouTube\"}")["ErrorCode"]);
+            Assert.Contains(ValvatroPluginFirmwareBridge.Requests, k => k.StartsWith("monkey -p com.google.android.youtube.tv "));
+        }
+
+        [Fact]
+        public void RequestApiRefusesUnknownNamesAndBodiesThatDoNotParse()
+        {
+            StartWithApi();
+
+            var unknown = Send(HttpMethod.Post, "Reboot", "{}");
+            Assert.Equal(HttpStatusCode.NotFound, unknown.Status);
+            Assert.Equal(1, (int)JObject.Parse(unknown.Body)["ErrorCode"]);
+
+            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "IsAlive").Status);
+
+            var broken = Send(HttpMethod.Post, "LaunchApp", "{ApplicationName:");
+            Assert.Equal(HttpStatusCode.BadRequest, broken.Status);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "IsAlive", "").Status);
+        }
+
+        [Fact]
+        public void SwaggerDescribesEveryOnMethodByItsRequestName()
+        {
+            StartWithApi();
+
+            var answer = Send(HttpMethod.Get, "swagger");
+
+            Assert.True(answer.Status == HttpStatusCode.OK, answer.Body);
+            var document = JObject.Parse(answer.Body);
+            var paths = ((JObject)document["paths"]).Properties().Select(k => k.Name).OrderBy(k => k);
+            Assert.Equal(new[] { "/IsAlive", "/LastMedia", "/LaunchApp", "/PlaybackInformation", "/StartVideo" }, paths);
+            Assert.Equal("Start the playback", (string)document["paths"]["/StartVideo"]["post"]["description"]);
+            Assert.Equal("127.0.0.1:" + _port, (string)document["host"]);
+            Assert.NotNull(document["definitions"]["StartVideoRequest"]["properties"]["MediaId"]);
+        }
+    }
+}

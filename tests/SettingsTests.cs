@@ -1,0 +1,358 @@
+using System;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.Business;
+using Assets.Scripts.Controllers.Applications;
+using Assets.Scripts.Helpers.Security;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Valvatro.Tests
+{
+    /// <summary>
+    /// Settings, account, licence, theme, the tool views and the child mode, opened through
+    /// ValvatroController's methods on a signed-in scene.
+    /// </summary>
+    public class SettingsTests : SceneFixture
+    {
+        private const string Key = "11111111-1111-1111-1111-111111111111";
+
+        /// <summary>
+        /// A server with this account, two collections and the given settings and media; the
+        /// configuration holds the key and collection, so the start signs in by itself.
+        /// </summary>
+        private void SignIn(string settings = "", string medias = "[]", string notifications = "[]")
+        {
+            File.WriteAllText(Path.Combine(ServerDataPath, "collection.json"),
+                "{\"Account\":{\"Email\":\"me@home.net\",\"Key\":\"" + Key + "\"}," +
+                "\"Collections\":[{\"Collection\":\"c1\",\"Alias\":\"Films\"},{\"Collection\":\"c2\",\"Alias\":\"Kids\"}]," +
+                "\"Settings\":{\"Email\":\"me@home.net\",\"Theme\":\"Dark\",\"Language\":\"en-US\",\"InterfaceLanguage\":\"en-US\"" + settings + "}," +
+                "\"Medias\":" + medias + ",\"Notifications\":" + notifications + "}");
+            var configuration = ValvatroBusiness.Instance.Configuration;
+            configuration.LastCultureUsed = "en-US";
+            configuration.Email = "me@home.net";
+            configuration.AuthKey = Key;
+            configuration.KnowedUsers["me@home.net"] = Key;
+            configuration.KnowedUsers["old@home.net"] = "k2";
+            configuration.LastCollectionUsed = "c1";
+            configuration.LastCollectionUsedAlias = "Films";
+            configuration.ServerName = "Server";
+            configuration.Ip = "127.0.0.1";
+            ValvatroBusiness.Instance.SaveConfiguration();
+            ValvatroBusiness.Reset();
+            StartScene();
+            Assert.True(RunUntil(() => ValvatroBusiness.Instance.Settings != null && ValvatroController.Instance != null, 300), Screen());
+            EngineHost.RunFrames(5, 0.1f);
+        }
+
+        private JObject Server()
+        {
+            return JObject.Parse(File.ReadAllText(Path.Combine(ServerDataPath, "collection.json")));
+        }
+
+        /// <summary>Selects the control shown with this text (or named so) and presses Return on it.</summary>
+        private void Submit(string label)
+        {
+            Select(label);
+            Press("Return", 10);
+        }
+
+        private void Select(string label)
+        {
+            var control = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
+                .Where(c => c is ISubmitHandler && c.isActiveAndEnabled)
+                .Select(c => c.gameObject)
+                .LastOrDefault(go => go.name == label || go.GetComponentsInChildren<Text>().Any(t => t.text == label));
+            Assert.True(control != null, "no control " + label + "\n" + Screen());
+            EventSystem.current.SetSelectedGameObject(control);
+            EngineHost.RunFrames(2, 0.1f);
+        }
+
+        /// <summary>Types into the focused field once it has taken the focus.</summary>
+        private void Type(string text)
+        {
+            EngineHost.RunFrames(2, 0.1f);
+            Press("type " + text);
+        }
+
+        private void Open(Action show, string expected)
+        {
+            show();
+            Assert.True(RunUntil(() => Screen().Contains(expected), 100), Screen());
+            EngineHost.RunFrames(2, 0.1f);
+        }
+
+        [Fact]
+        public void SettingsShowSectionsAndSaveTheirChangeOnTheServer()
+        {
+            SignIn(",\"ParentalControlCode\":\"1234\"");
+            Open(ValvatroController.Instance.ShowSettings, "AccountConfigView.Header");
+            string screen = Screen();
+            foreach (string row in new[] { "SettingsTabOptions.Theme", "Dark", "me@home.net", "Server", "Films", "[x] SettingsTabOptions.ActiveParentalControl", "AccountConfigView.TokenAdded" })
+            {
+                Assert.Contains(row, screen);
+            }
+
+            // The parental toggle turned off clears the code; closing saves the settings on the server.
+            Submit("SettingsTabOptions.ActiveParentalControl");
+            Assert.Contains("[ ] SettingsTabOptions.ActiveParentalControl", Screen());
+            Press("Escape");
+            Assert.True(RunUntil(() => Server()["Settings"]["ParentalControlCode"].Type == JTokenType.Null, 50));
+            Assert.DoesNotContain("AccountConfigView.Header", Screen());
+        }
+
+        [Fact]
+        public void ParentalToggleRegistersAFourDigitCode()
+        {
+            SignIn();
+            Open(ValvatroController.Instance.ShowSettings, "AccountConfigView.Header");
+            Submit("SettingsTabOptions.ActiveParentalControl");
+            Assert.True(RunUntil(() => Screen().Contains("ParentalControl.SetupParentalCode"), 50), Screen());
+            Type("4321");
+            Assert.Equal("4321", ValvatroBusiness.Instance.Settings.ParentalControlCode);
+            Assert.True(ValvatroBusiness.Instance.IsParentalControlConfigured);
+        }
+
+        [Fact]
+        public void ThemeSelectorListsPreviewsAndAppliesTheChosenTheme()
+        {
+            SignIn(",\"Theme\":\"Light\"");
+            Open(ValvatroController.Instance.ShowSettings, "Light");
+            var controller = ValvatroController.Instance;
+            Submit("Light");
+            Assert.True(RunUntil(() => Screen().Contains("Dark"), 50), Screen());
+            // The focused theme is previewed under its name; Return applies it.
+            Select("Dark");
+            Assert.Equal(2, Screen().Split('\n').Count(k => k.Trim() == "Dark" || k.Trim() == "> Dark"));
+            Press("Return");
+            Assert.True(RunUntil(() => (string)Server()["Settings"]["Theme"] == "Dark" && ValvatroController.Instance != controller, 100));
+        }
+
+        [Fact]
+        public void ChangeEmailGoesThroughTheValidationCodeAndUpdatesKnownUsers()
+        {
+            SignIn();
+            Open(ValvatroController.Instance.ShowSettings, "AccountConfigView.ChangeEmail");
+            Submit("AccountConfigView.ChangeEmail");
+            Assert.True(RunUntil(() => Screen().Contains("AccountConfigView.NewEmail") || Screen().Contains("[_]"), 50), Screen());
+            Type("New@Home.net");
+            Press("Return");
+            Assert.True(RunUntil(() => Screen().Contains("ValidationCode.Title"), 50), Screen());
+            string code = File.ReadAllText(Path.Combine(ServerDataPath, "cloud-mail.txt")).Split(' ')[1];
+            // A wrong code asks again; the right one applies the change.
+            Type((code == "0000" ? "1111" : "0000"));
+            Assert.True(RunUntil(() => Screen().Contains("ValidationCode.Title"), 50), Screen());
+            Type(code);
+            Assert.True(RunUntil(() => ValvatroBusiness.Instance.Configuration.Email == "new@home.net", 100), Screen());
+            var users = ValvatroBusiness.Instance.Configuration.KnowedUsers;
+            Assert.Equal(Key, users["new@home.net"]);
+            Assert.False(users.ContainsKey("me@home.net"));
+            Assert.Equal("k2", users["old@home.net"]);
+        }
+
+        [Fact]
+        public void SameOrMalformedAddressIsRefused()
+        {
+            SignIn();
+            Open(ValvatroController.Instance.ShowSettings, "AccountConfigView.ChangeEmail");
+            foreach (string address in new[] { "ME@home.net", "not-an-address" })
+            {
+                Submit("AccountConfigView.ChangeEmail");
+                Assert.True(RunUntil(() => Screen().Contains("[_]"), 50), Screen());
+                Type(address);
+                Press("Return");
+                EngineHost.RunFrames(10, 0.1f);
+                Assert.DoesNotContain("ValidationCode.Title", Screen());
+            }
+            Assert.Equal("me@home.net", ValvatroBusiness.Instance.Configuration.Email);
+        }
+
+        [Fact]
+        public void DisconnectReturnsToTheConnectView()
+        {
+            SignIn();
+            Open(ValvatroController.Instance.ShowSettings, "AccountConfigView.Disconnect");
+            var controller = ValvatroController.Instance;
+            Submit("AccountConfigView.Disconnect");
+            // The controller is rebuilt on a configuration that forces the connect view.
+            Assert.True(RunUntil(() => ValvatroController.Instance != controller, 20));
+            Assert.True(ValvatroBusiness.Instance.Configuration.ForceSelectServer);
+            Assert.Equal(string.Empty, ValvatroBusiness.Instance.Configuration.AuthKey);
+        }
+
+        [Fact]
+        public void LicenceTokensAndSubscriptionAreRefusedAndTrialStays()
+        {
+            SignIn();
+            Open(ValvatroController.Instance.ShowSettings, "AccountConfigView.TokenButton");
+            Submit("AccountConfigView.TokenButton");
+            Assert.True(RunUntil(() => Screen().Contains("AccountConfigView.NewToken"), 50), Screen());
+            Assert.DoesNotContain("AccountConfigView.ChangeAccount", Screen());
+            Type("ABCD-EFGH");
+            Submit("Button.Validate");
+            EngineHost.RunFrames(10, 0.1f);
+            // No token row under the token list title: the cloud refused it.
+            Assert.DoesNotContain("ABCD-EFGH", Screen());
+            Assert.EndsWith("AccountConfigView.TokenAdded", Screen().Split('\n').Where(k => k.Trim().Length > 0 && !k.Contains("Button.Close")).Last().Trim());
+            Press("Escape");
+
+            Open(ValvatroController.Instance.ShowSubscriptionPopup, "Subscription.InvalidToken");
+            Submit("Button.Subscribe");
+            Type("ABCD-EFGH");
+            Submit("Button.Validate");
+            EngineHost.RunFrames(10, 0.1f);
+            // Refused: the popup stays open until closed, and answers unpaid.
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<Assets.Scripts.Components.Demo.SubscriptionControllerComponent>());
+            Press("Escape");
+            Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<Assets.Scripts.Components.Demo.SubscriptionControllerComponent>() == null, 50));
+            Assert.True(ValvatroBusiness.Instance.IsCurrentUserInTrialMode);
+
+            ValvatroController.Instance.StartTrialTipWithDelay(0);
+            Assert.True(RunUntil(() => Screen().Contains("TrialLimitPopup.Title"), 50), Screen());
+        }
+
+        [Fact]
+        public void LicenceCheckPutsTheUserBackInTrialMode()
+        {
+            SignIn();
+            ValvatroBusiness.Instance.IsCurrentUserInTrialMode = false;
+            bool over = false;
+            ValvatroController.Instance.StartCoroutine(Over(new UserLicenceHelper().CheckUserLicenceStatus(), () => over = true));
+            Assert.True(RunUntil(() => over, 20));
+            Assert.True(ValvatroBusiness.Instance.IsCurrentUserInTrialMode);
+        }
+
+        private static System.Collections.IEnumerator Over(System.Collections.IEnumerator work, Action done)
+        {
+            yield return work;
+            done();
+        }
+
+        [Fact]
+        public void ToolViewsShowVersionCountsNotificationsAndNasSpace()
+        {
+            string medias = "[{\"Type\":\"Movie\",\"Path\":\"/m/a.mkv\"},{\"Type\":\"Movie\",\"Path\":\"/m/b.mkv\"}," +
+                "{\"Type\":\"Series\",\"Path\":\"/s/Show/e1.mkv\"},{\"Type\":\"Series\",\"Path\":\"/s/Show/e2.mkv\"},{\"Type\":\"Series\",\"Path\":\"/s/Other/e1.mkv\"}]";
+            SignIn(",\"Folders\":[{\"Path\":\"" + DataPath.Replace("\\", "\\\\") + "\"}]", medias, "[{\"Message\":\"Scan done\"}]");
+            Open(ValvatroController.Instance.ShowAbout, "About.Version " + Application.version);
+            Press("Escape");
+
+            ValvatroController.Instance.Invoke("GetApplicationState", 0);
+            Open(ValvatroController.Instance.ShowCollectionStat, "CollectionStats.Movies 2");
+            Assert.Contains("CollectionStats.TvShows 2", Screen());
+            Assert.Contains("CollectionStats.Episodes 3", Screen());
+            Press("Escape");
+
+            Open(ValvatroController.Instance.ShowNotificationsCenter, "Scan done");
+            Press("Escape");
+            Open(ValvatroController.Instance.ShowValvatroNasStats, DataPath + ": ");
+            Assert.Contains("GB NasStats.Free", Screen());
+            Press("Escape");
+            Open(ValvatroController.Instance.ShowRestrictMode, "RestrictMode.Disclaimer");
+            Press("Escape");
+            Open(ValvatroController.Instance.ShowGetValvatroScreen, "GetValvatro.Disclaimer");
+            Press("Escape");
+            Assert.DoesNotContain("GetValvatro.Disclaimer", Screen());
+
+            // The on-screen remote is hidden until shown, and hides again from its button.
+            ValvatroController.Instance.StartCoroutine(ValvatroController.Instance.InstanciateVirtualRemote());
+            Assert.True(RunUntil(() => ValvatroController.Instance.VirtualRemote != null, 20));
+            Assert.False(ValvatroController.Instance.VirtualRemote.gameObject.activeSelf);
+            ValvatroController.Instance.ShowVirtualRemote();
+            Assert.True(ValvatroController.Instance.VirtualRemote.gameObject.activeSelf);
+            EngineHost.RunFrames(2, 0.1f);
+            Submit("_hideButton");
+            Assert.False(ValvatroController.Instance.VirtualRemote.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void CacheManagerShowsTheCacheAndClearsAllButTheConfiguration()
+        {
+            SignIn();
+            File.WriteAllBytes(Path.Combine(DataPath, "menus.cache"), new byte[1024 * 1024]);
+            Directory.CreateDirectory(Path.Combine(DataPath, "Poster"));
+            File.WriteAllText(Path.Combine(DataPath, "Poster", "p.jpg"), "x");
+            Open(ValvatroController.Instance.ShowCacheManager, "CacheManager.Size 1.0 MB");
+            Submit("CacheManager.Clear");
+            Assert.True(RunUntil(() => !File.Exists(Path.Combine(DataPath, "menus.cache")), 100));
+            Assert.True(RunUntil(() => Screen().Contains("CacheManager.Size 0.0 MB (1)"), 50), Screen());
+            Assert.True(File.Exists(Path.Combine(DataPath, "configuration.dat")));
+            Assert.Empty(Directory.GetFiles(Path.Combine(DataPath, "Poster")));
+        }
+
+        [Fact]
+        public void OverscanSetsSavesAndResetsTheRatio()
+        {
+            SignIn();
+            Open(ValvatroController.Instance.ShowOversvanConfigurator, "Overscan.Ratio 100%");
+            Submit("-");
+            Assert.Contains("Overscan.Ratio 99%", Screen());
+            Assert.Equal(0.99f, ValvatroBusiness.Instance.Configuration.OverscanRatio, 3);
+            ValvatroController.Instance.ApplyOverscanRatio(0.9f);
+            Assert.True(RunUntil(() => Math.Abs(ValvatroBusiness.Instance.Configuration.OverscanRatio - 0.9f) < 0.001f, 20));
+            ValvatroController.Instance.ResetOverscanRatio();
+            Assert.True(RunUntil(() => ValvatroBusiness.Instance.Configuration.OverscanRatio == 1f, 20));
+            Assert.Contains("\"OverscanRatio\":1", File.ReadAllText(Path.Combine(DataPath, "configuration.dat")).Replace(" ", ""));
+        }
+
+        [Fact]
+        public void SwapCollectionListsTheCollectionsAndReconnectsToTheChosenOne()
+        {
+            SignIn();
+            var controller = ValvatroController.Instance;
+            Open(ValvatroController.Instance.SwapCollection, "Kids");
+            Assert.Contains("Films", Screen());
+            Submit("Kids");
+            Assert.True(RunUntil(() => ValvatroBusiness.Instance.Configuration.LastCollectionUsed == "c2" && ValvatroController.Instance != controller, 100), Screen());
+            Assert.Equal("Kids", ValvatroBusiness.Instance.Configuration.LastCollectionUsedAlias);
+        }
+
+        [Fact]
+        public void OfflineModeCachesTheCollectionAndRestartsOffline()
+        {
+            SignIn();
+            ValvatroController.Instance.ShowOfflineDialog();
+            Assert.True(RunUntil(() => Screen().Contains("OfflineMode.OfflinePopupTitle"), 50), Screen());
+            Submit("Button.Yes");
+            Assert.True(RunUntil(() => Screen().Contains("OfflineMode.SwitchToOffline"), 200), Screen());
+            Assert.Equal("c1", ValvatroBusiness.Instance.Configuration.CacheCollection);
+            Assert.Equal(Key, ValvatroBusiness.Instance.Configuration.CacheAuthKey);
+            Submit("Button.Yes");
+            Assert.True(RunUntil(() => ValvatroBusiness.Instance.Configuration.IsOffline, 50));
+        }
+
+        [Fact]
+        public void NewMenuInfoShowsOnceAndRecordsItsSequence()
+        {
+            SignIn();
+            ValvatroController.Instance.StartCoroutine(ValvatroController.Instance.ShowNewMenuInfo());
+            Assert.True(RunUntil(() => Screen().Contains("NewMainMenu.Title"), 20), Screen());
+            Submit("Button.Ok");
+            Assert.True(RunUntil(() => ValvatroBusiness.Instance.Configuration.IsSequenceDone("NewHomeMenu"), 20), Screen());
+            ValvatroController.Instance.StartCoroutine(ValvatroController.Instance.ShowNewMenuInfo());
+            EngineHost.RunFrames(5, 0.1f);
+            Assert.DoesNotContain("NewMainMenu.Title", Screen());
+        }
+
+        [Fact]
+        public void ChildModeNeedsNoCodeToStartAndTheRightCodeToStop()
+        {
+            SignIn(",\"ParentalControlCode\":\"1234\"");
+            ValvatroController.Instance.SwitchChildrenMode(true);
+            EngineHost.RunFrames(5, 0.1f);
+            Assert.True(ValvatroBusiness.Instance.IsParentalControlActive);
+
+            ValvatroController.Instance.SwitchChildrenMode(false);
+            Assert.True(RunUntil(() => Screen().Contains("ParentalControl.EnterPin"), 50), Screen());
+            Type("9999");
+            Assert.True(Screen().Contains("ParentalControl.WrongCode"), Screen());
+            Assert.True(ValvatroBusiness.Instance.IsParentalControlActive);
+            Type("1234");
+            Assert.False(ValvatroBusiness.Instance.IsParentalControlActive);
+            Assert.DoesNotContain("ParentalControl.EnterPin", Screen());
+        }
+    }
+}
