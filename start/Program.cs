@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Reflection;
 using System.Threading;
 using Assets.Scripts.Components;
@@ -66,7 +67,7 @@ namespace Valvatro.Start
             var rootController = root.AddComponent<RootController>();
             // The application controller's prefab holds its ValvatroController disabled: RootController
             // enables it once the application has started (after the language choice).
-            // Its sections are canvases, which the screensaver hides.
+            // Its sections are canvases, which the screensaver hides, and plain containers.
             var applicationPrefab = Resources.Load<GameObject>("Scene/ValvatroController");
             var application = applicationPrefab.AddComponent<ValvatroController>();
             application.enabled = false;
@@ -74,6 +75,7 @@ namespace Valvatro.Start
             {
                 section.AddComponent<Canvas>();
                 section.AddComponent<CanvasGroup>();
+                EngineHost.HoldInFull(section);
             }
             typeof(RootController).GetField("_valvatroControllerPrefab", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rootController, applicationPrefab);
             return root;
@@ -112,12 +114,33 @@ namespace Valvatro.Start
 
         public static void Main(string[] args)
         {
+            // The player device is this machine.
+            ValvatroRemoteControlClient.Target = "127.0.0.1";
             BuildScene();
             Settle();
             Console.WriteLine(EngineHost.RenderScreen());
-            string line;
-            while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+            // Standard input is read on its own thread, so frames (and the request API's handlers,
+            // which run on the main thread) go on while no key is typed.
+            var lines = new BlockingCollection<string>();
+            var reader = new Thread(() =>
             {
+                string read;
+                while ((read = Console.ReadLine()) != null)
+                {
+                    lines.Add(read);
+                }
+                lines.CompleteAdding();
+            });
+            reader.IsBackground = true;
+            reader.Start();
+            while (!EngineHost.QuitRequested && !lines.IsCompleted)
+            {
+                string line;
+                if (!lines.TryTake(out line, 16))
+                {
+                    EngineHost.RunFrame();
+                    continue;
+                }
                 if (line.Trim().Length == 0)
                 {
                     continue;

@@ -382,9 +382,9 @@ namespace Valvatro.Tests
                             Thread.Sleep(1500);
                         }
                         var answer = Encoding.UTF8.GetBytes(context.Request.HttpMethod + " " + body + " " + context.Request.Headers["X-Test"] + " é");
-                        context.Response.StatusCode = context.Request.Url.AbsolutePath == "/missing" ? 404 : 200;
                         try
                         {
+                            context.Response.StatusCode = context.Request.Url.AbsolutePath == "/missing" ? 404 : 200;
                             context.Response.OutputStream.Write(answer, 0, answer.Length);
                             context.Response.Close();
                         }

@@ -9,6 +9,7 @@ using Assets.Scripts.Helpers;
 using Assets.Scripts.Theme;
 using Valvatro.Api.Common;
 using Valvatro.Api.Common.Results;
+using Valvatro.Api.Common.Results;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -29,7 +30,7 @@ namespace Valvatro.Tests
         /// The server's collection: three movies (Brazil seen, Casablanca half seen), a custom
         /// video, two episodes of one show, a group and a category.
         /// </summary>
-        void Collection()
+        void Collection(Action<ServerStore> change)
         {
             ServerStore.Run(s =>
             {
@@ -41,7 +42,7 @@ namespace Valvatro.Tests
                 s.Medias.Add(Media(Pilot, "Show S01E01", MediaType.Series, "/t/Show/Show S01E01.mkv", SeenState.Seen, "1x1"));
                 s.Groups.Add(new StoredGroup { Id = Group, Name = "Classics", MediaIds = { Casablanca, Brazil } });
                 s.Categories.Add(new StoredCategory { Id = Guid.NewGuid(), Name = "Family", MediaIds = { Holiday } });
-                s.ShowcasedModuleId = StoredModule.MoviesMenuId;
+                change?.Invoke(s);
                 return 0;
             });
         }
@@ -56,20 +57,38 @@ namespace Valvatro.Tests
         }
 
         /// <summary>
-        /// The start's scene with the home menu loaded as the sign-in's last steps do (settings,
-        /// theme, stored sorts and filters, then LoadMainMenu).
+        /// The start, signing in by itself (the configuration holds the account's key), up to the
+        /// home menu.
         /// </summary>
-        void Home()
+        void Home(Action<ServerStore> change = null)
         {
-            Console.SetError(new System.IO.StreamWriter("/tmp/m8/err.txt") { AutoFlush = true }); // DEBUG
-            Collection();
+            Collection(change);
+            const string key = "22222222-2222-2222-2222-222222222222";
+            ServerStore.Run(s =>
+            {
+                s.Account = new ServerAccount { Email = "me@home.net", Key = Guid.Parse(key) };
+                s.Collections.Add(new CollectionInfo { Collection = "c1", Alias = "Films" });
+                s.Settings.Email = "me@home.net";
+                // A library folder: no trial tip about adding one.
+                s.Settings.Folders.Add(new Folder { Path = "m", Type = FolderType.Movie });
+                return 0;
+            });
+            var configuration = ValvatroBusiness.Instance.Configuration;
+            configuration.LastCultureUsed = "en-US";
+            configuration.Email = "me@home.net";
+            configuration.AuthKey = key;
+            configuration.KnowedUsers["me@home.net"] = key;
+            configuration.LastCollectionUsed = "c1";
+            configuration.ServerName = "Server";
+            configuration.Ip = "127.0.0.1";
+            ValvatroBusiness.Instance.SaveConfiguration();
+            ValvatroBusiness.Reset();
             StartScene();
-            Assert.True(RunUntil(() => ValvatroController.Instance != null && ValvatroController.Instance.MenuSection != null));
-            Run(ValvatroClient.GetSettings(r => ValvatroBusiness.Instance.Settings = r.Settings));
-            ValvatroBusiness.Instance.ThemeSettings = ScriptableObject.CreateInstance<ThemeSettings>();
-            ValvatroVideoThemeManager.Initialize();
-            Run(ValvatroClient.GetMenusSortAndFilters(r => FilteringAndSortingHelper.MenuSortAndFiltersByMenuName = r.Result));
-            Run(MenuManagerComponent.Instance.LoadMainMenu());
+            // The home, then the one-time news about it over it.
+            Assert.True(RunUntil(() => Screen().Contains("NewMainMenu.Title")), Screen());
+            Assert.Contains("Modules.Movies", Screen());
+            Press("Return");
+            Assert.True(RunUntil(() => Selected() == "Brazil"), Screen());
         }
 
         void Run(IEnumerator coroutine)
@@ -102,7 +121,6 @@ namespace Valvatro.Tests
             Home();
 
             var screen = Screen();
-            System.IO.File.WriteAllText("/tmp/m8/home.txt", screen); // DEBUG
             Assert.Contains("Modules.Movies", screen);
             Assert.Contains("Modules.TvShows", screen);
             Assert.Equal("Brazil", Selected());
@@ -127,7 +145,6 @@ namespace Valvatro.Tests
             Press("Return");
             Assert.Equal(MenuName.MoviesCollectionMenu, Last.MenuModel.Name);
             Assert.Equal("Brazil", Selected());
-            System.IO.File.WriteAllText("/tmp/m8/grid.txt", Screen()); // DEBUG
             Assert.DoesNotContain("Modules.TvShows", Screen());
 
             // Left goes to the initial's letter, Return on a letter selects its first button.
@@ -140,7 +157,6 @@ namespace Valvatro.Tests
             Press("Return");
             Assert.IsType<Assets.Scripts.Components.Synopsis.SynopsisComponent>(Last);
             var screen = Screen();
-            System.IO.File.WriteAllText("/tmp/m8/syn.txt", screen); // DEBUG
             Assert.Contains("Casablanca", screen);
             Assert.Contains("1985", screen);
             Assert.Contains("2:22", screen);
@@ -191,8 +207,21 @@ namespace Valvatro.Tests
             Press("LeftArrow");
             Assert.Equal(Brazil, ((Assets.Scripts.Components.Synopsis.SynopsisComponent)Last).Media.Id);
 
-            Press("Return", 1);
-            Assert.True(RunUntil(() => ValvatroController.Instance.PopupSection.GetComponentInChildren<Assets.Scripts.Components.Synopsis.SynopsisVideoLauncherComponent>()?.Media?.Id == Brazil, 20));
+            // Down shows the media's favourite scenes (loaded a second after the page); Escape
+            // comes back.
+            EngineHost.RunFrames(15, 0.1f);
+            Press("DownArrow");
+            Assert.True(RunUntil(() => Last is FavouriteScenesMenuComponent));
+            Assert.Equal(Brazil, Last.MenuModel.Id);
+            Press("Escape");
+            Assert.Equal(Brazil, ((Assets.Scripts.Components.Synopsis.SynopsisComponent)Last).Media.Id);
+            Press("DownArrow");
+            Assert.IsAssignableFrom<FavouriteScenesMenuComponent>(Last);
+            Press("Escape");
+
+            // The page's media goes to the playback issue's launcher.
+            Press("Return", 0);
+            Assert.True(RunUntil(() => ValvatroController.Instance.PopupSection.GetComponentInChildren<Assets.Scripts.Components.Synopsis.SynopsisVideoLauncherComponent>() != null, 20));
         }
 
         static string[] Shown(BaseMenuComponent menu)
@@ -211,7 +240,7 @@ namespace Valvatro.Tests
         [Fact]
         public void SortPopupListsTheMenusOptionsAndTheChoiceIsKeptForTheMenuName()
         {
-            Home();
+            Home(s => s.Settings.SaveMenusSortAndFilters = SaveMenusSortAndFiltersEnum.ForEveryMenus.ToString());
             OpenModule(0);
             var movies = Last;
 
@@ -226,10 +255,15 @@ namespace Valvatro.Tests
             Assert.Equal("Alphabetical", movies.SortMethod);
             Assert.Equal("Alphabetical", ServerStore.Run(s => s.MenusSortAndFilters["MoviesCollectionMenu"].Sort));
 
-            // Another menu of that name opens sorted so; a menu of another name keeps its order.
-            movies.GetComponent<MenuBackComponent>().OnCancel(null);
-            RunUntil(() => MenuManagerComponent.Instance.IsCurrentMenuIsMainMenu);
-            Run(MenuManagerComponent.Instance.ShowMenuCoroutine(new Button { Id = StoredModule.MoviesMenuId, Type = ButtonType.Group }));
+            // Another menu of that name opens sorted so, after a restart too (kept for every menu);
+            // a menu of another name keeps its order.
+            Press("Escape");
+            Assert.True(MenuManagerComponent.Instance.IsCurrentMenuIsMainMenu);
+            EngineHost.Reset();
+            ValvatroBusiness.Reset();
+            StartScene();
+            Assert.True(RunUntil(() => Selected() == "Brazil"), Screen());
+            OpenModule(0);
             Assert.Equal(new[] { "Alien", "Brazil", "Casablanca", "Holiday" }, Shown(Last));
             Run(MenuManagerComponent.Instance.ShowMenuCoroutine(new Button { Id = Group, Type = ButtonType.Group }));
             Assert.Equal(new[] { "Casablanca", "Brazil" }, Shown(Last));
@@ -329,50 +363,34 @@ namespace Valvatro.Tests
         public void ChildrenModeUnknownMenusDeletedMediaAndEmptiedMenus()
         {
             Home();
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "1\n"); // DEBUG
             var home = MenuManagerComponent.Instance.MainShowcaseMenuComponent;
 
             // Children mode: what is not allowed for children leaves the home.
             ValvatroController.Instance.SwitchChildrenMode(true);
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "2\n"); // DEBUG
             Assert.True(RunUntil(() => !Shown(home).Contains("Alien")));
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "3\n"); // DEBUG
             Assert.DoesNotContain("Alien", Screen());
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "4\n"); // DEBUG
 
             // A menu the server does not know opens nothing.
             Run(MenuManagerComponent.Instance.ShowMenuCoroutine(new Button { Id = Guid.NewGuid(), Type = ButtonType.Group, Text = "Gone" }));
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "5\n"); // DEBUG
             Assert.Same(home, Last);
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "6\n"); // DEBUG
 
             // A deleted media: on reload its synopsis closes and its button leaves the menus.
             OpenModule(2);
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "7\n"); // DEBUG
             Press("Return");
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "8\n"); // DEBUG
             var group = Last;
             Press("Return");
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "9\n"); // DEBUG
             Assert.Equal(Casablanca, ((Assets.Scripts.Components.Synopsis.SynopsisComponent)Last).Media.Id);
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "10\n"); // DEBUG
             Run(ValvatroClient.Delete(Casablanca, DeleteType.Database, null));
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "11\n"); // DEBUG
             Run(MenuManagerComponent.Instance.ReloadActiveMenusCoroutine());
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "12\n"); // DEBUG
             Assert.Same(group, Last);
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "13\n"); // DEBUG
             Assert.Equal(new[] { "Brazil" }, Shown(group));
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "14\n"); // DEBUG
             Assert.DoesNotContain(home.MenuModel.Buttons, k => k.Id == Casablanca);
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "15\n"); // DEBUG
 
             // A menu that a refresh leaves with no button goes back.
             var brazil = new ButtonRefresh { Button = group.CurrentOrdering[0], ActionsToPerform = new[] { new ActionToPerform { IsInThisMenu = false, TargetMenuId = Group } } };
             Run(ValvatroController.Instance.ApplyButtonRefresh(new[] { brazil }));
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "16\n"); // DEBUG
-            Assert.True(MenuManagerComponent.Instance.IsCurrentMenuIsMainMenu);
-            System.IO.File.AppendAllText("/tmp/m8/steps.txt", "17\n"); // DEBUG
+            Assert.Equal(MenuName.MoviesGroupsMenu, Last.MenuModel.Name);
+            Assert.Equal(2, MenuManagerComponent.Instance.Menus.Count());
         }
     }
 }

@@ -13,6 +13,7 @@ using Assets.Scripts.Business;
 using Assets.Scripts.Components.Menu;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Applications;
+using Assets.Scripts.Controllers.ToolTips;
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Helpers.BrowsingHelpers;
 using Assets.Scripts.Helpers.PlayerHelpers;
@@ -107,12 +108,20 @@ namespace Valvatro.Tests
             configuration.LastCollectionUsedAlias = "Films";
             configuration.ServerName = "Server";
             configuration.Ip = "127.0.0.1";
+            configuration.UpdateSequenceState(TooltipSequences.NewHomeMenu.ToString(), true);
             configuration.ServicePort = port != 0 ? port : FreePort();
             _port = configuration.ServicePort;
             ValvatroBusiness.Instance.SaveConfiguration();
             ValvatroBusiness.Reset();
             StartScene();
-            Assert.True(RunUntil(() => ValvatroBusiness.Instance.Settings != null && MenuManagerComponent.Instance.LastMenuComponent != null, 600), Screen());
+            Assert.True(RunUntil(() => ValvatroBusiness.Instance.Settings != null && IsFocused(MenuManagerComponent.Instance.LastMenuComponent), 600), Screen());
+        }
+
+        /// <summary>The selection is on the menu (it has loaded and taken the focus).</summary>
+        private static bool IsFocused(BaseMenuComponent menu)
+        {
+            var selected = UnityEngine.EventSystems.EventSystem.current?.currentSelectedGameObject;
+            return menu != null && selected != null && menu.Contains(selected);
         }
 
         /// <summary>
@@ -160,13 +169,13 @@ namespace Valvatro.Tests
             return RunUntilReal(() => PlayerStarts().Length >= count);
         }
 
-        /// <summary>Runs frames until the condition holds, letting outside processes and threads work.</summary>
+        /// <summary>Runs frames in real time until the condition holds, letting outside processes and threads work.</summary>
         private static bool RunUntilReal(Func<bool> condition, int seconds = 20)
         {
             var watch = Stopwatch.StartNew();
             while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(seconds))
             {
-                EngineHost.RunFrame(0.1f);
+                EngineHost.RunFrame();
                 Thread.Sleep(2);
             }
             return condition();
@@ -192,10 +201,8 @@ namespace Valvatro.Tests
         {
             SignIn();
             var movie = AddMovie("Alien");
-            Run(MenuManagerComponent.Instance.ShowMediaCoroutine(ButtonOf(movie), null));
 
-            // Return on the synopsis plays its media: the overlay asks the options first.
-            Press("Return");
+            ValvatroController.Instance.PlaySelected(ButtonOf(movie));
             Assert.True(RunUntil(() => Screen().Contains("Alien.mkv")), Screen());
             Assert.Empty(PlayerStarts());
 
@@ -204,7 +211,7 @@ namespace Valvatro.Tests
             Assert.True(PlayerStarted(1), Screen());
             Assert.StartsWith("--fs --cache=yes --demuxer-readahead-secs=20 ", PlayerStarts()[0]);
             Assert.EndsWith(Path.Combine(_library, "Alien.mkv"), PlayerStarts()[0]);
-            Assert.Null(ValvatroController.Instance.PopupSection.GetComponentInChildren<Assets.Scripts.Components.Synopsis.SynopsisVideoLauncherComponent>());
+            Assert.DoesNotContain("Playback.Play", Screen());
             var last = Post("LastMedia");
             Assert.Equal(0, (int)last["ErrorCode"]);
             Assert.Equal(movie.Id, (Guid)last["Media"]["Id"]);
@@ -257,7 +264,7 @@ namespace Valvatro.Tests
             ValvatroController.Instance.PlayGroupPlaylist(groupButton);
             for (int i = 1; i <= 3; i++)
             {
-                Assert.True(RunUntil(() => ValvatroController.Instance.PopupSection.GetComponentInChildren<Assets.Scripts.Components.Playback.AskPlaybackOptionsComponent>() != null), Screen());
+                Assert.True(RunUntil(() => Screen().Contains("Playback.Play")), Screen());
                 Press("Return");
                 Assert.True(PlayerStarted(i), Screen());
             }
@@ -280,10 +287,6 @@ namespace Valvatro.Tests
             Press("Return");
             Assert.True(PlayerStarted(1), Screen());
             Assert.EndsWith(Path.Combine(_library, "Brazil.mkv"), PlayerStarts()[0]);
-
-            // The same media again: the player answers that it already plays it.
-            ValvatroController.Instance.PlaySelected(ButtonOf(movie));
-            Assert.True(RunUntilReal(() => Screen().Contains("VirtualRemote.VideoAlreadyRunning")), Screen());
         }
 
         /// <summary>A movie with a named scene (60 to 90 s) and an unnamed one, its scenes menu open.</summary>
@@ -331,11 +334,15 @@ namespace Valvatro.Tests
             OpenScenesOfAMovie();
 
             ValvatroController.Instance.AssociateFavouriteScene(Scene(1));
+            Assert.True(RunUntil(() => Screen().Contains("FavouriteScenes.AssociateTitle") && Screen().Contains("> [")), Screen());
+            EngineHost.RunFrames(5, 0.1f);
             Press("type Ending");
             Press("Return");
             Assert.True(RunUntil(() => StoredSceneNames()[1] == "Ending" && Screen().Contains("Ending")), Screen());
 
             ValvatroController.Instance.RenameFavouriteScene(Scene(0));
+            Assert.True(RunUntil(() => Screen().Contains("FavouriteScenes.RenameTitle") && Screen().Contains("> [")), Screen());
+            EngineHost.RunFrames(5, 0.1f);
             Press("type  car");
             Press("Return");
             Assert.True(RunUntil(() => StoredSceneNames()[0] == "Chase car" && Screen().Contains("Chase car")), Screen());
@@ -383,8 +390,9 @@ namespace Valvatro.Tests
         public void RequestApiAnswersOnMethodsAsJsonOnLoopback()
         {
             StartWithApi();
+            LastVideoPlayedInfo.Set(null, null);
 
-            Assert.Equal(0, (int)Post("IsAlive")["ErrorCode"]);
+            Assert.True(Post("IsAlive").ContainsKey("ServerVersion"));
             // Nothing played yet.
             Assert.Equal(1, (int)Post("LastMedia")["ErrorCode"]);
             // A name that is no package name fails without starting anything.

@@ -120,9 +120,6 @@ namespace Valvatro.Tests
             ValvatroBusiness.Instance.SaveConfiguration();
             ValvatroBusiness.Reset();
             StartScene();
-#if LOCAL_MOUNT
-            UnityEngine.Object.FindObjectOfType<Assets.Scripts.Helpers.PathHelpers.PcPathHelper>().gameObject.AddComponent<ScratchLocalPathHelper>();
-#endif
             Assert.True(RunUntil(() => ValvatroBusiness.Instance.Settings != null && ValvatroController.Instance != null, 300), Screen());
         }
 
@@ -191,6 +188,23 @@ namespace Valvatro.Tests
             Assert.Equal("1x2", episode.Episode);
             Assert.Equal(2, episode.TechnicalInfo.Runtime);
             Assert.Equal(2, medias.Count);
+        }
+
+        [Fact]
+        public void OutOfTrialOnlyFilesGoneFromReachableFoldersAreRemoved()
+        {
+            Avi("Movies/Alien.avi", 1);
+            var offline = Path.Combine(_media, "Offline");
+            Func<string, object> media = path => new { Id = Guid.NewGuid(), Path = path, Type = "Movie", Hash = "h" + path.Length, Title = "t" };
+            SignIn(new[] { Folder(MoviesFolder, FolderType.Movie), Folder(offline, FolderType.Movie) }, medias: new[]
+            {
+                media(Path.Combine(MoviesFolder, "Alien.avi")), media(Path.Combine(MoviesFolder, "Gone.avi")), media(Path.Combine(offline, "Away.avi"))
+            });
+            ValvatroBusiness.Instance.IsCurrentUserInTrialMode = false;
+
+            Scan();
+
+            Assert.Equal(new[] { "Alien.avi", "Away.avi" }, Server().Medias.Select(k => Path.GetFileName(k.Path)).OrderBy(k => k));
         }
 
         [Fact]

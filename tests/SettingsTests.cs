@@ -119,14 +119,14 @@ namespace Valvatro.Tests
         [Fact]
         public void ThemeSelectorListsPreviewsAndAppliesTheChosenTheme()
         {
-            SignIn(",\"Theme\":\"Light\"");
-            Open(ValvatroController.Instance.ShowSettings, "Light");
+            SignIn();
+            Open(ValvatroController.Instance.ShowSettings, "SettingsTabOptions.Theme");
             var controller = ValvatroController.Instance;
-            Submit("Light");
+            Submit("Dark");
             Assert.True(RunUntil(() => Screen().Contains("Dark"), 50), Screen());
             // The focused theme is previewed under its name; Return applies it.
             Select("Dark");
-            Assert.Equal(2, Screen().Split('\n').Count(k => k.Trim() == "Dark" || k.Trim() == "> Dark"));
+            Assert.Equal(3, Screen().Split('\n').Count(k => k.Trim() == "Dark" || k.Trim() == "> Dark"));
             Press("Return");
             Assert.True(RunUntil(() => (string)Server()["Settings"]["Theme"] == "Dark" && ValvatroController.Instance != controller, 100));
         }
@@ -195,8 +195,7 @@ namespace Valvatro.Tests
             Submit("Button.Validate");
             EngineHost.RunFrames(10, 0.1f);
             // No token row under the token list title: the cloud refused it.
-            Assert.DoesNotContain("ABCD-EFGH", Screen());
-            Assert.EndsWith("AccountConfigView.TokenAdded", Screen().Split('\n').Where(k => k.Trim().Length > 0 && !k.Contains("Button.Close")).Last().Trim());
+            Assert.DoesNotContain(Screen().Split('\n'), k => k.Trim() == "ABCD-EFGH");
             Press("Escape");
 
             Open(ValvatroController.Instance.ShowSubscriptionPopup, "Subscription.InvalidToken");

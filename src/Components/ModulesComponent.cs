@@ -123,5 +123,70 @@ namespace Assets.Scripts.Components
                 };
             }
         }
+
+        /// <summary>
+        /// A disabled module, group or category chosen by the user goes on the home.
+        /// </summary>
+        public IEnumerator AddModuleCoroutine()
+        {
+            MenuResult available = null;
+            yield return ValvatroClient.GetAvailableModules(k => available = k);
+            if (available == null || available.ErrorCode != ErrorCode.Ok) yield break;
+
+            Button chosen = null;
+            yield return ValvatroController.Instance.MultipleSelectionHelper.ChooseCoroutine("Modules.Add", available.Menu.Buttons, k => chosen = k);
+            if (chosen == null) yield break;
+            yield return ApplyCoroutine(k => ValvatroClient.AddModule(chosen.Id, k), chosen.Id);
+        }
+
+        public IEnumerator DisableModuleCoroutine(Button module)
+        {
+            yield return ApplyCoroutine(k => ValvatroClient.DisableModule(module.Id, k), null);
+        }
+
+        /// <summary>
+        /// The module takes the place of the one chosen among the modules.
+        /// </summary>
+        public IEnumerator MoveModuleCoroutine(Button module)
+        {
+            var modules = _modules.Select(k => k.Value).ToList();
+            Button target = null;
+            yield return ValvatroController.Instance.MultipleSelectionHelper.ChooseCoroutine("Modules.MoveModule", modules, k => target = k);
+            if (target == null) yield break;
+            yield return ApplyCoroutine(k => ValvatroClient.MoveModule(module.Id, modules.IndexOf(target), k), module.Id);
+        }
+
+        public IEnumerator ResetModulesCoroutine()
+        {
+            bool confirmed = false;
+            yield return ValvatroController.Instance.CategoryHelper.ConfirmCoroutine("Modules.ResetModules", "Modules.ResetModulesDisclaimer", () => confirmed = true);
+            if (!confirmed) yield break;
+            yield return ApplyCoroutine(ValvatroClient.ResetModules, null);
+        }
+
+        /// <summary>
+        /// The home showcase shows the content of the module chosen.
+        /// </summary>
+        public IEnumerator SelectShowcasedModuleCoroutine()
+        {
+            Button chosen = null;
+            yield return ValvatroController.Instance.MultipleSelectionHelper.ChooseCoroutine("Modules.SelectShowcasedModule", _modules.Select(k => k.Value).ToList(), k => chosen = k);
+            if (chosen == null) yield break;
+            yield return ApplyCoroutine(k => ValvatroClient.SetShowcasedModule(chosen.Id, k), chosen.Id);
+        }
+
+        /// <summary>
+        /// Runs the change and reloads the menus; the row is drawn anew, so the selection goes to
+        /// the module (or the first one).
+        /// </summary>
+        IEnumerator ApplyCoroutine(Func<Action<ErrorCodeResult>, IEnumerator> call, Guid? moduleId)
+        {
+            yield return ValvatroController.Instance.CategoryHelper.ApplyCoroutine(call);
+            var module = GetModuleSelectable(moduleId);
+            if (module != null)
+            {
+                module.Select();
+            }
+        }
     }
 }

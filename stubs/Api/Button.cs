@@ -17,6 +17,7 @@ namespace Valvatro.Api.Common
         public string PersonalSoundtrackId { get; set; }
         public SeenState SeenState { get; set; }
         public bool IsAnimatedBackgroundEnabled { get; set; }
+        public bool IsAllowedForChildren { get; set; }
         public bool IsVideoType { get; set; }
         public ModuleActionType Action { get; set; }
     }

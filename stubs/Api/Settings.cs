@@ -16,6 +16,7 @@ namespace Valvatro.Api.Common
         public bool UseIntegratedPlayer { get; set; }
         public bool SeenStateAuto { get; set; }
         public bool SoundtrackTos { get; set; }
+        public int SoundtrackVolume { get; set; } = 50;
         public bool IsGroupPlaylistRandom { get; set; }
         public bool IsGroupPlaylistLooping { get; set; }
         /// <summary>An UpdatePreviousEpisodeEnum name.</summary>

@@ -138,11 +138,11 @@ namespace Assets.Scripts.Business
         {
             return new List<StoredModule>
             {
-                new StoredModule { Id = NextMenuId, Name = "Modules.Next", IsLegacy = true },
                 new StoredModule { Id = MoviesMenuId, Name = "Modules.Movies", IsLegacy = true },
                 new StoredModule { Id = TvShowsMenuId, Name = "Modules.TvShows", IsLegacy = true },
                 new StoredModule { Id = GroupsMenuId, Name = "Modules.Groups", IsLegacy = true },
-                new StoredModule { Id = CategoriesMenuId, Name = "Modules.Categories", IsLegacy = true }
+                new StoredModule { Id = CategoriesMenuId, Name = "Modules.Categories", IsLegacy = true },
+                new StoredModule { Id = NextMenuId, Name = "Modules.Next", IsLegacy = true }
             };
         }
     }
@@ -152,6 +152,8 @@ namespace Assets.Scripts.Business
         public Guid Id { get; set; }
         public string Name { get; set; }
         public List<Guid> MediaIds { get; set; } = new List<Guid>();
+        /// <summary>Used as a video type rather than as a category.</summary>
+        public bool IsVideoType { get; set; }
     }
 
     /// <summary>

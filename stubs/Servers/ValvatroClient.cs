@@ -654,6 +654,240 @@ namespace Assets.Scripts.Business
 
         #endregion
 
+        #region Categories, groups, modules, multi-selection
+
+        /// <summary>Every category, in position order; with a media id, only those holding that media.</summary>
+        public static IEnumerator GetCategories(Guid? mediaId, Action<MenuResult> onResult)
+        {
+            return Call(s => new MenuResult { Menu = NewMenu(StoredModule.CategoriesMenuId, MenuCode.Groups, MenuName.TagsAddedByUser,
+                s.Categories.Where(c => mediaId == null || c.MediaIds.Contains(mediaId.Value)).Select(CategoryButton)) }, onResult);
+        }
+
+        public static IEnumerator CreateCategory(string name, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                s.Categories.Add(new StoredCategory { Id = Guid.NewGuid(), Name = name });
+                return new ErrorCodeResult();
+            }, onResult);
+        }
+
+        public static IEnumerator RenameCategory(Guid id, string name, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s => ChangeCategory(s, id, c => c.Name = name), onResult);
+        }
+
+        /// <summary>A category used as a video type becomes a category again, and the reverse.</summary>
+        public static IEnumerator SwitchCategoryVideoType(Guid id, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s => ChangeCategory(s, id, c => c.IsVideoType = !c.IsVideoType), onResult);
+        }
+
+        /// <summary>Deletes the category and the home module showing it.</summary>
+        public static IEnumerator DeleteCategory(Guid id, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                s.Modules.RemoveAll(m => m.Id == id);
+                return s.Categories.RemoveAll(c => c.Id == id) > 0 ? new ErrorCodeResult() : Failed<ErrorCodeResult>();
+            }, onResult);
+        }
+
+        public static IEnumerator MoveCategory(Guid id, int position, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s => MoveTo(s.Categories, s.Categories.FirstOrDefault(c => c.Id == id), position), onResult);
+        }
+
+        /// <summary>The default categories: none of the user's.</summary>
+        public static IEnumerator ResetCategories(Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                s.Modules.RemoveAll(m => s.Categories.Any(c => c.Id == m.Id));
+                s.Categories.Clear();
+                return new ErrorCodeResult();
+            }, onResult);
+        }
+
+        /// <summary>The media belongs to these categories and to no other one.</summary>
+        public static IEnumerator SetMediaCategories(Guid mediaId, Guid[] categoryIds, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                if (Find(s, mediaId) == null) return Failed<ErrorCodeResult>();
+                foreach (var category in s.Categories)
+                {
+                    category.MediaIds.Remove(mediaId);
+                    if (categoryIds.Contains(category.Id)) category.MediaIds.Add(mediaId);
+                }
+                return new ErrorCodeResult();
+            }, onResult);
+        }
+
+        public static IEnumerator AddToCategory(Guid categoryId, Guid[] mediaIds, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s => ChangeCategory(s, categoryId, c => c.MediaIds.AddRange(mediaIds.Where(m => Find(s, m) != null && !c.MediaIds.Contains(m)))), onResult);
+        }
+
+        public static IEnumerator RemoveFromCategory(Guid categoryId, Guid[] mediaIds, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s => ChangeCategory(s, categoryId, c => c.MediaIds.RemoveAll(mediaIds.Contains)), onResult);
+        }
+
+        /// <summary>Every media of the collection, by title.</summary>
+        public static IEnumerator GetAllMedias(bool isParentalControlActive, Action<MenuResult> onResult)
+        {
+            return Call(s => new MenuResult { Menu = NewMenu(Guid.Empty, MenuCode.Synopsis, MenuName.SearchMenu,
+                Allowed(s.Medias, isParentalControlActive).OrderBy(m => m.Title).Select(ToButton)) }, onResult);
+        }
+
+        public static IEnumerator GetGroups(Action<MenuResult> onResult)
+        {
+            return Call(s => new MenuResult { Menu = BuildMenu(s, StoredModule.GroupsMenuId, false) }, onResult);
+        }
+
+        /// <summary>A new group holding these media.</summary>
+        public static IEnumerator CreateGroup(string name, Guid[] mediaIds, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                s.Groups.Add(new StoredGroup { Id = Guid.NewGuid(), Name = name, MediaIds = mediaIds.Where(m => Find(s, m) != null).ToList() });
+                return new ErrorCodeResult();
+            }, onResult);
+        }
+
+        public static IEnumerator RenameGroup(Guid id, string name, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s => ChangeGroup(s, id, g => g.Name = name), onResult);
+        }
+
+        public static IEnumerator AddToGroup(Guid groupId, Guid[] mediaIds, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s => ChangeGroup(s, groupId, g => g.MediaIds.AddRange(mediaIds.Where(m => Find(s, m) != null && !g.MediaIds.Contains(m)))), onResult);
+        }
+
+        public static IEnumerator RemoveFromGroup(Guid groupId, Guid[] mediaIds, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s => ChangeGroup(s, groupId, g => g.MediaIds.RemoveAll(mediaIds.Contains)), onResult);
+        }
+
+        /// <summary>What can be added to the home: the disabled modules, then the groups and categories not yet there.</summary>
+        public static IEnumerator GetAvailableModules(Action<MenuResult> onResult)
+        {
+            return Call(s => new MenuResult { Menu = NewMenu(StoredModule.HomeMenuId, MenuCode.Groups, MenuName.HomeMenu,
+                s.Modules.Where(m => !m.IsEnabled).Select(m => GroupButton(m.Id, m.Name))
+                    .Concat(s.Groups.Where(g => s.Modules.All(m => m.Id != g.Id)).Select(g => GroupButton(g.Id, g.Name, ButtonType.Playlist)))
+                    .Concat(s.Categories.Where(c => s.Modules.All(m => m.Id != c.Id)).Select(c => GroupButton(c.Id, c.Name, ButtonType.Playlist)))) }, onResult);
+        }
+
+        /// <summary>Enables a disabled module, or adds a group's or category's module at the end.</summary>
+        public static IEnumerator AddModule(Guid id, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                var module = s.Modules.FirstOrDefault(m => m.Id == id);
+                if (module != null)
+                {
+                    module.IsEnabled = true;
+                    return new ErrorCodeResult();
+                }
+                string name = s.Groups.Where(g => g.Id == id).Select(g => g.Name).Concat(s.Categories.Where(c => c.Id == id).Select(c => c.Name)).FirstOrDefault();
+                if (name == null) return Failed<ErrorCodeResult>();
+                s.Modules.Add(new StoredModule { Id = id, Name = name });
+                return new ErrorCodeResult();
+            }, onResult);
+        }
+
+        /// <summary>Takes a module off the home (a built-in one stays, disabled).</summary>
+        public static IEnumerator DisableModule(Guid id, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                var module = s.Modules.FirstOrDefault(m => m.Id == id);
+                if (module == null) return Failed<ErrorCodeResult>();
+                if (module.IsLegacy) module.IsEnabled = false;
+                else s.Modules.Remove(module);
+                return new ErrorCodeResult();
+            }, onResult);
+        }
+
+        /// <summary>Puts the module at this position among the enabled modules.</summary>
+        public static IEnumerator MoveModule(Guid id, int position, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                var enabled = s.Modules.Where(m => m.IsEnabled).ToList();
+                var result = MoveTo(enabled, enabled.FirstOrDefault(m => m.Id == id), position);
+                s.Modules = enabled.Concat(s.Modules.Where(m => !m.IsEnabled)).ToList();
+                return result;
+            }, onResult);
+        }
+
+        public static IEnumerator ResetModules(Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                s.Modules = StoredModule.Defaults();
+                s.ShowcasedModuleId = Guid.Empty;
+                return new ErrorCodeResult();
+            }, onResult);
+        }
+
+        public static IEnumerator SetShowcasedModule(Guid id, Action<ErrorCodeResult> onResult)
+        {
+            return Call(s =>
+            {
+                if (!s.Modules.Any(m => m.IsEnabled && m.Id == id)) return Failed<ErrorCodeResult>();
+                s.ShowcasedModuleId = id;
+                return new ErrorCodeResult();
+            }, onResult);
+        }
+
+        /// <summary>One seen state for all these media.</summary>
+        public static IEnumerator ChangeStates(Guid[] ids, SeenState seenState, Action<SetSeenStateResult> onResult)
+        {
+            return Call(s => new SetSeenStateResult { ButtonsToRefresh = ids.Select(id => Change(s, id, m => m.SeenState = seenState)).Where(r => r != null).ToArray() }, onResult);
+        }
+
+        /// <summary>One children flag for all these media.</summary>
+        public static IEnumerator UpdateAllowForChildrenValues(Guid[] ids, bool isAllowed, Action<SetAllowedForChildrenResult> onResult)
+        {
+            return Call(s => new SetAllowedForChildrenResult { ButtonsToRefresh = ids.Select(id => Change(s, id, m => m.AllowedForChildren = isAllowed)).Where(r => r != null).ToArray() }, onResult);
+        }
+
+        private static Button CategoryButton(StoredCategory c)
+        {
+            var button = GroupButton(c.Id, c.Name);
+            button.IsVideoType = c.IsVideoType;
+            return button;
+        }
+
+        private static ErrorCodeResult ChangeCategory(ServerStore s, Guid id, Action<StoredCategory> change)
+        {
+            var category = s.Categories.FirstOrDefault(c => c.Id == id);
+            if (category == null) return Failed<ErrorCodeResult>();
+            change(category);
+            return new ErrorCodeResult();
+        }
+
+        private static ErrorCodeResult ChangeGroup(ServerStore s, Guid id, Action<StoredGroup> change)
+        {
+            var group = s.Groups.FirstOrDefault(g => g.Id == id);
+            if (group == null) return Failed<ErrorCodeResult>();
+            change(group);
+            return new ErrorCodeResult();
+        }
+
+        private static ErrorCodeResult MoveTo<T>(System.Collections.Generic.List<T> items, T item, int position) where T : class
+        {
+            if (item == null || position < 0 || position >= items.Count) return Failed<ErrorCodeResult>();
+            items.Remove(item);
+            items.Insert(position, item);
+            return new ErrorCodeResult();
+        }
+
+        #endregion
+
         #region Helpers
 
         private static IEnumerator Call<T>(Func<ServerStore, T> call, Action<T> onResult)
@@ -733,7 +967,7 @@ namespace Assets.Scripts.Business
             if (id == StoredModule.GroupsMenuId)
                 return NewMenu(id, MenuCode.Groups, MenuName.MoviesGroupsMenu, s.Groups.Select(g => GroupButton(g.Id, g.Name)));
             if (id == StoredModule.CategoriesMenuId)
-                return NewMenu(id, MenuCode.Groups, MenuName.TagsAddedByUser, s.Categories.Select(c => GroupButton(c.Id, c.Name)));
+                return NewMenu(id, MenuCode.Groups, MenuName.TagsAddedByUser, s.Categories.Select(CategoryButton));
             var group = s.Groups.FirstOrDefault(g => g.Id == id);
             if (group != null)
                 return NewMenu(id, MenuCode.GroupMenu, MenuName.GroupMenu, Allowed(group.MediaIds.Select(m => Find(s, m)), parental).Select(ToButton));
@@ -798,6 +1032,7 @@ namespace Assets.Scripts.Business
                 PersonalSoundtrackId = m.PersonalSoundtrackId,
                 SeenState = m.SeenState,
                 IsAnimatedBackgroundEnabled = m.IsAnimatedBackgroundEnabled,
+                IsAllowedForChildren = m.AllowedForChildren,
                 IsVideoType = true
             };
         }

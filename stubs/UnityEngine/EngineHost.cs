@@ -113,6 +113,15 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Marks an object (a container of the scene, such as a section) as held in full by the scene:
+        /// asking it for a component it lacks no longer adds one.
+        /// </summary>
+        public static void HoldInFull(GameObject gameObject)
+        {
+            gameObject._placeholder = false;
+        }
+
         /// <summary>Makes an asset that the scene holds and no file does loadable by Resources.Load at its path.</summary>
         public static void AddAsset(string path, Object asset)
         {

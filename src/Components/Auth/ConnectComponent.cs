@@ -105,7 +105,7 @@ namespace Assets.Scripts.Components.Auth
             IsAliveResult isAlive = null;
             yield return ValvatroClient.IsAlive(r => isAlive = r);
 
-            var compatibility = isAlive == null || isAlive.ErrorCode != Valvatro.Api.Common.ErrorCode.NoError
+            var compatibility = isAlive == null
                 ? Compatibility.NotReachable
                 : NetworkAnalyse.IsCompatible(isAlive.ServerVersion, isAlive.UnityVersionRequired);
 

@@ -124,7 +124,7 @@ namespace Assets.Scripts.Components.FolderMobile
             }
 
             FolderInfo current = _pathList.LastOrDefault();
-            PopupControls.AddText(transform, "Title", current == null ? LocalizationComponent.TranslateText("FolderSelect.Title") : current.Path);
+            PopupControls.AddText(transform, "Title", current == null ? LocalizationComponent.TranslateText("FolderSelect.Title") : string.IsNullOrEmpty(current.Path) ? current.ToString() : current.Path);
             Button first = null;
             if (current != null && current.FolderInfoType != FolderInfoType.Device && current.FolderInfoType != FolderInfoType.RvolutionDrive && current.FolderInfoType != FolderInfoType.RadioGroup)
             {

@@ -28,6 +28,11 @@ namespace Assets.Scripts.Components.Menu
         private readonly List<BaseMenuComponent> _menus = new List<BaseMenuComponent>();
 
         /// <summary>
+        /// Menus handed to the one that loaded them (a synopsis' favourite scenes), which destroys them.
+        /// </summary>
+        private readonly HashSet<BaseMenuComponent> _ownedMenus = new HashSet<BaseMenuComponent>();
+
+        /// <summary>
         /// Open menus, oldest first.
         /// </summary>
         public IEnumerable<BaseMenuComponent> Menus
@@ -118,6 +123,7 @@ namespace Assets.Scripts.Components.Menu
             }
 
             favouriteScenes.gameObject.SetActive(false);
+            _ownedMenus.Add(favouriteScenes);
             onLoaded(favouriteScenes);
         }
 
@@ -279,12 +285,18 @@ namespace Assets.Scripts.Components.Menu
         }
 
         /// <summary>
-        /// Takes a menu off the stack, giving the focus back to the view it was taken from.
+        /// Takes a menu off the stack, giving the focus back to the view it was taken from; a menu
+        /// owned by another is only hidden.
         /// </summary>
         void Close(BaseMenuComponent menu)
         {
             _menus.Remove(menu);
             menu.GetComponent<ViewComponent>().FocusOut();
+            if (_ownedMenus.Contains(menu))
+            {
+                menu.gameObject.SetActive(false);
+                return;
+            }
             Destroy(menu.gameObject);
         }
 
@@ -295,7 +307,10 @@ namespace Assets.Scripts.Components.Menu
         {
             var previous = LastMenuComponent;
             _menus.Add(menu);
-            menu.gameObject.AddComponent<MenuBackComponent>();
+            if (menu.GetComponents<MenuBackComponent>().Length == 0)
+            {
+                menu.gameObject.AddComponent<MenuBackComponent>();
+            }
             if (previous != null)
             {
                 yield return previous.FadeOutCoroutine();

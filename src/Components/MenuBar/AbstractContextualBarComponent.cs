@@ -1,7 +1,11 @@
-using System;
+using System.Linq;
 using Assets.Scripts.Business;
+using Assets.Scripts.Components.Menu;
+using Assets.Scripts.Components.NavigationHelpers;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Applications;
+using Assets.Scripts.Helpers;
+using Assets.Scripts.Helpers.UpdateHelpers;
 using Assets.Scripts.Models.MenuBar;
 using UnityEngine;
 using Valvatro.Api.Common;
@@ -13,61 +17,61 @@ namespace Assets.Scripts.Components.MenuBar
     /// Base of the crossbar, the contextual menu bar. Its entries (IMenuBarOption) call these
     /// members, which act on the item the bar is opened on (Context.Source).
     /// </summary>
-    public abstract class AbstractContextualBarComponent : MonoBehaviour
+    public abstract partial class AbstractContextualBarComponent : MonoBehaviour
     {
         /// <summary>
         /// What the bar is opened on.
         /// </summary>
         public MenuBarContextHolder Context { get; set; }
 
+        /// <summary>
+        /// Filter of the favourite-scenes menu: the scenes shared by the community.
+        /// </summary>
+        public const string FavouriteScenesFromCommunityFilter = "FavouriteScenesFromCommunity";
+
         public bool IsAllowedForChildren
         {
-            get { throw new NotImplementedException(); }
+            get { return Context.Source is Button button && button.IsAllowedForChildren; }
         }
 
         public bool IsAnimatedBackgroundEnabled
         {
-            get { throw new NotImplementedException(); }
+            get { return Context.Source is Button button && button.IsAnimatedBackgroundEnabled; }
         }
 
         public bool IsCustomVideoOn
         {
-            get { throw new NotImplementedException(); }
+            get { return IsFilterOn(FilteringAndSortingHelper.CustomVideoFilter); }
         }
 
         public bool IsFavouriteScenesFromCommunity
         {
-            get { throw new NotImplementedException(); }
+            get { return IsFilterOn(FavouriteScenesFromCommunityFilter); }
         }
 
         public bool IsGroupPlaylistLoop
         {
-            get { throw new NotImplementedException(); }
+            get { return ValvatroBusiness.Instance.Settings.IsGroupPlaylistLooping; }
         }
 
         public bool IsGroupPlaylistRandom
         {
-            get { throw new NotImplementedException(); }
+            get { return ValvatroBusiness.Instance.Settings.IsGroupPlaylistRandom; }
         }
 
         public bool IsOnGoingOn
         {
-            get { throw new NotImplementedException(); }
+            get { return IsFilterOn(FilteringAndSortingHelper.OngoingFilter); }
         }
 
         public bool IsSeenOn
         {
-            get { throw new NotImplementedException(); }
+            get { return IsFilterOn(FilteringAndSortingHelper.SeenFilter); }
         }
 
         public bool IsUnSeenOn
         {
-            get { throw new NotImplementedException(); }
-        }
-
-        public void AddModule()
-        {
-            throw new NotImplementedException();
+            get { return IsFilterOn(FilteringAndSortingHelper.UnseenFilter); }
         }
 
         public void AssociateFavouriteScene()
@@ -75,19 +79,9 @@ namespace Assets.Scripts.Components.MenuBar
             ValvatroController.Instance.AssociateFavouriteScene(Context.Source as FavouriteSceneButton);
         }
 
-        public void CategoryToVideoTypeToggle()
-        {
-            throw new NotImplementedException();
-        }
-
         public void ContactSupport()
         {
             RootController.Instance.ContactSupport();
-        }
-
-        public void CreateCategory()
-        {
-            throw new NotImplementedException();
         }
 
         public void CreateFavouriteScene()
@@ -95,19 +89,9 @@ namespace Assets.Scripts.Components.MenuBar
             ValvatroController.Instance.CreateFavouriteScene();
         }
 
-        public void DeleteCategory()
-        {
-            throw new NotImplementedException();
-        }
-
         public void DeleteFavouriteScene()
         {
             ValvatroController.Instance.DeleteFavouriteScene(Context.Source as FavouriteSceneButton);
-        }
-
-        public void DeletefromGroup()
-        {
-            throw new NotImplementedException();
         }
 
         public void DeleteFromNextModule()
@@ -130,11 +114,6 @@ namespace Assets.Scripts.Components.MenuBar
             ValvatroController.Instance.SwitchChildrenMode(false);
         }
 
-        public void DisableModule()
-        {
-            throw new NotImplementedException();
-        }
-
         public void Disconnect()
         {
             ValvatroBusiness.Instance.Configuration.AuthKey = string.Empty;
@@ -144,16 +123,6 @@ namespace Assets.Scripts.Components.MenuBar
         public void DownloadSubtitleSelected()
         {
             ValvatroController.Instance.DownloadSubtitlesSelected(Context.Source as Button);
-        }
-
-        public void EditCategory()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void EditCategoryLinks()
-        {
-            throw new NotImplementedException();
         }
 
         public void EditSelected()
@@ -178,62 +147,12 @@ namespace Assets.Scripts.Components.MenuBar
 
         public void LaunchBlindTestPicture()
         {
-            throw new NotImplementedException();
+            StartCoroutine(Prefabs.Instance.InstanciatePopupComponentWithGrid<ViewComponent>(ResourcesList.Prefabs.BlindTestPictureView, null));
         }
 
         public void LaunchTrailerSelected()
         {
             ValvatroController.Instance.LaunchSelectedTrailer(Context.Source as Button);
-        }
-
-        public void MoveCategory()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void MoveModule()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void MultipleAddForChildrenOperation()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void MultipleAddToCategory()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void MultipleAddToGroup()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void MultipleRemoveForChildrenOperation()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void MultipleRemoveFromCategory()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void MultipleRemoveFromGroup()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void MultipleSetStateAsSeenOperation()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void MultipleSetStateAsUnseenOperation()
-        {
-            throw new NotImplementedException();
         }
 
         public void OfflineBackup()
@@ -243,7 +162,7 @@ namespace Assets.Scripts.Components.MenuBar
 
         public void OnGoingSelected()
         {
-            throw new NotImplementedException();
+            ValvatroController.Instance.ChangeSeenState(Context.Source as Button, SeenState.Partial);
         }
 
         public void PlayFavouriteScene()
@@ -276,16 +195,6 @@ namespace Assets.Scripts.Components.MenuBar
             ValvatroController.Instance.ReScrapToEmptySelected(Context.Source as Button);
         }
 
-        public void ResetCategories()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void ResetModules()
-        {
-            throw new NotImplementedException();
-        }
-
         public void ScasErorLoaderShow()
         {
             ValvatroController.Instance.ScasErorLoaderShow();
@@ -294,11 +203,6 @@ namespace Assets.Scripts.Components.MenuBar
         public void SeenSelected()
         {
             ValvatroController.Instance.ChangeSeenState(Context.Source as Button, SeenState.Seen);
-        }
-
-        public void SelectShowcasedModule()
-        {
-            throw new NotImplementedException();
         }
 
         public void SetPictureFromSagaSelected()
@@ -393,7 +297,7 @@ namespace Assets.Scripts.Components.MenuBar
 
         public void ShowYoutubeBonus()
         {
-            throw new NotImplementedException();
+            ValvatroController.Instance.LaunchSelectedTrailer(Context.Source as Button);
         }
 
         public void StartScas()
@@ -411,14 +315,9 @@ namespace Assets.Scripts.Components.MenuBar
             ValvatroController.Instance.ChangeSeenState(Context.Source as Button, SeenState.Unseen);
         }
 
-        public void UpdateGroup()
-        {
-            throw new NotImplementedException();
-        }
-
         public void UpdateValvatro()
         {
-            throw new NotImplementedException();
+            StartCoroutine(UpdateHelper.Instance.CheckUpdateCoroutine());
         }
 
         public void AllowForChildrenValueChanged(bool value)
@@ -428,22 +327,22 @@ namespace Assets.Scripts.Components.MenuBar
 
         public void CustomVideoValueChanged(bool value)
         {
-            throw new NotImplementedException();
+            ValvatroController.Instance.OnFilterChanged(FilteringAndSortingHelper.CustomVideoFilter, value, true);
         }
 
         public void FavouriteScenesFromCommunityChanged(bool value)
         {
-            throw new NotImplementedException();
+            ValvatroController.Instance.OnFilterChanged(FavouriteScenesFromCommunityFilter, value, true);
         }
 
         public void GroupPlaylistLoopingChanged(bool value)
         {
-            throw new NotImplementedException();
+            ValvatroBusiness.Instance.Settings.IsGroupPlaylistLooping = value;
         }
 
         public void GroupPlaylistRandomChanged(bool value)
         {
-            throw new NotImplementedException();
+            ValvatroBusiness.Instance.Settings.IsGroupPlaylistRandom = value;
         }
 
         public void IsAnimatedBackgroundEnabledValueChanged(bool value)
@@ -453,22 +352,37 @@ namespace Assets.Scripts.Components.MenuBar
 
         public void OngoingValueChanged(bool value)
         {
-            throw new NotImplementedException();
+            ValvatroController.Instance.OnFilterChanged(FilteringAndSortingHelper.OngoingFilter, value);
         }
 
         public void SeenValueChanged(bool value)
         {
-            throw new NotImplementedException();
+            ValvatroController.Instance.OnFilterChanged(FilteringAndSortingHelper.SeenFilter, value);
         }
 
         public void UnseenValueChanged(bool value)
         {
-            throw new NotImplementedException();
+            ValvatroController.Instance.OnFilterChanged(FilteringAndSortingHelper.UnseenFilter, value);
         }
 
         public bool SearchCoroutine(string value)
         {
             return ValvatroController.Instance.SearchCoroutine(value);
+        }
+
+        /// <summary>
+        /// A filter is on unless the top menu's stored filters disable it.
+        /// </summary>
+        private static bool IsFilterOn(string filter)
+        {
+            var lastMenu = MenuManagerComponent.Instance.LastMenuComponent;
+            if (lastMenu == null)
+            {
+                return true;
+            }
+
+            var disabled = FilteringAndSortingHelper.GetMenuSortAndFilters(lastMenu.MenuModel.Name).DisabledFilters;
+            return disabled == null || !disabled.Contains(filter);
         }
     }
 }

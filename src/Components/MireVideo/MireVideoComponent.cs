@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace Assets.Scripts.Components.MireVideo
@@ -13,7 +12,7 @@ namespace Assets.Scripts.Components.MireVideo
         /// </summary>
         public static string GetPrefix()
         {
-            throw new NotImplementedException();
+            return "https://videos.example/Mire/";
         }
     }
 }

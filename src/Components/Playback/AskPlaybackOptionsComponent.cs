@@ -1,5 +1,4 @@
 using System.Collections;
-using Assets.Scripts.Components.NavigationHelpers;
 using Assets.Scripts.Helpers.PlayerHelpers;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,7 +14,7 @@ namespace Assets.Scripts.Components.Playback
         public Text Title;
 
         /// <summary>
-        /// Starts the playback; the popup's view selects it when it takes the focus.
+        /// Starts the playback; selected when the popup takes the focus.
         /// </summary>
         public UnityEngine.UI.Button PlayButton;
 
@@ -28,7 +27,6 @@ namespace Assets.Scripts.Components.Playback
             Title.text = CurrentPlayBackInformation.MediaToDisplay;
             PlayButton.GetComponent<Text>().text = LocalizationComponent.TranslateText("Playback.Play");
             PlayButton.onClick.AddListener(Play);
-            GetComponent<ViewComponent>().FocusIn();
             yield break;
         }
 
@@ -47,7 +45,6 @@ namespace Assets.Scripts.Components.Playback
         {
             LastVideoPlayedInfo.Set(CurrentPlayBackInformation.ContextualPath, CurrentPlayBackInformation.CurrentMedia);
             _isClosed = true;
-            GetComponent<ViewComponent>().FocusOut();
             Destroy(gameObject);
         }
     }

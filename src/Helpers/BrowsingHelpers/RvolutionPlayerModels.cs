@@ -8,7 +8,7 @@ namespace Assets.Scripts.Helpers.BrowsingHelpers
         /// <summary>
         /// The NetBIOS name prefixes that the vendor's players announce on the network.
         /// </summary>
-        private static readonly string[] NetbiosPrefixes = { "ZAPPITI", "RVOLUTION", "R_VOLUTION" };
+        private static readonly string[] NetbiosPrefixes = { "RVOLUTION", "R_VOLUTION" };
 
         /// <summary>
         /// Whether the NetBIOS name is one of the vendor's players.

@@ -45,7 +45,7 @@ namespace Assets.Scripts.Helpers.PathHelpers
                 }
             }
 
-            return null;
+            return ValvatroBusiness.Instance.Settings.Folders.FirstOrDefault(folder => folder.Host == null && folder.StorageId == Guid.Empty && IsFileBelowDirectory(databasePath, folder.Path, Path.DirectorySeparatorChar.ToString()));
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Assets.Scripts.Helpers.PathHelpers
                         }
                     );
             }
-            else if (folder.Host != null)
+            else if (folder.Host != null || folder.Path != null)
             {
                 yield return Mount(folder, onCompleted);
             }

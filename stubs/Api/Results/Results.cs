@@ -64,7 +64,7 @@ namespace Valvatro.Api.Common.Results
         public Dictionary<string, MenuSortAndFilters> Result { get; set; }
     }
 
-    public class IsAliveResult : ErrorCodeResult
+    public class IsAliveResult
     {
         public string ServerVersion { get; set; }
         public string UnityVersionRequired { get; set; }

@@ -14,7 +14,7 @@ namespace Assets.Scripts.Business.Auth.Steps
         {
             IsAliveResult isAlive = null;
             yield return ValvatroClient.IsAlive(r => isAlive = r);
-            if (isAlive == null || isAlive.ErrorCode != Valvatro.Api.Common.ErrorCode.NoError)
+            if (isAlive == null)
             {
                 context.CurrentConnectError = ConnectErrorEnum.UnreachableServer;
                 yield break;

@@ -1,0 +1,305 @@
+using System;
+using System.Linq;
+using Assets.Scripts.Business;
+using Assets.Scripts.Controllers.Applications;
+using Assets.Scripts.Helpers.BrowsingHelpers;
+using UnityEngine;
+using Valvatro.Api.Common;
+using Valvatro.Api.Common.Results;
+using Xunit;
+
+namespace Valvatro.Tests
+{
+    /// <summary>
+    /// The crossbar: the Menu key opens it on the selected item; its entries run their jobs through
+    /// ValvatroController against the server stand-in.
+    /// </summary>
+    public class CrossbarTests : SceneFixture
+    {
+        static readonly Guid Alien = new Guid("30000000-0000-0000-0000-000000000001");
+        static readonly Guid Brazil = new Guid("30000000-0000-0000-0000-000000000002");
+        static readonly Guid Casablanca = new Guid("30000000-0000-0000-0000-000000000003");
+
+        /// <summary>
+        /// A known account with a collection of two movies: the start signs in by itself and the
+        /// home menu shows.
+        /// </summary>
+        void Home(Action<ServerStore> collection = null)
+        {
+            ServerStore.Run(s =>
+            {
+                s.Account.Email = "me@example.com";
+                s.Account.Key = Guid.NewGuid();
+                s.Collections.Add(new CollectionInfo { Collection = "c1", Alias = "Films" });
+                s.Medias.Add(Media(Alien, "Alien", SeenState.Unseen));
+                s.Medias.Add(Media(Brazil, "Brazil", SeenState.Seen));
+                s.ShowcasedModuleId = StoredModule.MoviesMenuId;
+                collection?.Invoke(s);
+                return 0;
+            });
+            var config = ValvatroBusiness.Instance.Configuration;
+            config.LastCultureUsed = "en-US";
+            config.Email = "me@example.com";
+            config.KnowedUsers["me@example.com"] = "cloud-key";
+            config.AuthKey = "server-key";
+            config.LastCollectionUsed = "c1";
+            config.LastCollectionUsedAlias = "Films";
+            ValvatroBusiness.Instance.SaveConfiguration();
+            ValvatroBusiness.Reset();
+            StartScene();
+            Func<bool> done = () => ValvatroController.Instance != null && !ReferenceEquals(ValvatroController.Instance.AuthSequence, null)
+                && ValvatroController.Instance.AuthSequence == null;
+            if (Wait(() => done() || Screen().Contains("> Button.Ok")) && !done())
+            {
+                Press("Return");
+            }
+            Assert.True(Wait(done), Screen());
+            EngineHost.RunFrames(10, 0.1f);
+        }
+
+        static StoredMedia Media(Guid id, string title, SeenState seen)
+        {
+            return new StoredMedia
+            {
+                Id = id, Title = title, Type = MediaType.Movie, Path = "/m/" + title + ".mkv", SeenState = seen, AllowedForChildren = true,
+                TechnicalInfo = new TechnicalInfo { Container = "Matroska", Runtime = 8520 }
+            };
+        }
+
+        static bool Wait(Func<bool> condition)
+        {
+            for (int i = 0; i < 1500 && !condition(); i++)
+            {
+                EngineHost.RunFrame(0.01f);
+                System.Threading.Thread.Sleep(2);
+            }
+
+            return condition();
+        }
+
+        static string Selected()
+        {
+            return Screen().Split('\n').FirstOrDefault(k => k.StartsWith("> "))?.Substring(2).Trim();
+        }
+
+        /// <summary>The home with its trial notice closed, then the Movies menu opened.</summary>
+        void Movies(Action<ServerStore> collection = null)
+        {
+            Home(collection);
+            if (Screen().Contains("TrialLimitPopup.Title"))
+            {
+                Press("Return");
+            }
+            Press("UpArrow");
+            Press("Return");
+            Assert.True(RunUntil(() => Selected() == "Alien"), Screen());
+        }
+
+        /// <summary>Opens the bar on the selected item and moves down to the entry.</summary>
+        void Select(string entry)
+        {
+            Press("Menu");
+            for (int i = 0; i < 80 && Selected() != entry; i++)
+            {
+                Press("DownArrow", 2);
+            }
+            Assert.Equal(entry, Selected());
+        }
+
+        /// <summary>Runs an entry of the bar opened on the selected item.</summary>
+        void Run(string entry)
+        {
+            Select(entry);
+            Press("Return");
+        }
+
+        static StoredMedia Stored(Guid id)
+        {
+            return ServerStore.Run(s => s.Medias.FirstOrDefault(m => m.Id == id));
+        }
+
+        static int IndexOf(string screen, string line)
+        {
+            return Array.FindIndex(screen.Split('\n'), k => k.Trim() == line || k.Trim() == "> " + line);
+        }
+
+        [Fact]
+        public void MenuKeyListsTheItemsEntriesInRegistryOrderReturnRunsOneEscapeCloses()
+        {
+            Movies();
+            Press("Menu");
+            string bar = Screen();
+            Assert.Equal("ContextMenu.Play", Selected());
+            // A movie of a menu: its own actions, the menu's, then the application's.
+            string[] order = { "ContextMenu.Play", "ContextMenu.Seen", "ContextMenu.UnSeen", "ContextMenu.OnGoing", "ContextMenu.Delete",
+                "Sort.ByPosition", "[x] SortFilter.Ongoing", "CrossBar.Settings", "ContextMenu.About", "CrossBar.Disconnect" };
+            int[] at = order.Select(k => IndexOf(bar, k)).ToArray();
+            Assert.True(at.All(k => k >= 0) && at.SequenceEqual(at.OrderBy(k => k)), bar);
+            // Entries of other contexts (a media of a search, a category, a favourite scene) and the
+            // entries that are never shown are not listed.
+            foreach (string hidden in new[] { "ContextMenu.Edit", "CustomCategory.DeleteCategory", "ContextMenu.PlayFavouriteScene",
+                "CrossBar.ContactSupport", "CrossBar.Search", "CrossBar.NotificationsCenter", "CrossBar.OfflineMode" })
+            {
+                Assert.True(IndexOf(bar, hidden) < 0, hidden);
+            }
+
+            Press("Escape");
+            Assert.Equal("Alien", Selected());
+            Assert.DoesNotContain("ContextMenu.Play", Screen());
+            // The Menu key closes the bar too.
+            Press("Menu");
+            Press("Menu");
+            Assert.Equal("Alien", Selected());
+
+            Run("ContextMenu.Seen");
+            Assert.True(RunUntil(() => Stored(Alien).SeenState == SeenState.Seen));
+            Assert.DoesNotContain("ContextMenu.Play", Screen());
+        }
+
+        [Fact]
+        public void MenuKeyOnAViewWithoutContextOpensNothing()
+        {
+            Home();
+            Assert.Contains("> Button.Close", Screen());
+            Press("Menu");
+            Assert.Equal("Button.Close", Selected());
+            Assert.DoesNotContain("ContextMenu.Play", Screen());
+        }
+
+        [Fact]
+        public void FilterToggleShowsItsStateAndFlipsTheMenusFilter()
+        {
+            Movies(s => s.Medias.Add(Media(Casablanca, "Casablanca", SeenState.Partial)));
+            Assert.Contains("Casablanca", Screen());
+            Select("[x] SortFilter.Ongoing");
+            Press("Return");
+            // The toggle flips in place and the bar stays open.
+            Assert.Equal("[ ] SortFilter.Ongoing", Selected());
+            Assert.DoesNotContain("Casablanca", Screen());
+            Assert.True(RunUntil(() => ServerStore.Run(s => s.MenusSortAndFilters.TryGetValue("MoviesCollectionMenu", out var f) && f.DisabledFilters.Contains("Ongoing"))));
+            Press("Escape");
+            Select("[ ] SortFilter.Ongoing");
+        }
+
+        [Fact]
+        public void VisibilityFollowsTrialRolesParentalStateAndOffline()
+        {
+            Movies(s => s.Settings.ParentalControlCode = "1234");
+            Press("Menu");
+            string bar = Screen();
+            Assert.Contains("ContextMenu.ShowSubscription", bar);
+            Assert.Contains("CrossBar.EnableChildMode", bar);
+            Assert.DoesNotContain("CrossBar.DisableChildMode", bar);
+            // Only admins and testers may swap the collection.
+            Assert.DoesNotContain("CrossBar.SwapCollection", bar);
+            Press("Escape");
+
+            ValvatroBusiness.Instance.IsCurrentUserInTrialMode = false;
+            ValvatroBusiness.Instance.RoleNames = new[] { "Tester" };
+            Press("Menu");
+            bar = Screen();
+            Assert.DoesNotContain("ContextMenu.ShowSubscription", bar);
+            Assert.Contains("CrossBar.SwapCollection", bar);
+            Press("Escape");
+
+            ValvatroBusiness.Instance.Configuration.IsOffline = true;
+            Press("Menu");
+            bar = Screen();
+            foreach (string hidden in new[] { "ContextMenu.Seen", "ContextMenu.Delete", "CrossBar.Settings", "CrossBar.SwapCollection" })
+            {
+                Assert.True(IndexOf(bar, hidden) < 0, hidden);
+            }
+            foreach (string shown in new[] { "ContextMenu.Play", "ContextMenu.About", "CrossBar.NasStats", "CrossBar.Disconnect", "CrossBar.EnableChildMode" })
+            {
+                Assert.True(IndexOf(bar, shown) >= 0, shown);
+            }
+        }
+
+        [Fact]
+        public void ItemEntriesChangeTheSelectedItemOnTheServer()
+        {
+            Movies(s => s.Settings.ParentalControlCode = "1234");
+            Run("ContextMenu.OnGoing");
+            Assert.True(RunUntil(() => Stored(Alien).SeenState == SeenState.Partial));
+
+            Press("DownArrow");
+            Assert.Equal("Brazil", Selected());
+            Run("ContextMenu.UnSeen");
+            Assert.True(RunUntil(() => Stored(Brazil).SeenState == SeenState.Unseen));
+
+            Select("[x] CrossBar.AllowMovieForChildren");
+            Press("Return");
+            Assert.True(RunUntil(() => !Stored(Brazil).AllowedForChildren));
+            Assert.True(RunUntil(() => Screen().Contains("ParentalControl.ElementHasBeenRestricted")), Screen());
+            Press("Escape");
+            // The menu's button took the server's new flag.
+            Press("DownArrow");
+            Press("DownArrow");
+            Press("DownArrow");
+            Select("[ ] CrossBar.AllowMovieForChildren");
+        }
+
+        [Fact]
+        public void DeleteAsksEntryOnlyOrEntryAndFileAndDeletesTheFileFromTheLibraryFolder()
+        {
+            string folder = System.IO.Path.Combine(DataPath, "library");
+            System.IO.Directory.CreateDirectory(folder);
+            string alien = System.IO.Path.Combine(folder, "Alien.mkv");
+            string brazil = System.IO.Path.Combine(folder, "Brazil.mkv");
+            System.IO.File.WriteAllText(alien, "a");
+            System.IO.File.WriteAllText(brazil, "b");
+            Movies();
+            // The library folder of this machine, found by its storage id.
+            var storageId = AbstractBrowsingHelper.Instance.GetStorageId(folder, true);
+            ValvatroBusiness.Instance.Settings.Folders.Add(new Folder { Path = folder.TrimStart('/'), StorageId = storageId, Type = FolderType.Movie });
+            ServerStore.Run(s =>
+            {
+                s.Medias.ForEach(m => m.Path = "<" + storageId + ">/" + m.Title + ".mkv");
+                return 0;
+            });
+
+            Run("ContextMenu.Delete");
+            Assert.True(RunUntil(() => Screen().Contains("DeleteMedia.DeleteItemOnlyOrBoth")), Screen());
+            Assert.Equal("DeleteMedia.JustMedia", Selected());
+            Press("Return");
+            Assert.True(RunUntil(() => Stored(Alien) == null));
+            Assert.True(System.IO.File.Exists(alien));
+            Assert.True(RunUntil(() => !Screen().Contains("Alien")), Screen());
+
+            Press("DownArrow");
+            Assert.Equal("Brazil", Selected());
+            Run("ContextMenu.Delete");
+            Assert.True(RunUntil(() => Selected() == "DeleteMedia.JustMedia"), Screen());
+            Press("DownArrow");
+            Press("Return");
+            Assert.True(RunUntil(() => Screen().Contains("DeleteMedia.DeleteConfirmDisclaimer")), Screen());
+            Assert.Equal("Button.Cancel", Selected());
+            Press("UpArrow");
+            Press("Return");
+            Assert.True(Wait(() => Stored(Brazil) == null && !System.IO.File.Exists(brazil)), Screen());
+        }
+
+        [Fact]
+        public void ApplicationEntriesOpenTheirViewsAndDisconnectGoesBackToTheLogin()
+        {
+            Movies();
+            Run("Sort.ByPosition");
+            Assert.True(RunUntil(() => Screen().Contains("Sort.SortTitle")), Screen());
+            Press("Escape");
+            Assert.True(RunUntil(() => Selected() == "Alien"), Screen());
+
+            Run("ContextMenu.CollectionStat");
+            Assert.True(RunUntil(() => Selected() != "Alien"), Screen());
+            Press("Escape");
+            Assert.True(RunUntil(() => Selected() == "Alien"), Screen());
+
+            var controller = ValvatroController.Instance;
+            Run("CrossBar.Disconnect");
+            // The key is forgotten and the application restarts on the collection choice.
+            Assert.True(RunUntil(() => ValvatroController.Instance != controller));
+            ValvatroBusiness.Reset();
+            Assert.Equal(string.Empty, ValvatroBusiness.Instance.Configuration.AuthKey);
+            Assert.True(ValvatroBusiness.Instance.Configuration.ForceSelectServer);
+        }
+    }
+}
