@@ -62,7 +62,9 @@ namespace Assets.Scripts.Components.NavigationHelpers
             // A view closed before this one hands its own previous view on.
             ViewComponent previous = _previousView;
             GameObject previousSelection = _previousSelection;
-            while (!(previous is null) && previous == null)
+            var passed = new System.Collections.Generic.HashSet<ViewComponent>();
+            // Destroyed views may point back at each other: each is passed once.
+            while (!(previous is null) && previous == null && passed.Add(previous))
             {
                 previousSelection = previous._previousSelection;
                 previous = previous._previousView;
