@@ -38,20 +38,6 @@ namespace Valvatro.Tests
             return JsonConvert.DeserializeObject<Configuration>(File.ReadAllText(ConfigurationPath));
         }
 
-        /// <summary>Runs a coroutine on the scene's root until it ends.</summary>
-        private void RunCoroutine(IEnumerator routine)
-        {
-            bool over = false;
-            RootController.Instance.StartCoroutine(Wrap(routine, () => over = true));
-            Assert.True(RunUntil(() => over));
-        }
-
-        private static IEnumerator Wrap(IEnumerator routine, Action onOver)
-        {
-            yield return routine;
-            onOver();
-        }
-
         // --- 1. Configuration ---
 
         [Fact]
@@ -269,7 +255,7 @@ namespace Valvatro.Tests
             EngineHost.RunFrames(2, 0.1f);
 
             Sprite sprite = null;
-            RunCoroutine(ValvatroBusiness.Instance.GetSprite("h1", PictureTypeEnum.Background, 40, 20, k => sprite = k, true));
+            Run(ValvatroBusiness.Instance.GetSprite("h1", PictureTypeEnum.Background, 40, 20, k => sprite = k, true));
 
             Assert.Equal(40, sprite.texture.width);
             Assert.Equal(20, sprite.texture.height);
@@ -279,11 +265,11 @@ namespace Valvatro.Tests
 
             File.Delete(Path.Combine(ServerDataPath, "Pictures", "h1.jpg"));
             sprite = null;
-            RunCoroutine(ValvatroBusiness.Instance.GetSprite("h1", PictureTypeEnum.Background, 40, 20, k => sprite = k, false));
+            Run(ValvatroBusiness.Instance.GetSprite("h1", PictureTypeEnum.Background, 40, 20, k => sprite = k, false));
             Assert.NotNull(sprite);
 
             bool called = false;
-            RunCoroutine(ValvatroBusiness.Instance.GetSprite("none", PictureTypeEnum.Thumbnail, 40, 20, k => { called = true; sprite = k; }, false));
+            Run(ValvatroBusiness.Instance.GetSprite("none", PictureTypeEnum.Thumbnail, 40, 20, k => { called = true; sprite = k; }, false));
             Assert.True(called);
             Assert.Null(sprite);
         }

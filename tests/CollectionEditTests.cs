@@ -50,14 +50,7 @@ namespace Valvatro.Tests
                 collection?.Invoke(s);
                 return 0;
             });
-            var config = ValvatroBusiness.Instance.Configuration;
-            config.LastCultureUsed = "en-US";
-            config.Email = "me@example.com";
-            config.KnowedUsers["me@example.com"] = "cloud-key";
-            config.AuthKey = "server-key";
-            config.LastCollectionUsed = "c1";
-            config.LastCollectionUsedAlias = "Films";
-            ValvatroBusiness.Instance.SaveConfiguration();
+            RememberAccount("me@example.com", "server-key");
             Restart();
         }
 
@@ -66,15 +59,7 @@ namespace Valvatro.Tests
         {
             EngineHost.Reset();
             ValvatroBusiness.Reset();
-            StartScene();
-            Func<bool> done = () => ValvatroController.Instance != null && !ReferenceEquals(ValvatroController.Instance.AuthSequence, null)
-                && ValvatroController.Instance.AuthSequence == null;
-            if (Wait(() => done() || Screen().Contains("> Button.Ok")) && !done())
-            {
-                Press("Return");
-            }
-            Assert.True(Wait(done), Screen());
-            EngineHost.RunFrames(10, 0.1f);
+            StartSignedIn();
             if (Screen().Contains("TrialLimitPopup.Title"))
             {
                 Press("Return");
@@ -88,22 +73,6 @@ namespace Valvatro.Tests
                 Id = id, Title = title, Type = MediaType.Movie, Path = "/m/" + title + ".mkv", SeenState = SeenState.Unseen, AllowedForChildren = true,
                 TechnicalInfo = new TechnicalInfo { Container = "Matroska", Runtime = 8520 }
             };
-        }
-
-        static bool Wait(Func<bool> condition)
-        {
-            for (int i = 0; i < 1500 && !condition(); i++)
-            {
-                EngineHost.RunFrame(0.01f);
-                System.Threading.Thread.Sleep(2);
-            }
-
-            return condition();
-        }
-
-        static string Selected()
-        {
-            return Screen().Split('\n').FirstOrDefault(k => k.StartsWith("> "))?.Substring(2).Trim();
         }
 
         /// <summary>Goes up to the home modules row, to a module, and opens it when its first line is given.</summary>
@@ -224,10 +193,10 @@ namespace Valvatro.Tests
         public void CreateCategoryRefusesAnEmptyNameAndSurvivesARestart()
         {
             Home();
-            var option = Assets.Scripts.Business.MenuBarOptions.MenuBarOptionsRegistry.Options.Single(k => k.Key == MenuBarItemsEnum.CreateCategory).Value;
-            Assert.True(option.IsVisible(MenuBarContextsEnum.SearchView, MenuBarItemsEnum.CreateCategory)());
-            Assert.False(option.IsVisible(MenuBarContextsEnum.CategoryButton, MenuBarItemsEnum.CreateCategory)());
-            OnContext(MenuBarContextsEnum.SearchView, null, bar => bar.CreateCategory());
+            // Offered in the search view, which no key opens.
+            ValvatroController.Instance.SearchCoroutine();
+            Assert.True(RunUntil(() => Selected() == "[_]"), Screen());
+            Run("CustomCategory.CreateCategory");
             Assert.True(RunUntil(() => Screen().Contains("CustomCategory.Name")), Screen());
             Press("Return");
             Assert.Contains("CustomCategory.Name", Screen());
@@ -290,12 +259,18 @@ namespace Valvatro.Tests
         }
 
         [Fact]
-        public void GroupSelectedPutsTheItemInAChosenOrANewGroup()
+        public void ACategorysMediaOffersEditAndGroupSelectedPutsItInAChosenOrANewGroup()
         {
             Home();
-            Module("Modules.Movies", "Alien");
-            // Offered on a media of a module or a search (not on a movie of a menu).
-            OnContext(MenuBarContextsEnum.MediaButton, new Button { Id = Alien, Text = "Alien", Type = ButtonType.Movie }, bar => bar.GroupSelected());
+            Module("Modules.Categories", "Drama");
+            Press("Return");
+            Assert.True(RunUntil(() => Selected() == "Alien"), Screen());
+            Run("ContextMenu.Edit");
+            Assert.True(RunUntil(() => Screen().Contains("[Alien")), Screen());
+            Press("Escape");
+            Press("Escape");
+            Assert.True(RunUntil(() => Selected() == "Alien"), Screen());
+            Run("Groups.GroupItem");
             Pick("Classics");
             Assert.True(RunUntil(() => Stored(s => s.Groups[0].MediaIds.Contains(Alien))));
 

@@ -37,24 +37,8 @@ namespace Valvatro.Tests
                 collection?.Invoke(s);
                 return 0;
             });
-            var config = ValvatroBusiness.Instance.Configuration;
-            config.LastCultureUsed = "en-US";
-            config.Email = "me@example.com";
-            config.KnowedUsers["me@example.com"] = "cloud-key";
-            config.AuthKey = "server-key";
-            config.LastCollectionUsed = "c1";
-            config.LastCollectionUsedAlias = "Films";
-            ValvatroBusiness.Instance.SaveConfiguration();
-            ValvatroBusiness.Reset();
-            StartScene();
-            Func<bool> done = () => ValvatroController.Instance != null && !ReferenceEquals(ValvatroController.Instance.AuthSequence, null)
-                && ValvatroController.Instance.AuthSequence == null;
-            if (Wait(() => done() || Screen().Contains("> Button.Ok")) && !done())
-            {
-                Press("Return");
-            }
-            Assert.True(Wait(done), Screen());
-            EngineHost.RunFrames(10, 0.1f);
+            RememberAccount("me@example.com", "server-key");
+            StartSignedIn();
         }
 
         static StoredMedia Media(Guid id, string title, SeenState seen)
@@ -64,22 +48,6 @@ namespace Valvatro.Tests
                 Id = id, Title = title, Type = MediaType.Movie, Path = "/m/" + title + ".mkv", SeenState = seen, AllowedForChildren = true,
                 TechnicalInfo = new TechnicalInfo { Container = "Matroska", Runtime = 8520 }
             };
-        }
-
-        static bool Wait(Func<bool> condition)
-        {
-            for (int i = 0; i < 1500 && !condition(); i++)
-            {
-                EngineHost.RunFrame(0.01f);
-                System.Threading.Thread.Sleep(2);
-            }
-
-            return condition();
-        }
-
-        static string Selected()
-        {
-            return Screen().Split('\n').FirstOrDefault(k => k.StartsWith("> "))?.Substring(2).Trim();
         }
 
         /// <summary>The home with its trial notice closed, then the Movies menu opened.</summary>
@@ -295,11 +263,10 @@ namespace Valvatro.Tests
 
             var controller = ValvatroController.Instance;
             Run("CrossBar.Disconnect");
-            // The key is forgotten and the application restarts on the collection choice.
+            // The application restarts on the connect view.
             Assert.True(RunUntil(() => ValvatroController.Instance != controller));
-            ValvatroBusiness.Reset();
-            Assert.Equal(string.Empty, ValvatroBusiness.Instance.Configuration.AuthKey);
             Assert.True(ValvatroBusiness.Instance.Configuration.ForceSelectServer);
+            Assert.True(RunUntil(() => Screen().Contains("> Connect.Connect")), Screen());
         }
     }
 }

@@ -38,17 +38,7 @@ namespace Valvatro.Tests
                 Collections = new[] { new { Collection = "c1", Alias = "Films" } },
                 Settings = new { Email = "me@home.net", Theme = "Dark", Language = "en-US", InterfaceLanguage = "en-US", Folders = folders }
             }));
-            var configuration = ValvatroBusiness.Instance.Configuration;
-            configuration.LastCultureUsed = "en-US";
-            configuration.Email = "me@home.net";
-            configuration.AuthKey = Key;
-            configuration.KnowedUsers["me@home.net"] = Key;
-            configuration.LastCollectionUsed = "c1";
-            configuration.LastCollectionUsedAlias = "Films";
-            configuration.ServerName = "Server";
-            configuration.Ip = "127.0.0.1";
-            ValvatroBusiness.Instance.SaveConfiguration();
-            ValvatroBusiness.Reset();
+            RememberAccount("me@home.net", Key);
             StartScene();
             Assert.True(RunUntil(() => ValvatroBusiness.Instance.Settings != null && ValvatroController.Instance != null
                                        && NavigationController.Instance.CurrentActiveView != null, 600), Screen());
@@ -95,19 +85,6 @@ namespace Valvatro.Tests
                 Choose(part);
             }
             Choose("FolderSelect.Select");
-        }
-
-        private void Run(IEnumerator routine)
-        {
-            bool over = false;
-            ValvatroController.Instance.StartCoroutine(Wrap(routine, () => over = true));
-            Assert.True(RunUntil(() => over, 300), Screen());
-        }
-
-        private static IEnumerator Wrap(IEnumerator routine, Action onOver)
-        {
-            yield return routine;
-            onOver();
         }
 
         // --- 1. folders manager ---

@@ -86,20 +86,6 @@ namespace Valvatro.Tests
             return ServerStore.Run(s => s.Medias.FirstOrDefault(m => m.Id == id));
         }
 
-        void Run(IEnumerator coroutine)
-        {
-            bool done = false;
-            MenuManagerComponent.Instance.StartCoroutine(Wrap(coroutine, () => done = true));
-            Until(() => done);
-            EngineHost.RunFrames(3, 0.1f);
-        }
-
-        static IEnumerator Wrap(IEnumerator coroutine, Action done)
-        {
-            yield return coroutine;
-            done();
-        }
-
         static string Selected()
         {
             // A focused field shows its caret.

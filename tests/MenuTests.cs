@@ -73,41 +73,13 @@ namespace Valvatro.Tests
                 s.Settings.Folders.Add(new Folder { Path = "m", Type = FolderType.Movie });
                 return 0;
             });
-            var configuration = ValvatroBusiness.Instance.Configuration;
-            configuration.LastCultureUsed = "en-US";
-            configuration.Email = "me@home.net";
-            configuration.AuthKey = key;
-            configuration.KnowedUsers["me@home.net"] = key;
-            configuration.LastCollectionUsed = "c1";
-            configuration.ServerName = "Server";
-            configuration.Ip = "127.0.0.1";
-            ValvatroBusiness.Instance.SaveConfiguration();
-            ValvatroBusiness.Reset();
+            RememberAccount("me@home.net", key);
             StartScene();
             // The home, then the one-time news about it over it.
             Assert.True(RunUntil(() => Screen().Contains("NewMainMenu.Title")), Screen());
             Assert.Contains("Modules.Movies", Screen());
             Press("Return");
             Assert.True(RunUntil(() => Selected() == "Brazil"), Screen());
-        }
-
-        void Run(IEnumerator coroutine)
-        {
-            bool done = false;
-            MenuManagerComponent.Instance.StartCoroutine(Wrap(coroutine, () => done = true));
-            Assert.True(RunUntil(() => done));
-            EngineHost.RunFrames(3, 0.1f);
-        }
-
-        static IEnumerator Wrap(IEnumerator coroutine, Action done)
-        {
-            yield return coroutine;
-            done();
-        }
-
-        static string Selected()
-        {
-            return Screen().Split('\n').FirstOrDefault(k => k.StartsWith("> "))?.Substring(2).Trim();
         }
 
         static BaseMenuComponent Last

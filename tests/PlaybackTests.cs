@@ -99,20 +99,12 @@ namespace Valvatro.Tests
                 s.Settings.UseIntegratedPlayer = useIntegratedPlayer;
                 return 0;
             });
-            var configuration = ValvatroBusiness.Instance.Configuration;
-            configuration.LastCultureUsed = "en-US";
-            configuration.Email = "me@home.net";
-            configuration.AuthKey = Key;
-            configuration.KnowedUsers["me@home.net"] = Key;
-            configuration.LastCollectionUsed = "c1";
-            configuration.LastCollectionUsedAlias = "Films";
-            configuration.ServerName = "Server";
-            configuration.Ip = "127.0.0.1";
-            configuration.UpdateSequenceState(TooltipSequences.NewHomeMenu.ToString(), true);
-            configuration.ServicePort = port != 0 ? port : FreePort();
-            _port = configuration.ServicePort;
-            ValvatroBusiness.Instance.SaveConfiguration();
-            ValvatroBusiness.Reset();
+            _port = port != 0 ? port : FreePort();
+            RememberAccount("me@home.net", Key, c =>
+            {
+                c.UpdateSequenceState(TooltipSequences.NewHomeMenu.ToString(), true);
+                c.ServicePort = _port;
+            });
             StartScene();
             Assert.True(RunUntil(() => ValvatroBusiness.Instance.Settings != null && IsFocused(MenuManagerComponent.Instance.LastMenuComponent), 600), Screen());
         }
@@ -186,12 +178,6 @@ namespace Valvatro.Tests
             bool done = false;
             ValvatroController.Instance.StartCoroutine(Wrap(coroutine, () => done = true));
             Assert.True(RunUntilReal(() => done), Screen());
-        }
-
-        private static IEnumerator Wrap(IEnumerator coroutine, Action done)
-        {
-            yield return coroutine;
-            done();
         }
 
         // --- the jobs ---
@@ -287,6 +273,12 @@ namespace Valvatro.Tests
             Press("Return");
             Assert.True(PlayerStarted(1), Screen());
             Assert.EndsWith(Path.Combine(_library, "Brazil.mkv"), PlayerStarts()[0]);
+
+            // The same media again, once the launcher has had the player's answer and closed: the
+            // player answers that it already plays it.
+            Assert.True(RunUntilReal(() => ValvatroController.Instance.PopupSection.GetComponentInChildren<Assets.Scripts.Components.Synopsis.SynopsisVideoLauncherComponent>() == null));
+            ValvatroController.Instance.PlaySelected(ButtonOf(movie));
+            Assert.True(RunUntilReal(() => Screen().Contains("VirtualRemote.VideoAlreadyRunning")), Screen());
         }
 
         /// <summary>A movie with a named scene (60 to 90 s) and an unnamed one, its scenes menu open.</summary>
@@ -353,7 +345,7 @@ namespace Valvatro.Tests
         }
 
         [Fact]
-        public void CreatingAFavouriteScenePlaysTheMovieAndStoresNothingWhenNoRangeWasRecorded()
+        public void CreatingAFavouriteScenePlaysTheMovieAndStoresTheRecordedRangeAsAnEmptySlot()
         {
             OpenScenesOfAMovie();
 
@@ -365,6 +357,17 @@ namespace Valvatro.Tests
 
             Assert.True(RunUntil(() => Screen().Contains("FavouriteScenes.NoSceneRecorded")), Screen());
             Assert.Equal(2, StoredSceneNames().Length);
+
+            // Again, with the device's recording task writing its range (120 to 185 s) while the movie plays.
+            ValvatroController.Instance.CreateFavouriteScene();
+            Assert.True(PlayerStarted(2), Screen());
+            File.WriteAllLines("/tmp/FavouriteScene.txt", new[] { "120", "185" });
+            Assert.True(RunUntil(() => Screen().Contains("FavouriteScenes.EndRecording")), Screen());
+            Press("Return");
+
+            Assert.True(RunUntil(() => Screen().Split("FavouriteScenes.EmptySlot").Length == 3), Screen());
+            Assert.Equal(new[] { "Chase", "", "" }, StoredSceneNames());
+            Assert.Equal(185, ServerStore.Run(s => s.FavouriteScenes.Single(f => f.StartTimer == 120).EndTimer));
         }
 
         [Fact]

@@ -108,17 +108,7 @@ namespace Valvatro.Tests
                 Medias = medias ?? new object[0],
                 ScasErrors = scasErrors ?? new object[0]
             }));
-            var configuration = ValvatroBusiness.Instance.Configuration;
-            configuration.LastCultureUsed = "en-US";
-            configuration.Email = "me@home.net";
-            configuration.AuthKey = Key;
-            configuration.KnowedUsers["me@home.net"] = Key;
-            configuration.LastCollectionUsed = "c1";
-            configuration.LastCollectionUsedAlias = "Films";
-            configuration.ServerName = "Server";
-            configuration.Ip = "127.0.0.1";
-            ValvatroBusiness.Instance.SaveConfiguration();
-            ValvatroBusiness.Reset();
+            RememberAccount("me@home.net", Key);
             StartScene();
             Assert.True(RunUntil(() => ValvatroBusiness.Instance.Settings != null && ValvatroController.Instance != null, 300), Screen());
         }
@@ -148,19 +138,6 @@ namespace Valvatro.Tests
         {
             ValvatroController.Instance.Scan(false);
             Assert.True(RunUntil(ScanIsOver, 1200), Screen());
-        }
-
-        private void Run(IEnumerator routine)
-        {
-            bool over = false;
-            ValvatroController.Instance.StartCoroutine(Wrap(routine, () => over = true));
-            Assert.True(RunUntil(() => over));
-        }
-
-        private static IEnumerator Wrap(IEnumerator routine, Action onOver)
-        {
-            yield return routine;
-            onOver();
         }
 
         // --- 1. scan ---
@@ -205,6 +182,22 @@ namespace Valvatro.Tests
             Scan();
 
             Assert.Equal(new[] { "Alien.avi", "Away.avi" }, Server().Medias.Select(k => Path.GetFileName(k.Path)).OrderBy(k => k));
+        }
+
+        [Fact]
+        public void NewMediaGoToTheServerInChunksOfHundred()
+        {
+            for (int i = 0; i < 101; i++) Avi("Movies/Movie" + i + ".avi", 1, salt: i);
+            SignIn(new[] { Folder(MoviesFolder, FolderType.Movie) });
+            ValvatroBusiness.Instance.IsCurrentUserInTrialMode = false;
+
+            ValvatroController.Instance.Scan(false);
+
+            // The first chunk is stored a frame before the second is sent.
+            Assert.True(RunUntil(() => Server().Medias.Count > 0, 20000), Screen());
+            Assert.Equal(100, Server().Medias.Count);
+            Assert.True(RunUntil(ScanIsOver, 1200), Screen());
+            Assert.Equal(101, Server().Medias.Count);
         }
 
         [Fact]
@@ -377,7 +370,7 @@ namespace Valvatro.Tests
         // --- media analysis ---
 
         [Fact]
-        public void AnalysisReadsContainerAndRuntimeAndFailsOnOtherFiles()
+        public void AnalysisReadsContainerCodecsResolutionAndRuntimeAndFailsOnOtherFiles()
         {
             StartScene();
             var worker = new GameObject("Worker").AddComponent<MediaInfoWorkerComponent>();
@@ -391,6 +384,10 @@ namespace Valvatro.Tests
             Assert.Equal(3, results[0].TechnicalInfo.Runtime);
             Assert.Equal("AVI", results[1].TechnicalInfo.Container);
             Assert.Equal(4, results[1].TechnicalInfo.Runtime);
+            Assert.Equal("PCM", results[0].TechnicalInfo.AudioCodec);
+            Assert.Null(results[0].TechnicalInfo.Resolution);
+            Assert.Equal("JPEG", results[1].TechnicalInfo.VideoCodec);
+            Assert.Equal("320x240", results[1].TechnicalInfo.Resolution);
             Assert.Null(results[2]);
             Assert.Null(results[3]);
         }

@@ -1,6 +1,10 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Linq;
 using Assets.Scripts.Business;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.Applications;
 using UnityEngine;
 
 namespace Valvatro.Tests
@@ -49,6 +53,73 @@ namespace Valvatro.Tests
         protected static string Screen()
         {
             return EngineHost.RenderScreen();
+        }
+
+        /// <summary>
+        /// Saves a configuration that holds this account's key and its collection "c1", as a past
+        /// sign-in leaves it, with the test's own changes: the next start signs in by itself.
+        /// </summary>
+        protected static void RememberAccount(string email, string key, Action<Configuration> change = null)
+        {
+            var configuration = ValvatroBusiness.Instance.Configuration;
+            configuration.LastCultureUsed = "en-US";
+            configuration.Email = email;
+            configuration.AuthKey = key;
+            configuration.KnowedUsers[email] = key;
+            configuration.LastCollectionUsed = "c1";
+            configuration.LastCollectionUsedAlias = "Films";
+            configuration.ServerName = "Server";
+            configuration.Ip = "127.0.0.1";
+            change?.Invoke(configuration);
+            ValvatroBusiness.Instance.SaveConfiguration();
+            ValvatroBusiness.Reset();
+        }
+
+        /// <summary>Builds the scene and waits until the sign-in sequence has ended, confirming its notice where one shows.</summary>
+        protected void StartSignedIn()
+        {
+            StartScene();
+            Func<bool> done = () => ValvatroController.Instance != null && !ReferenceEquals(ValvatroController.Instance.AuthSequence, null)
+                && ValvatroController.Instance.AuthSequence == null;
+            if (Wait(() => done() || Screen().Contains("> Button.Ok")) && !done())
+            {
+                Press("Return");
+            }
+            Xunit.Assert.True(Wait(done), Screen());
+            EngineHost.RunFrames(10, 0.1f);
+        }
+
+        /// <summary>Runs a coroutine on the scene's root until it ends.</summary>
+        protected void Run(IEnumerator routine)
+        {
+            bool over = false;
+            RootController.Instance.StartCoroutine(Wrap(routine, () => over = true));
+            Xunit.Assert.True(RunUntil(() => over), Screen());
+            EngineHost.RunFrames(3, 0.1f);
+        }
+
+        protected static IEnumerator Wrap(IEnumerator routine, Action onOver)
+        {
+            yield return routine;
+            onOver();
+        }
+
+        /// <summary>The line that the screen marks selected.</summary>
+        protected static string Selected()
+        {
+            return Screen().Split('\n').FirstOrDefault(k => k.StartsWith("> "))?.Substring(2).Trim();
+        }
+
+        /// <summary>Runs frames in real time until the condition holds: work on other threads goes on.</summary>
+        protected static bool Wait(Func<bool> condition)
+        {
+            for (int i = 0; i < 1500 && !condition(); i++)
+            {
+                EngineHost.RunFrame(0.01f);
+                System.Threading.Thread.Sleep(2);
+            }
+
+            return condition();
         }
 
         private static void Assert(bool condition, string message)

@@ -31,18 +31,7 @@ namespace Valvatro.Tests
                 "\"Collections\":[{\"Collection\":\"c1\",\"Alias\":\"Films\"},{\"Collection\":\"c2\",\"Alias\":\"Kids\"}]," +
                 "\"Settings\":{\"Email\":\"me@home.net\",\"Theme\":\"Dark\",\"Language\":\"en-US\",\"InterfaceLanguage\":\"en-US\"" + settings + "}," +
                 "\"Medias\":" + medias + ",\"Notifications\":" + notifications + "}");
-            var configuration = ValvatroBusiness.Instance.Configuration;
-            configuration.LastCultureUsed = "en-US";
-            configuration.Email = "me@home.net";
-            configuration.AuthKey = Key;
-            configuration.KnowedUsers["me@home.net"] = Key;
-            configuration.KnowedUsers["old@home.net"] = "k2";
-            configuration.LastCollectionUsed = "c1";
-            configuration.LastCollectionUsedAlias = "Films";
-            configuration.ServerName = "Server";
-            configuration.Ip = "127.0.0.1";
-            ValvatroBusiness.Instance.SaveConfiguration();
-            ValvatroBusiness.Reset();
+            RememberAccount("me@home.net", Key, c => c.KnowedUsers["old@home.net"] = "k2");
             StartScene();
             Assert.True(RunUntil(() => ValvatroBusiness.Instance.Settings != null && ValvatroController.Instance != null, 300), Screen());
             EngineHost.RunFrames(5, 0.1f);
@@ -180,7 +169,11 @@ namespace Valvatro.Tests
             // The controller is rebuilt on a configuration that forces the connect view.
             Assert.True(RunUntil(() => ValvatroController.Instance != controller, 20));
             Assert.True(ValvatroBusiness.Instance.Configuration.ForceSelectServer);
-            Assert.Equal(string.Empty, ValvatroBusiness.Instance.Configuration.AuthKey);
+            // The new controller starts on the connect view, on the last account, its server and collection.
+            Assert.True(RunUntil(() => Screen().Contains("> Connect.Connect"), 100), Screen());
+            Assert.Contains("me@home.net", Screen());
+            Assert.Contains(" - Connect.ServerOk", Screen());
+            Assert.Contains("Films", Screen());
         }
 
         [Fact]
@@ -277,7 +270,7 @@ namespace Valvatro.Tests
             Open(ValvatroController.Instance.ShowCacheManager, "CacheManager.Size 1.0 MB");
             Submit("CacheManager.Clear");
             Assert.True(RunUntil(() => !File.Exists(Path.Combine(DataPath, "menus.cache")), 100));
-            Assert.True(RunUntil(() => Screen().Contains("CacheManager.Size 0.0 MB (1)"), 50), Screen());
+            Assert.True(Wait(() => Screen().Contains("CacheManager.Size 0.0 MB (1)")), Screen());
             Assert.True(File.Exists(Path.Combine(DataPath, "configuration.dat")));
             Assert.Empty(Directory.GetFiles(Path.Combine(DataPath, "Poster")));
         }

@@ -81,18 +81,6 @@ namespace Valvatro.Tests
             return Wait(done);
         }
 
-        /// <summary>Runs frames until the condition holds, giving real time to the web requests.</summary>
-        private static bool Wait(Func<bool> condition)
-        {
-            for (int i = 0; i < 1500 && !condition(); i++)
-            {
-                EngineHost.RunFrame(0.01f);
-                System.Threading.Thread.Sleep(2);
-            }
-
-            return condition();
-        }
-
         private static void WriteFeed(string folder, string version, string url)
         {
             string feed = Path.Combine(folder, "feed.json");

@@ -351,7 +351,7 @@ namespace Assets.Scripts.Controllers
 		{
 			yield return InstanciateMenuBar();
 			yield return UpdateHelper.Instance.CheckUpdateCoroutine();
-			GetComponentInChildren<ValvatroController>().enabled = true;
+			CurrentApplication.enabled = true;
 		}
 		#endregion
 

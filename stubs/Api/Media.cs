@@ -23,6 +23,10 @@ namespace Valvatro.Api.Common
         public string Container { get; set; }
         /// <summary>Duration in seconds.</summary>
         public int Runtime { get; set; }
+        public string VideoCodec { get; set; }
+        public string AudioCodec { get; set; }
+        /// <summary>Width x height of the video, e.g. "1920x1080"; null without video.</summary>
+        public string Resolution { get; set; }
     }
 
     /// <summary>

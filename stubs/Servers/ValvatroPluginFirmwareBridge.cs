@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 
 namespace Assets.Scripts.Helpers
 {
@@ -42,10 +43,14 @@ namespace Assets.Scripts.Helpers
             Requests.Add("StopTask " + taskName);
         }
 
+        /// <summary>
+        /// The range that the device's recording task writes to the file the client empties at each
+        /// start: start and end seconds, a line each (nothing is written here, where no device plays).
+        /// </summary>
         public string[] GetStartRecordingFavouriteSceneResult()
         {
             Requests.Add("GetStartRecordingFavouriteSceneResult");
-            return new string[0];
+            return File.Exists("/tmp/FavouriteScene.txt") ? File.ReadAllLines("/tmp/FavouriteScene.txt") : new string[0];
         }
 
         public IEnumerator TakeVideoThumbnail(string videoPath, long timerStart, string ffmpegPath, string thumbnailPath, Action<string> onResult)

@@ -37,7 +37,7 @@ namespace Assets.Scripts.Components.EditMedia
             _year = AddField("Year", "EditMedia.Year", media.ReleaseDate == 0 ? string.Empty : new DateTime(media.ReleaseDate).Year.ToString());
             int runtime = media.TechnicalInfo != null ? media.TechnicalInfo.Runtime : 0;
             PopupControls.AddText(transform, "Duration", LocalizationComponent.TranslateText("EditMedia.Duration") + " " + TimeSpan.FromSeconds(runtime).ToString(@"h\:mm"));
-            PopupControls.AddText(transform, "TechnicalInfo", LocalizationComponent.TranslateText("EditMedia.TechnicalInfo") + " " + (media.TechnicalInfo != null ? media.TechnicalInfo.Container : string.Empty));
+            PopupControls.AddText(transform, "TechnicalInfo", LocalizationComponent.TranslateText("EditMedia.TechnicalInfo") + " " + (media.TechnicalInfo != null ? string.Join(" ", new[] { media.TechnicalInfo.Container, media.TechnicalInfo.VideoCodec, media.TechnicalInfo.Resolution, media.TechnicalInfo.AudioCodec }.Where(k => !string.IsNullOrEmpty(k))) : string.Empty));
             _save = PopupControls.AddButton(transform, LocalizationComponent.TranslateText("Button.Save"), () => StartCoroutine(SaveCoroutine()));
             PopupControls.Select(_title);
         }

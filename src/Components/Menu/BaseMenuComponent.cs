@@ -317,6 +317,12 @@ namespace Assets.Scripts.Components.Menu
         /// </summary>
         protected virtual MenuBarContextsEnum GetButtonContext(Button button)
         {
+            // A category's menu mixes movies and episodes: its media are plain media buttons.
+            if (MenuModel.Name == MenuName.CategoryMenu && (button.Type == ButtonType.Movie || button.Type == ButtonType.TvShowEpisode))
+            {
+                return MenuBarContextsEnum.MediaButton;
+            }
+
             switch (button.Type)
             {
                 case ButtonType.Movie:

@@ -3,7 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Business;
+using Assets.Scripts.Business.CrossBarEnums;
 using Assets.Scripts.Components.Search;
+using Assets.Scripts.Models.MenuBar;
 using Valvatro.Api.Common;
 using Valvatro.Api.Common.Enums;
 using Valvatro.Api.Common.Results;
@@ -58,6 +60,8 @@ namespace Assets.Scripts.Components.Menu
         protected override IEnumerator InitMenuCoroutine()
         {
             _search = GetComponent<SearchComponent>();
+            // The crossbar opened in the search view (its field or a result) has the view's context.
+            gameObject.AddComponent<MenuBarContextHolder>().ContextType = MenuBarContextsEnum.SearchView;
             yield break;
         }
 

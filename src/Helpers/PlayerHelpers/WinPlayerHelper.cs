@@ -26,7 +26,7 @@ namespace Assets.Scripts.Helpers.PlayerHelpers
 			Process proc = new Process();
 			// The path is quoted so spaces survive, and it is opened with whatever the shell
 			// associates with it.
-			proc.StartInfo = new ProcessStartInfo("\"" + url + "\"");
+			proc.StartInfo = new ProcessStartInfo("\"" + url + "\"") { UseShellExecute = true };
 			proc.Start();
 		}
 		public override void OpenWithMpv(string url, string options = null)

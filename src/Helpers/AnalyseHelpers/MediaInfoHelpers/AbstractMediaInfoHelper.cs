@@ -32,7 +32,8 @@ namespace Assets.Scripts.Helpers.AnalyseHelpers.MediaInfoHelpers
 
         /// <summary>
         /// The technical info of one file as the MediaInfo library reads it: the container (or the
-        /// given one for a disc) and the runtime in seconds.
+        /// given one for a disc), the runtime in seconds, the first video and audio codecs and the
+        /// video's resolution.
         /// </summary>
         protected static MediaInfoAnalyseResult ReadTechnicalInfo(string file, string container)
         {
@@ -46,10 +47,14 @@ namespace Assets.Scripts.Helpers.AnalyseHelpers.MediaInfoHelpers
 
                 double duration;
                 double.TryParse(get(MediaInfoLibrary.StreamGeneral, "Duration"), NumberStyles.Float, CultureInfo.InvariantCulture, out duration);
+                var width = get(MediaInfoLibrary.StreamVideo, "Width");
                 technicalInfo = new TechnicalInfo
                 {
                     Container = container ?? format,
-                    Runtime = (int)Math.Round(duration / 1000)
+                    Runtime = (int)Math.Round(duration / 1000),
+                    VideoCodec = get(MediaInfoLibrary.StreamVideo, "Format"),
+                    AudioCodec = get(MediaInfoLibrary.StreamAudio, "Format"),
+                    Resolution = string.IsNullOrEmpty(width) ? null : width + "x" + get(MediaInfoLibrary.StreamVideo, "Height")
                 };
             });
             return technicalInfo == null ? null : new MediaInfoAnalyseResult { TechnicalInfo = technicalInfo };
