@@ -6,9 +6,7 @@ using Assets.Scripts.Business;
 using Assets.Scripts.Components.Menu;
 using Assets.Scripts.Components.RescrapView;
 using Assets.Scripts.Controllers.Applications;
-using Assets.Scripts.Helpers;
 using Assets.Scripts.Helpers.BrowsingHelpers;
-using Assets.Scripts.Theme;
 using Valvatro.Api.Common;
 using Valvatro.Api.Common.Results;
 using UnityEngine;
@@ -33,8 +31,8 @@ namespace Valvatro.Tests
         }
 
         /// <summary>
-        /// Two movies (files in a local folder), a group of both with Brazil as saga, a demo
-        /// trailer; the sign-in's last steps, then the home menu.
+        /// A known account with two movies (files in a local folder), a group of both with Brazil
+        /// as saga, a demo trailer: the start signs in by itself and the home shows the movies.
         /// </summary>
         void Home(Action<ServerStore> change = null)
         {
@@ -45,6 +43,8 @@ namespace Valvatro.Tests
             File.WriteAllText(brazilPath, "video");
             ServerStore.Run(s =>
             {
+                s.Account.Email = "me@example.com";
+                s.Collections.Add(new CollectionInfo { Collection = "c1", Alias = "Films" });
                 s.Medias.Add(Media(Brazil, "Brazil (1985)", brazilPath));
                 s.Medias.Add(Media(Alien, "Alien (1979)", alienPath));
                 s.Groups.Add(new StoredGroup { Id = Group, Name = "Classics", MediaIds = { Brazil, Alien }, SagaMediaId = Brazil });
@@ -53,14 +53,9 @@ namespace Valvatro.Tests
                 change?.Invoke(s);
                 return 0;
             });
-            StartScene();
-            Until(() => ValvatroController.Instance != null && ValvatroController.Instance.MenuSection != null);
-            ValvatroBusiness.Instance.Configuration.LastCollectionUsed = "Home";
-            Run(ValvatroClient.GetSettings(r => ValvatroBusiness.Instance.Settings = r.Settings));
-            ValvatroBusiness.Instance.ThemeSettings = ScriptableObject.CreateInstance<ThemeSettings>();
-            ValvatroVideoThemeManager.Initialize();
-            Run(ValvatroClient.GetMenusSortAndFilters(r => FilteringAndSortingHelper.MenuSortAndFiltersByMenuName = r.Result));
-            Run(MenuManagerComponent.Instance.LoadMainMenu());
+            RememberAccount("me@example.com", "server-key");
+            StartSignedIn();
+            if (Screen().Contains("TrialLimitPopup.Title")) Press("Return");
         }
 
         static StoredMedia Media(Guid id, string title, string path)
@@ -117,6 +112,30 @@ namespace Valvatro.Tests
             Until(condition);
         }
 
+        /// <summary>Opens the movies module from the home and selects the movie.</summary>
+        void Movies(string title)
+        {
+            Press("UpArrow");
+            Press("Return");
+            Down(title);
+        }
+
+        /// <summary>Opens the crossbar on the selected item and runs the entry.</summary>
+        void Bar(string entry)
+        {
+            Press("Menu");
+            Down(entry);
+            Press("Return");
+        }
+
+        /// <summary>A task runs on the server: the state poll, which ends the stand-in's tasks, is stopped first.</summary>
+        void TaskRuns(string id)
+        {
+            Controller.CancelInvoke("GetApplicationState");
+            EngineHost.RunFrames(3, 0.1f);
+            ServerStore.Run(s => { s.Tasks.Add(new TaskInfo { Id = id }); return 0; });
+        }
+
         static ValvatroController Controller
         {
             get { return ValvatroController.Instance; }
@@ -163,7 +182,8 @@ namespace Valvatro.Tests
         public void PictureViewListsServerPicturesAndSetsPosterOrBackgroundOrGroupPicture()
         {
             Home();
-            Controller.SetPictureSelected(ButtonOf(Alien));
+            Movies("Alien (1979)");
+            Bar("ContextMenu.ChangePicture");
             Until(() => Screen().Contains("SetPicture.Background backA"));
             Assert.Contains("SetPicture.Poster posterA", Screen());
             Down("SetPicture.Background backA");
@@ -173,7 +193,8 @@ namespace Valvatro.Tests
 
             // From saga: the group's picture is chosen among its saga's pictures.
             Run(MenuManagerComponent.Instance.ShowMenuCoroutine(new Button { Id = Group, Type = ButtonType.Group }));
-            Controller.SetPictureFromSagaSelected(ButtonOf(Alien));
+            Down("Alien (1979)");
+            Bar("Groups.SetPictureFromSaga");
             Until(() => Screen().Contains("SetPicture.Poster posterA"));
             Down("SetPicture.Poster posterA");
             Press("Return");
@@ -181,7 +202,7 @@ namespace Valvatro.Tests
             Assert.Equal(Alien, ServerStore.Run(s => s.Groups[0].SagaMediaId));
 
             // This as group picture.
-            Controller.SetThisButtonAsGroupPicture(ButtonOf(Alien));
+            Bar("Groups.SetThisAsGroupPicture");
             Until(() => ServerStore.Run(s => s.Groups[0].PictureMediaId) == Alien);
         }
 
@@ -198,7 +219,8 @@ namespace Valvatro.Tests
         public void RescrapStoresTypedTitleAndManualScrapResetsToFileName()
         {
             Home();
-            Controller.ReScrapSelected(ButtonOf(Alien));
+            Movies("Alien (1979)");
+            Bar("ContextMenu.Scrap");
             Until(() => Screen().Contains("[Alien (1979)"));
             for (int i = 0; i < 12; i++) Press("Backspace", 2);
             Press("type Alien Resurrection");
@@ -209,18 +231,20 @@ namespace Valvatro.Tests
             Assert.Equal("Alien Resurrection", Stored(Alien).Title);
             Assert.DoesNotContain("Rescrap.Validate", Screen());
 
-            Controller.ReScrapToEmptySelected(ButtonOf(Alien));
+            Bar("UnscrapedView.ManualScrap");
             Until(() => Stored(Alien).Title == "Alien");
         }
 
         [Fact]
         public void RescrapIsRefusedWhileAnIdentificationTaskRuns()
         {
-            Home(s => s.Tasks.Add(new TaskInfo { Id = "Rescrap" }));
-            Controller.ReScrapSelected(ButtonOf(Alien));
+            Home();
+            TaskRuns("Rescrap");
+            Movies("Alien (1979)");
+            Bar("ContextMenu.Scrap");
             Until(() => Screen().Contains("Messages.AnotherIdentificationRunning"));
             Assert.Null(UnityEngine.Object.FindObjectOfType<RescrapViewComponent>());
-            Controller.ReScrapToEmptySelected(ButtonOf(Alien));
+            Bar("UnscrapedView.ManualScrap");
             EngineHost.RunFrames(20, 0.1f);
             Assert.Equal("Alien (1979)", Stored(Alien).Title);
         }
@@ -258,7 +282,8 @@ namespace Valvatro.Tests
             Directory.CreateDirectory(Path.Combine(ServerDataPath, "Subtitles", "en"));
             File.WriteAllText(Path.Combine(ServerDataPath, "Subtitles", "en", "Alien.srt"), "1\n00:00:01,000 --> 00:00:02,000\nHello\n");
             File.WriteAllText(Path.Combine(ServerDataPath, "Subtitles", "en", "Brazil.srt"), "x");
-            Controller.DownloadSubtitlesSelected(ButtonOf(Alien));
+            Movies("Alien (1979)");
+            Bar("ContextMenu.DownloadSubtitle");
             Until(() => Screen().Contains("en/Alien.srt"));
             Assert.DoesNotContain("en/Brazil.srt", Screen());
             Down("en/Alien.srt");
@@ -282,16 +307,14 @@ namespace Valvatro.Tests
             Home();
             string sound = Path.Combine(MoviesFolder, "theme.ogg");
             File.WriteAllText(sound, "sound");
-            Run(MenuManagerComponent.Instance.ShowMenuCoroutine(new Button { Id = StoredModule.MoviesMenuId, Type = ButtonType.Group }));
-            var brazil = MenuManagerComponent.Instance.LastMenuComponent.GetCurrentlySelectedButton();
-            Assert.Equal(Brazil, brazil.Id);
+            Movies("Brazil (1985)");
 
             // Declining the terms opens nothing; accepting saves them in the settings.
-            Controller.ShowSoundtrackHelperWindow(brazil);
+            Bar("ContextMenu.AddSoundtrackToItem");
             Until(() => Screen().Contains("SoundtrackTos.Disclaimer"));
             Press("Return");
             Assert.DoesNotContain("Soundtrack.FilePath", Screen());
-            Controller.ShowSoundtrackHelperWindow(brazil);
+            Bar("ContextMenu.AddSoundtrackToItem");
             Until(() => Screen().Contains("SoundtrackTos.Disclaimer"));
             Press("UpArrow");
             Assert.Equal("Button.Accept", Selected());
@@ -318,7 +341,7 @@ namespace Valvatro.Tests
             Assert.Equal("Brazil (1985)", Selected());
             UntilRead(() => Controller.SoundtrackHelper.PlayingSoundtrackId == id);
 
-            Controller.DeletePersonalSoundtrack(ButtonOf(Brazil));
+            Bar("ContextMenu.DeletePersonalSoundtrack");
             Until(() => Stored(Brazil).PersonalSoundtrackId == null);
             Until(() => !File.Exists(Path.Combine(BusinessPath.SoundtrackPath, id)));
             Until(() => Controller.SoundtrackHelper.PlayingSoundtrackId == null);
@@ -332,7 +355,7 @@ namespace Valvatro.Tests
                 for (int i = 1; i <= 12; i++)
                     s.ScasErrors.Add(new MediaScas { Id = Guid.NewGuid(), Path = Path.Combine(MoviesFolder, "Unknown" + i.ToString("00") + ".mkv"), Hash = "e" + i, Type = ItemType.MediaScas });
             });
-            Controller.ScasErorLoaderShow();
+            Bar("MainToScrap.Empty");
             Until(() => Screen().Contains("Unknown10"));
             Assert.DoesNotContain("Unknown11", Screen());
             Down("ScasError.NextPage");
@@ -355,12 +378,9 @@ namespace Valvatro.Tests
         [Fact]
         public void ErrorsPopupShowsBusyMessageWhileAScanRuns()
         {
-            Home(s =>
-            {
-                s.Tasks.Add(new TaskInfo { Id = "SCAS" });
-                s.ScasErrors.Add(new MediaScas { Id = Guid.NewGuid(), Path = "/m/Unknown.mkv" });
-            });
-            Controller.ScasErorLoaderShow();
+            Home(s => s.ScasErrors.Add(new MediaScas { Id = Guid.NewGuid(), Path = "/m/Unknown.mkv" }));
+            TaskRuns("SCAS");
+            Bar("MainToScrap.Empty");
             Until(() => Screen().Contains("Messages.AnotherIdentificationRunning"));
             Assert.DoesNotContain("Unknown", Screen());
         }

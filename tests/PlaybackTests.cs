@@ -173,13 +173,6 @@ namespace Valvatro.Tests
             return condition();
         }
 
-        private void Run(IEnumerator coroutine)
-        {
-            bool done = false;
-            ValvatroController.Instance.StartCoroutine(Wrap(coroutine, () => done = true));
-            Assert.True(RunUntilReal(() => done), Screen());
-        }
-
         // --- the jobs ---
 
         [Fact]
@@ -188,7 +181,13 @@ namespace Valvatro.Tests
             SignIn();
             var movie = AddMovie("Alien");
 
-            ValvatroController.Instance.PlaySelected(ButtonOf(movie));
+            // Return on the movie of the Movies menu opens its synopsis, whose Return is Play.
+            Press("UpArrow");
+            Press("Return");
+            Assert.True(RunUntil(() => Selected() == "Alien"), Screen());
+            Press("Return");
+            Assert.True(RunUntil(() => Screen().Contains("1:30")), Screen());
+            Press("Return");
             Assert.True(RunUntil(() => Screen().Contains("Alien.mkv")), Screen());
             Assert.Empty(PlayerStarts());
 
@@ -281,25 +280,42 @@ namespace Valvatro.Tests
             Assert.True(RunUntilReal(() => Screen().Contains("VirtualRemote.VideoAlreadyRunning")), Screen());
         }
 
-        /// <summary>A movie with a named scene (60 to 90 s) and an unnamed one, its scenes menu open.</summary>
+        /// <summary>Opens the bar on the selected item and runs the entry.</summary>
+        private void RunEntry(string entry)
+        {
+            Press("Menu");
+            for (int i = 0; i < 40 && Selected() != entry; i++)
+            {
+                Press("DownArrow", 2);
+            }
+            Assert.Equal(entry, Selected());
+            Press("Return");
+        }
+
+        /// <summary>
+        /// A movie with a named scene (60 to 90 s) and an unnamed one, its scenes menu opened from
+        /// the bar of the movie in its category.
+        /// </summary>
         private StoredMedia OpenScenesOfAMovie()
         {
             SignIn();
             var movie = AddMovie("Ronin");
             ServerStore.Run(s =>
             {
+                s.Categories.Add(new StoredCategory { Id = Guid.NewGuid(), Name = "Action", MediaIds = { movie.Id } });
                 s.FavouriteScenes.Add(new StoredFavouriteScene { Id = Guid.NewGuid(), MediaId = movie.Id, Name = "Chase", StartTimer = 60, EndTimer = 90 });
                 s.FavouriteScenes.Add(new StoredFavouriteScene { Id = Guid.NewGuid(), MediaId = movie.Id, Name = "", StartTimer = 300, EndTimer = 320 });
                 return 0;
             });
-            ValvatroController.Instance.ShowFavouriteScenesFromItem(ButtonOf(movie));
+            Press("UpArrow");
+            for (int i = 0; i < 3; i++) Press("RightArrow");
+            Press("Return");
+            Assert.True(RunUntil(() => Selected() == "Action"), Screen());
+            Press("Return");
+            Assert.True(RunUntil(() => Selected() == "Ronin"), Screen());
+            RunEntry("ContextMenu.FavouriteScenesFromItem");
             Assert.True(RunUntil(() => MenuManagerComponent.Instance.LastMenuComponent is FavouriteScenesMenuComponent && Screen().Contains("Chase")), Screen());
             return movie;
-        }
-
-        private static FavouriteSceneButton Scene(int index)
-        {
-            return (FavouriteSceneButton)MenuManagerComponent.Instance.LastMenuComponent.CurrentOrdering[index];
         }
 
         private static string[] StoredSceneNames()
@@ -325,21 +341,23 @@ namespace Valvatro.Tests
         {
             OpenScenesOfAMovie();
 
-            ValvatroController.Instance.AssociateFavouriteScene(Scene(1));
+            Press("DownArrow");
+            RunEntry("ContextMenu.AssociateFavouriteScene");
             Assert.True(RunUntil(() => Screen().Contains("FavouriteScenes.AssociateTitle") && Screen().Contains("> [")), Screen());
             EngineHost.RunFrames(5, 0.1f);
             Press("type Ending");
             Press("Return");
             Assert.True(RunUntil(() => StoredSceneNames()[1] == "Ending" && Screen().Contains("Ending")), Screen());
 
-            ValvatroController.Instance.RenameFavouriteScene(Scene(0));
+            Press("UpArrow");
+            RunEntry("ContextMenu.RenameFavouriteScene");
             Assert.True(RunUntil(() => Screen().Contains("FavouriteScenes.RenameTitle") && Screen().Contains("> [")), Screen());
             EngineHost.RunFrames(5, 0.1f);
             Press("type  car");
             Press("Return");
             Assert.True(RunUntil(() => StoredSceneNames()[0] == "Chase car" && Screen().Contains("Chase car")), Screen());
 
-            ValvatroController.Instance.DeleteFavouriteScene(Scene(0));
+            RunEntry("ContextMenu.DeleteFavouriteScene");
             Assert.True(RunUntil(() => StoredSceneNames().Length == 1 && !Screen().Contains("Chase")), Screen());
             Assert.Equal(new[] { "Ending" }, StoredSceneNames());
         }

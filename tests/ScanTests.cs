@@ -152,7 +152,9 @@ namespace Valvatro.Tests
             SignIn(new[] { Folder(MoviesFolder, FolderType.Movie), Folder(Path.Combine(_media, "Shows"), FolderType.TvShow) },
                    medias: new[] { new { Id = Guid.NewGuid(), Path = gone, Type = "Movie", Hash = "00000000000000aa", Title = "Gone" } });
 
+            // The task list closes when the scan is over.
             Scan();
+            Assert.True(RunUntil(() => !Screen().Contains(LocalizationComponent.TranslateText("Task.Title")), 50), Screen());
 
             var medias = Server().Medias;
             Assert.DoesNotContain(medias, k => k.Path == gone);
@@ -305,11 +307,9 @@ namespace Valvatro.Tests
             var manager = ValvatroController.Instance.MediaScasErrorManagerComponent;
             Assert.Equal(1, manager.MediaScasErrorCount);
 
-            ServerStore.Run(s => { s.ScasErrors.Add(new MediaScas { Id = Guid.NewGuid() }); return 0; });
-            bool success = false;
-            Run(manager.UpdateMediaScasErrorCount(k => success = k));
-            Assert.True(success);
-            Assert.Equal(2, manager.MediaScasErrorCount);
+            // The application state poll reads the count again when the server's list changed.
+            ServerStore.Run(s => { s.ScasErrors.Add(new MediaScas { Id = Guid.NewGuid() }); s.LastMediasScasErrorUpdate = DateTime.UtcNow; return 0; });
+            Assert.True(RunUntil(() => manager.MediaScasErrorCount == 2, 100));
         }
 
         // --- the folder walk ---

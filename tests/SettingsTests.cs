@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Assets.Scripts.Business;
 using Assets.Scripts.Controllers.Applications;
-using Assets.Scripts.Helpers.Security;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -112,10 +111,8 @@ namespace Valvatro.Tests
             Open(ValvatroController.Instance.ShowSettings, "SettingsTabOptions.Theme");
             var controller = ValvatroController.Instance;
             Submit("Dark");
-            Assert.True(RunUntil(() => Screen().Contains("Dark"), 50), Screen());
-            // The focused theme is previewed under its name; Return applies it.
-            Select("Dark");
-            Assert.Equal(3, Screen().Split('\n').Count(k => k.Trim() == "Dark" || k.Trim() == "> Dark"));
+            // The focus enters the list: the first theme is focused and previewed under its name; Return applies it.
+            Assert.True(RunUntil(() => Selected() == "Dark" && Screen().Split('\n').Count(k => k.Trim() == "Dark" || k.Trim() == "> Dark") == 3, 50), Screen());
             Press("Return");
             Assert.True(RunUntil(() => (string)Server()["Settings"]["Theme"] == "Dark" && ValvatroController.Instance != controller, 100));
         }
@@ -140,6 +137,8 @@ namespace Valvatro.Tests
             Assert.Equal(Key, users["new@home.net"]);
             Assert.False(users.ContainsKey("me@home.net"));
             Assert.Equal("k2", users["old@home.net"]);
+            // The rebuilt controller signs the account in again under its new address.
+            Assert.True(RunUntil(() => ValvatroBusiness.Instance.Settings?.Email == "new@home.net", 300), Screen());
         }
 
         [Fact]
@@ -211,16 +210,8 @@ namespace Valvatro.Tests
         {
             SignIn();
             ValvatroBusiness.Instance.IsCurrentUserInTrialMode = false;
-            bool over = false;
-            ValvatroController.Instance.StartCoroutine(Over(new UserLicenceHelper().CheckUserLicenceStatus(), () => over = true));
-            Assert.True(RunUntil(() => over, 20));
-            Assert.True(ValvatroBusiness.Instance.IsCurrentUserInTrialMode);
-        }
-
-        private static System.Collections.IEnumerator Over(System.Collections.IEnumerator work, Action done)
-        {
-            yield return work;
-            done();
+            // The state poll checks the licence again: the cloud lists no token.
+            Assert.True(RunUntil(() => ValvatroBusiness.Instance.IsCurrentUserInTrialMode, 100));
         }
 
         [Fact]
@@ -291,15 +282,37 @@ namespace Valvatro.Tests
         }
 
         [Fact]
+        public void ButtonAppearanceStoresTheChosenVariation()
+        {
+            SignIn();
+            // A second variation of the theme among the scene's assets.
+            var blue = ScriptableObject.CreateInstance<Assets.Scripts.Theme.ThemeSettings>();
+            blue.name = "Dark_Blue";
+            blue.AssetsPackageName = "Dark";
+            blue.MenuSettings = ValvatroBusiness.Instance.ThemeSettings.MenuSettings;
+            blue.MovieSynopsisSettings = ValvatroBusiness.Instance.ThemeSettings.MovieSynopsisSettings;
+            EngineHost.AddAsset("ThemeSettings/Dark_Blue", blue);
+            var controller = ValvatroController.Instance;
+            Open(ValvatroController.Instance.ShowButtonAppearanceManager, "Dark_Blue");
+            Assert.Contains("[x] Dark_Default", Screen());
+            Submit("Dark_Blue");
+            Assert.True(RunUntil(() => ValvatroController.Instance != controller, 50));
+            Assert.Contains("\"ThemeVariation\":\"Dark_Blue\"", File.ReadAllText(Path.Combine(DataPath, "configuration.dat")));
+        }
+
+        [Fact]
         public void SwapCollectionListsTheCollectionsAndReconnectsToTheChosenOne()
         {
             SignIn();
+            Assert.True(RunUntil(() => !Screen().Contains("AuthView."), 300), Screen());
             var controller = ValvatroController.Instance;
             Open(ValvatroController.Instance.SwapCollection, "Kids");
             Assert.Contains("Films", Screen());
             Submit("Kids");
             Assert.True(RunUntil(() => ValvatroBusiness.Instance.Configuration.LastCollectionUsed == "c2" && ValvatroController.Instance != controller, 100), Screen());
             Assert.Equal("Kids", ValvatroBusiness.Instance.Configuration.LastCollectionUsedAlias);
+            // The sign-in sequence on the new collection ends on the home.
+            Assert.True(RunUntil(() => Screen().Contains("Modules.Movies") && !Screen().Contains("AuthView."), 300), Screen());
         }
 
         [Fact]
@@ -332,9 +345,12 @@ namespace Valvatro.Tests
         [Fact]
         public void ChildModeNeedsNoCodeToStartAndTheRightCodeToStop()
         {
-            SignIn(",\"ParentalControlCode\":\"1234\"");
+            SignIn(",\"ParentalControlCode\":\"1234\"", "[{\"Id\":\"00000000-0000-0000-0000-0000000000a1\",\"Type\":\"Movie\",\"Title\":\"Kid film\",\"AllowedForChildren\":true}," +
+                "{\"Id\":\"00000000-0000-0000-0000-0000000000a2\",\"Type\":\"Movie\",\"Title\":\"Adult film\"}]");
+            Assert.True(RunUntil(() => Screen().Contains("Adult film"), 100), Screen());
             ValvatroController.Instance.SwitchChildrenMode(true);
-            EngineHost.RunFrames(5, 0.1f);
+            // The home reloads without the items not allowed for children.
+            Assert.True(RunUntil(() => !Screen().Contains("Adult film") && Screen().Contains("Kid film"), 100), Screen());
             Assert.True(ValvatroBusiness.Instance.IsParentalControlActive);
 
             ValvatroController.Instance.SwitchChildrenMode(false);
@@ -345,6 +361,7 @@ namespace Valvatro.Tests
             Type("1234");
             Assert.False(ValvatroBusiness.Instance.IsParentalControlActive);
             Assert.DoesNotContain("ParentalControl.EnterPin", Screen());
+            Assert.True(RunUntil(() => Screen().Contains("Adult film"), 100), Screen());
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Assets.Scripts.UI
     /// <summary>
     /// A button that tells when it gets the selection and when it is clicked.
     /// </summary>
-    public class CustomButton : MonoBehaviour, ISelectHandler, ISubmitHandler, IPointerClickHandler
+    public class CustomButton : UnityEngine.UI.Selectable, ISelectHandler, ISubmitHandler, IPointerClickHandler
     {
         public event Action OnSelected;
 
@@ -16,7 +16,7 @@ namespace Assets.Scripts.UI
         /// </summary>
         public event Action<int> OnClick;
 
-        public void OnSelect(BaseEventData eventData)
+        public override void OnSelect(BaseEventData eventData)
         {
             OnSelected?.Invoke();
         }

@@ -30,10 +30,10 @@ namespace Assets.Scripts.Business
                 {
                     s.Account.Email = email;
                     s.Account.Key = Guid.NewGuid();
-                    s.Settings.Email = email;
                 }
                 if (!string.Equals(s.Account.Email, email, StringComparison.OrdinalIgnoreCase))
                     return new AuthResult { ErrorCode = ErrorCode.LoginFailed };
+                s.Settings.Email = s.Account.Email;
                 return new AuthResult
                 {
                     Key = s.Account.Key,

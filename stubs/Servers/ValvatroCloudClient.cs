@@ -72,7 +72,7 @@ namespace Assets.Scripts.Business
             return Answer(new ErrorCodeResult { ErrorCode = ErrorCode.PendingUserAlready }, onResult);
         }
 
-        /// <summary>The pending change's code confirms it; the third wrong code ends it.</summary>
+        /// <summary>The pending change's code confirms it (the account takes the new address); the third wrong code ends it.</summary>
         public static IEnumerator ValidationCode(string newMail, string code, Action<ValidationCodeResult> onResult)
         {
             var result = new ValidationCodeResult();
@@ -85,7 +85,10 @@ namespace Assets.Scripts.Business
                 if (_pendingTries >= MaxValidationTries) _pendingMail = null;
             }
             else
+            {
                 _pendingMail = null;
+                ServerStore.Run(s => s.Account.Email = newMail);
+            }
             return Answer(result, onResult);
         }
 

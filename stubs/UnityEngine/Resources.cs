@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -88,10 +89,10 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>No asset folders are written, so a folder load finds nothing.</summary>
+        /// <summary>No asset folders are written: a folder load finds the assets the host made under it.</summary>
         public static T[] LoadAll<T>(string path) where T : Object
         {
-            return new T[0];
+            return Loaded.Where(k => k.Value is T && !k.Value._destroyed && k.Key.Item2.StartsWith(path + "/")).Select(k => (T)k.Value).ToArray();
         }
 
         public static AsyncOperation UnloadUnusedAssets()

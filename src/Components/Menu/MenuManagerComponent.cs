@@ -83,6 +83,7 @@ namespace Assets.Scripts.Components.Menu
         /// </summary>
         public IEnumerator LoadMainMenu()
         {
+            _menus.RemoveAll(k => k == null);
             foreach (var menu in _menus.AsEnumerable().Reverse().ToList())
             {
                 Close(menu);
