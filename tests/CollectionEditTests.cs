@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Business;
 using Assets.Scripts.Business.CrossBarEnums;
-using Assets.Scripts.Helpers;
 using Assets.Scripts.Components;
 using Assets.Scripts.Components.Menu;
 using Assets.Scripts.Controllers;
@@ -161,8 +160,9 @@ namespace Valvatro.Tests
             Module("Modules.Categories", "Drama");
             Press("Menu");
             Assert.Contains("CustomCategory.MoveCategory", Screen());
-            Press("Escape");
-            FilteringAndSortingHelper.MenuSortAndFiltersByMenuName["TagsAddedByUser"] = new MenuSortAndFilters { Sort = "ByTitle" };
+            Go("Sort.ByPosition");
+            Press("Return");
+            Pick("Sort.Alphabetical");
             Press("Menu");
             Assert.DoesNotContain("CustomCategory.MoveCategory", Screen());
         }
@@ -274,12 +274,12 @@ namespace Valvatro.Tests
             Pick("Classics");
             Assert.True(RunUntil(() => Stored(s => s.Groups[0].MediaIds.Contains(Alien))));
 
-            OnContext(MenuBarContextsEnum.MediaButton, new Button { Id = Brazil, Text = "Brazil", Type = ButtonType.Movie }, bar => bar.GroupSelected());
+            Run("Groups.GroupItem");
             Pick("Groups.CreateGroup");
             Assert.True(RunUntil(() => Screen().Contains("Groups.Name")), Screen());
             Press("type  films");
             Press("Return");
-            Assert.True(RunUntil(() => Stored(s => s.Groups.Any(g => g.Name == "Brazil films" && g.MediaIds.SequenceEqual(new[] { Brazil })))));
+            Assert.True(RunUntil(() => Stored(s => s.Groups.Any(g => g.Name == "Alien films" && g.MediaIds.SequenceEqual(new[] { Alien })))));
         }
 
         [Fact]
