@@ -81,7 +81,7 @@ namespace Valvatro.Tests
             return ServerStore.Run(s => s.Medias.FirstOrDefault(m => m.Id == id));
         }
 
-        static string Selected()
+        static new string Selected()
         {
             // A focused field shows its caret.
             return Screen().Split('\n').FirstOrDefault(k => k.StartsWith("> "))?.Substring(2).Trim().Replace("_]", "]");

@@ -35,7 +35,7 @@ namespace Valvatro.Tests
             Assert.True(RunUntil(() => Screen().Contains("> English (United States)")), Screen());
         }
 
-        private static GameObject Selected()
+        private static GameObject SelectedObject()
         {
             return EventSystem.current.currentSelectedGameObject;
         }
@@ -48,19 +48,13 @@ namespace Valvatro.Tests
         }
 
         /// <summary>
-        /// Runs the coroutine; the result tells whether it has ended.
+        /// Starts the coroutine; the result tells whether it has ended.
         /// </summary>
-        private static Func<bool> Run(IEnumerator wait)
+        private static Func<bool> Begin(IEnumerator wait)
         {
             bool ended = false;
-            Prefabs.Instance.StartCoroutine(Then(wait, () => ended = true));
+            Prefabs.Instance.StartCoroutine(Wrap(wait, () => ended = true));
             return () => ended;
-        }
-
-        private static IEnumerator Then(IEnumerator wait, Action after)
-        {
-            yield return wait;
-            after();
         }
 
         [Fact]
@@ -94,14 +88,14 @@ namespace Valvatro.Tests
         {
             StartAtLanguageList();
             Press("DownArrow");
-            GameObject before = Selected();
+            GameObject before = SelectedObject();
             ViewComponent viewBefore = NavigationController.Instance.CurrentActiveView;
 
-            Func<bool> closed = Run(ValvatroController.Instance.ShowNewMenuInfo());
+            Func<bool> closed = Begin(ValvatroController.Instance.ShowNewMenuInfo());
             EngineHost.RunFrames(2, 0.1f);
             Assert.Contains("NewMainMenu.Title", Screen());
             Assert.Contains("> Button.Ok", Screen());
-            GameObject popup = Selected().transform.parent.gameObject;
+            GameObject popup = SelectedObject().transform.parent.gameObject;
             Assert.Same(ValvatroController.Instance.PopupSection.transform, popup.transform.parent);
             Assert.Same(popup, NavigationController.Instance.CurrentActiveView.gameObject);
 
@@ -110,7 +104,7 @@ namespace Valvatro.Tests
             Assert.True(closed(), Screen());
             Assert.DoesNotContain("NewMainMenu.Title", Screen());
             Assert.True(ValvatroBusiness.Instance.Configuration.IsSequenceDone(TooltipSequences.NewHomeMenu.ToString()));
-            Assert.Same(before, Selected());
+            Assert.Same(before, SelectedObject());
             Assert.Same(viewBefore, NavigationController.Instance.CurrentActiveView);
         }
 
@@ -203,7 +197,7 @@ namespace Valvatro.Tests
                 string answer = null;
                 confirm.OnYes = () => answer = "yes";
                 confirm.OnNo = () => answer = "no";
-                Func<bool> closed = Run(confirm.WaitForClose());
+                Func<bool> closed = Begin(confirm.WaitForClose());
                 Assert.Contains("Popup.AreYouSure", Screen());
                 Assert.Contains("> Button.Yes", Screen());
 
@@ -221,7 +215,7 @@ namespace Valvatro.Tests
             StartAtLanguageList();
             ValvatroBusiness.Instance.Settings = ValvatroBusiness.Instance.Settings ?? new Settings();
 
-            Func<bool> registered = Run(ValvatroController.Instance.RegisterParentalCodeCoroutine());
+            Func<bool> registered = Begin(ValvatroController.Instance.RegisterParentalCodeCoroutine());
             EngineHost.RunFrames(2, 0.1f);
             Press("type 12");
             Assert.Contains("[12_]", Screen());
@@ -230,7 +224,7 @@ namespace Valvatro.Tests
             Assert.True(ValvatroBusiness.Instance.CheckParentalCode("1234"));
 
             ValvatroBusiness.Instance.ActiveParentalControl(true);
-            Run(ValvatroController.Instance.SwitchChildrenModeCoroutine(false));
+            Begin(ValvatroController.Instance.SwitchChildrenModeCoroutine(false));
             EngineHost.RunFrames(2, 0.1f);
             Press("type 0000");
             Assert.Contains("ParentalControl.WrongCode", Screen());
@@ -241,7 +235,7 @@ namespace Valvatro.Tests
             Assert.DoesNotContain("ParentalControl.", Screen());
 
             // Cancelling the setup clears the code: the first Escape ends the typing, the second cancels.
-            Func<bool> cancelled = Run(ValvatroController.Instance.RegisterParentalCodeCoroutine());
+            Func<bool> cancelled = Begin(ValvatroController.Instance.RegisterParentalCodeCoroutine());
             EngineHost.RunFrames(2, 0.1f);
             Press("type 5");
             Press("Escape");
@@ -270,7 +264,7 @@ namespace Valvatro.Tests
             popup.SetSelectedKey("k2", true);
             popup.OnCancel = () => cancelled = true;
             popup.Show(false);
-            Func<bool> closed = Run(popup.WaitForClose());
+            Func<bool> closed = Begin(popup.WaitForClose());
             Assert.Contains("> Two", Screen());
             // A popup that cannot be cancelled stays on Escape.
             Press("Escape");
@@ -281,7 +275,7 @@ namespace Valvatro.Tests
             Assert.Equal("k1", popup.SelectedKey);
 
             popup.Show(true);
-            closed = Run(popup.WaitForClose());
+            closed = Begin(popup.WaitForClose());
             Press("Escape");
             Assert.True(closed());
             Assert.True(cancelled);
@@ -306,7 +300,7 @@ namespace Valvatro.Tests
                 new MultiActionTab { Header = "Connect.RenameCollection", IsChoicesVisible = true, OnSelectChoiceAction = k => renamed = k }
             };
             tabbed.Show(true);
-            closed = Run(tabbed.WaitForClose());
+            closed = Begin(tabbed.WaitForClose());
             Assert.Contains("[x] Connect.ChooseCollection", Screen());
             Assert.DoesNotContain("Connect.Hidden", Screen());
             foreach (string key in new[] { "DownArrow", "DownArrow", "DownArrow", "Return", "UpArrow", "Return" })
@@ -332,7 +326,7 @@ namespace Valvatro.Tests
             namer.Title.text = "AccountConfigView.ChangeEmail";
             int submitted = 0;
             namer.OnSubmit.AddListener(() => submitted++);
-            Func<bool> closed = Run(namer.WaitForClose());
+            Func<bool> closed = Begin(namer.WaitForClose());
             EngineHost.RunFrames(2, 0.1f);
             Assert.Contains("[_]", Screen());
 
