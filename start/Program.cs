@@ -8,6 +8,7 @@ using Assets.Scripts.Components.StatusMessage;
 using Assets.Scripts.Components.TaskList;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Applications;
+using Assets.Scripts.Helpers;
 using Assets.Scripts.Helpers.AnalyseHelpers.MediaInfoHelpers;
 using Assets.Scripts.Helpers.BrowsingHelpers;
 using Assets.Scripts.Helpers.DeviceHelpers;
@@ -65,6 +66,8 @@ namespace Valvatro.Start
             // The request API's class is internal to the scripts' assembly, as a scene holds it.
             root.AddComponent(typeof(RootController).Assembly.GetType("Assets.Scripts.Components.Service.ValvatroService"));
             var rootController = root.AddComponent<RootController>();
+            // The player device's status page, which the request API's /PlaybackInformation reads.
+            DeviceStatusPage.Start();
             // The application controller's prefab holds its ValvatroController disabled: RootController
             // enables it once the application has started (after the language choice).
             // Its sections are canvases, which the screensaver hides, and plain containers.

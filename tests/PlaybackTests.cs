@@ -389,6 +389,21 @@ namespace Valvatro.Tests
         }
 
         [Fact]
+        public void PlaybackInformationAnswersTheDeviceStatusIdleThenNamingThePlayedFile()
+        {
+            SignIn();
+            var movie = AddMovie("Solaris");
+            Assert.Contains("<state>idle</state>", (string)Post("PlaybackInformation")["XmlContent"]);
+
+            ValvatroController.Instance.PlaySelected(ButtonOf(movie));
+            Assert.True(RunUntilReal(() => Screen().Contains("Solaris.mkv")), Screen());
+            Press("Return");
+            Assert.True(PlayerStarted(1), Screen());
+
+            Assert.Contains("<file>" + Path.Combine(_library, "Solaris.mkv") + "</file>", (string)Post("PlaybackInformation")["XmlContent"]);
+        }
+
+        [Fact]
         public void StartVideoRequestOfAnUnknownMediaFails()
         {
             StartWithApi();
