@@ -337,6 +337,8 @@ namespace Valvatro.Tests
             Assert.True(RunUntil(() => Screen().Contains("NewMainMenu.Title"), 20), Screen());
             Submit("Button.Ok");
             Assert.True(RunUntil(() => ValvatroBusiness.Instance.Configuration.IsSequenceDone("NewHomeMenu"), 20), Screen());
+            // A restart or a controller rebuild reads configuration.dat again.
+            ValvatroBusiness.Reset();
             ValvatroController.Instance.StartCoroutine(ValvatroController.Instance.ShowNewMenuInfo());
             EngineHost.RunFrames(5, 0.1f);
             Assert.DoesNotContain("NewMainMenu.Title", Screen());

@@ -406,6 +406,7 @@ namespace Assets.Scripts.Controllers.Applications
             confirmPop.Init(choices.ToArray(), "NewMainMenu.Title", "NewMainMenu.Disclaimer", confirmPop.DestroyThis);
             yield return confirmPop.WaitForClose();
             ValvatroBusiness.Instance.Configuration.UpdateSequenceState(Controllers.ToolTips.TooltipSequences.NewHomeMenu.ToString(), true);
+            ValvatroBusiness.Instance.SaveConfiguration();
         }
 
         public void ShowSettings()
