@@ -54,6 +54,11 @@ namespace Valvatro.Tests
         void Movies(Action<ServerStore> collection = null)
         {
             Home(collection);
+            OpenMovies();
+        }
+
+        void OpenMovies()
+        {
             if (Screen().Contains("TrialLimitPopup.Title"))
             {
                 Press("Return");
@@ -205,6 +210,24 @@ namespace Valvatro.Tests
             Press("DownArrow");
             Press("DownArrow");
             Select("[ ] CrossBar.AllowMovieForChildren");
+        }
+
+        [Fact]
+        public void CodeSetUpByTheAllowEntryIsStoredOnTheServerAndOffersChildModeAfterARestart()
+        {
+            Movies();
+            Run("[x] CrossBar.AllowMovieForChildren");
+            Assert.True(RunUntil(() => Screen().Contains("ParentalControl.SetupParentalCode")), Screen());
+            Press("type 4321");
+            Assert.True(RunUntil(() => !Stored(Alien).AllowedForChildren && ServerStore.Run(s => s.Settings.ParentalControlCode) == "4321"), Screen());
+
+            // After a restart the code comes from the server: child mode is offered.
+            EngineHost.Reset();
+            ValvatroBusiness.Reset();
+            StartSignedIn();
+            RunUntil(() => Screen().Contains("TrialLimitPopup.Title"), 100);
+            OpenMovies();
+            Select("CrossBar.EnableChildMode");
         }
 
         [Fact]

@@ -2866,6 +2866,7 @@ namespace Assets.Scripts.Controllers.Applications
             };
 
             yield return pin.WaitForClose();
+            yield return ValvatroClient.SaveSettings(k => { });
         }
 
         #endregion
