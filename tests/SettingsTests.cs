@@ -353,6 +353,12 @@ namespace Valvatro.Tests
             ValvatroController.Instance.SwitchChildrenMode(true);
             // The home reloads without the items not allowed for children.
             Assert.True(RunUntil(() => !Screen().Contains("Adult film") && Screen().Contains("Kid film"), 100), Screen());
+            // Child mode outlasts a restart.
+            EngineHost.Reset();
+            ValvatroBusiness.Reset();
+            StartScene();
+            Assert.True(RunUntil(() => Screen().Contains("Kid film"), 300), Screen());
+            Assert.DoesNotContain("Adult film", Screen());
             Assert.True(ValvatroBusiness.Instance.IsParentalControlActive);
 
             ValvatroController.Instance.SwitchChildrenMode(false);

@@ -21,6 +21,11 @@ namespace Assets.Scripts.Business
         /// </summary>
         public bool ForceSelectServer { get; set; }
 
+        /// <summary>
+        /// The child mode is on; only the parental code ends it.
+        /// </summary>
+        public bool IsParentalControlActive { get; set; }
+
         public string LastCultureUsed { get; set; }
 
         public string Email { get; set; }

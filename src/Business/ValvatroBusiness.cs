@@ -124,9 +124,12 @@ namespace Assets.Scripts.Business
         }
 
         /// <summary>
-        /// The child mode is on.
+        /// The child mode is on; kept in the configuration, so it outlasts a restart.
         /// </summary>
-        public bool IsParentalControlActive { get; private set; }
+        public bool IsParentalControlActive
+        {
+            get { return Configuration.IsParentalControlActive; }
+        }
 
         /// <summary>
         /// The library scan of this client is running.
@@ -137,7 +140,8 @@ namespace Assets.Scripts.Business
 
         public void ActiveParentalControl(bool isActive)
         {
-            IsParentalControlActive = isActive;
+            Configuration.IsParentalControlActive = isActive;
+            SaveConfiguration();
         }
 
         public bool CheckParentalCode(string code)
