@@ -150,15 +150,23 @@ namespace Valvatro.Tests
 
         // --- 3. Languages ---
 
-        [Fact]
-        public void FirstStartUsesEnglishAndOffersTheLanguages()
+        [Theory]
+        [InlineData(null)]
+        [InlineData("{\"ServicePort\":9111}")] // an older one, saved before the first sign-in: no key
+        public void FirstStartUsesEnglishAndOffersTheLanguages(string content)
         {
+            if (content != null)
+            {
+                File.WriteAllText(ConfigurationPath, content);
+            }
+
             StartScene();
 
             Assert.True(RunUntil(() => Screen().Contains("français (France)")), Screen());
             Assert.Equal("en-US", LanguageContext.Instance.Culture.Name);
             Assert.Contains("English (United States)", Screen());
             Assert.Contains("Deutsch (Deutschland)", Screen());
+            Assert.Equal(3, ValvatroBusiness.Instance.Configuration.DbVersion);
         }
 
         [Fact]

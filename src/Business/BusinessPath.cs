@@ -46,11 +46,11 @@ namespace Assets.Scripts.Business
         }
 
         /// <summary>
-        /// The folder of one account; it holds a folder per collection.
+        /// The folder of one account; it holds a folder per collection. None before the first sign-in (no key).
         /// </summary>
         public static string GetUserPath(string authKey)
         {
-            return Path.Combine(PersistentDataPath, authKey);
+            return authKey == null ? null : Path.Combine(PersistentDataPath, authKey);
         }
 
         /// <summary>
