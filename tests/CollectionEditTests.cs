@@ -59,7 +59,8 @@ namespace Valvatro.Tests
             EngineHost.Reset();
             ValvatroBusiness.Reset();
             StartSignedIn();
-            if (Screen().Contains("TrialLimitPopup.Title"))
+            // The trial notice shows 3 s after the sign-in step; no closed tip fills that time on a restart.
+            if (RunUntil(() => Screen().Contains("TrialLimitPopup.Title"), 40))
             {
                 Press("Return");
             }

@@ -59,7 +59,8 @@ namespace Valvatro.Tests
 
         void OpenMovies()
         {
-            if (Screen().Contains("TrialLimitPopup.Title"))
+            // The trial notice shows 3 s after the sign-in step.
+            if (RunUntil(() => Screen().Contains("TrialLimitPopup.Title"), 40))
             {
                 Press("Return");
             }
@@ -225,7 +226,6 @@ namespace Valvatro.Tests
             EngineHost.Reset();
             ValvatroBusiness.Reset();
             StartSignedIn();
-            RunUntil(() => Screen().Contains("TrialLimitPopup.Title"), 100);
             OpenMovies();
             Select("CrossBar.EnableChildMode");
         }
