@@ -54,7 +54,13 @@ namespace Valvatro.Tests
         void Movies(Action<ServerStore> collection = null)
         {
             Home(collection);
-            if (Screen().Contains("TrialLimitPopup.Title"))
+            OpenMovies();
+        }
+
+        void OpenMovies()
+        {
+            // The trial notice shows 3 s after the sign-in step.
+            if (RunUntil(() => Screen().Contains("TrialLimitPopup.Title"), 40))
             {
                 Press("Return");
             }
@@ -205,6 +211,23 @@ namespace Valvatro.Tests
             Press("DownArrow");
             Press("DownArrow");
             Select("[ ] CrossBar.AllowMovieForChildren");
+        }
+
+        [Fact]
+        public void CodeSetUpByTheAllowEntryIsStoredOnTheServerAndOffersChildModeAfterARestart()
+        {
+            Movies();
+            Run("[x] CrossBar.AllowMovieForChildren");
+            Assert.True(RunUntil(() => Screen().Contains("ParentalControl.SetupParentalCode")), Screen());
+            Press("type 4321");
+            Assert.True(RunUntil(() => !Stored(Alien).AllowedForChildren && ServerStore.Run(s => s.Settings.ParentalControlCode) == "4321"), Screen());
+
+            // After a restart the code comes from the server: child mode is offered.
+            EngineHost.Reset();
+            ValvatroBusiness.Reset();
+            StartSignedIn();
+            OpenMovies();
+            Select("CrossBar.EnableChildMode");
         }
 
         [Fact]

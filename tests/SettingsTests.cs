@@ -337,6 +337,8 @@ namespace Valvatro.Tests
             Assert.True(RunUntil(() => Screen().Contains("NewMainMenu.Title"), 20), Screen());
             Submit("Button.Ok");
             Assert.True(RunUntil(() => ValvatroBusiness.Instance.Configuration.IsSequenceDone("NewHomeMenu"), 20), Screen());
+            // A restart or a controller rebuild reads configuration.dat again.
+            ValvatroBusiness.Reset();
             ValvatroController.Instance.StartCoroutine(ValvatroController.Instance.ShowNewMenuInfo());
             EngineHost.RunFrames(5, 0.1f);
             Assert.DoesNotContain("NewMainMenu.Title", Screen());
@@ -351,6 +353,12 @@ namespace Valvatro.Tests
             ValvatroController.Instance.SwitchChildrenMode(true);
             // The home reloads without the items not allowed for children.
             Assert.True(RunUntil(() => !Screen().Contains("Adult film") && Screen().Contains("Kid film"), 100), Screen());
+            // Child mode outlasts a restart.
+            EngineHost.Reset();
+            ValvatroBusiness.Reset();
+            StartScene();
+            Assert.True(RunUntil(() => Screen().Contains("Kid film"), 300), Screen());
+            Assert.DoesNotContain("Adult film", Screen());
             Assert.True(ValvatroBusiness.Instance.IsParentalControlActive);
 
             ValvatroController.Instance.SwitchChildrenMode(false);

@@ -406,6 +406,7 @@ namespace Assets.Scripts.Controllers.Applications
             confirmPop.Init(choices.ToArray(), "NewMainMenu.Title", "NewMainMenu.Disclaimer", confirmPop.DestroyThis);
             yield return confirmPop.WaitForClose();
             ValvatroBusiness.Instance.Configuration.UpdateSequenceState(Controllers.ToolTips.TooltipSequences.NewHomeMenu.ToString(), true);
+            ValvatroBusiness.Instance.SaveConfiguration();
         }
 
         public void ShowSettings()
@@ -2865,6 +2866,7 @@ namespace Assets.Scripts.Controllers.Applications
             };
 
             yield return pin.WaitForClose();
+            yield return ValvatroClient.SaveSettings(k => { });
         }
 
         #endregion
