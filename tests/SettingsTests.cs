@@ -267,15 +267,23 @@ namespace Valvatro.Tests
         }
 
         [Fact]
-        public void OverscanSetsSavesAndResetsTheRatio()
+        public void OverscanFromTheSettingsSetsSavesScalesAndResetsTheRatio()
         {
             SignIn();
-            Open(ValvatroController.Instance.ShowOversvanConfigurator, "Overscan.Ratio 100%");
+            Open(ValvatroController.Instance.ShowSettings, "SettingsTabOptions.ConfigureOverscan");
+            Submit("SettingsTabOptions.ConfigureOverscan");
+            Assert.True(RunUntil(() => Screen().Contains("Overscan.Ratio 100%"), 50), Screen());
             Submit("-");
             Assert.Contains("Overscan.Ratio 99%", Screen());
             Assert.Equal(0.99f, ValvatroBusiness.Instance.Configuration.OverscanRatio, 3);
+            // The application's sections take the ratio, and the next start gives it to them again.
+            Assert.Equal(0.99f, ValvatroController.Instance.MenuSection.transform.localScale.x, 3);
             ValvatroController.Instance.ApplyOverscanRatio(0.9f);
             Assert.True(RunUntil(() => Math.Abs(ValvatroBusiness.Instance.Configuration.OverscanRatio - 0.9f) < 0.001f, 20));
+            EngineHost.Reset();
+            ValvatroBusiness.Reset();
+            StartScene();
+            Assert.True(RunUntil(() => ValvatroController.Instance != null && Math.Abs(ValvatroController.Instance.PopupSection.transform.localScale.y - 0.9f) < 0.001f, 50));
             ValvatroController.Instance.ResetOverscanRatio();
             Assert.True(RunUntil(() => ValvatroBusiness.Instance.Configuration.OverscanRatio == 1f, 20));
             Assert.Contains("\"OverscanRatio\":1", File.ReadAllText(Path.Combine(DataPath, "configuration.dat")).Replace(" ", ""));

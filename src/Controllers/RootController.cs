@@ -118,6 +118,7 @@ namespace Assets.Scripts.Controllers
         {
             Instance = this;
 			LanguageLoader.LoadRessource();
+			OnRefreshOverscan += RefreshOverscan;
         }
 
 	    /// <summary>
@@ -314,6 +315,17 @@ namespace Assets.Scripts.Controllers
 				OnRefreshOverscan();
 		}
 
+		/// <summary>
+		/// Scales the application's sections by the saved overscan ratio.
+		/// </summary>
+		private void RefreshOverscan()
+		{
+			float ratio = ValvatroBusiness.Instance.Configuration.OverscanRatio;
+			var application = (ValvatroController)CurrentApplication;
+			foreach (var section in new[] { application.PopupSection, application.MenuSection, application.ForegroundSection, application.ModulesSection })
+				section.transform.localScale = new Vector3(ratio, ratio, 1);
+		}
+
 
 
 		#region Fullscreen/Windowed Mode
@@ -496,6 +508,7 @@ namespace Assets.Scripts.Controllers
 			CurrentApplication =
 				GUIHelper.Instanciate(_valvatroControllerPrefab, gameObject).GetComponent<ValvatroController>();
 			CurrentApplication.OnExit = () => Application.Quit();
+			RefreshOverscan();
 		}
 
 		/// <summary>

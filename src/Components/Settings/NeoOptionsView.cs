@@ -66,7 +66,7 @@ namespace Assets.Scripts.Components.Settings
         }
 
         /// <summary>
-        /// Rows of the view: the theme, then every section's rows.
+        /// Rows of the view: the theme, the overscan, then every section's rows.
         /// </summary>
         private List<SettingsModel> GetItems()
         {
@@ -74,6 +74,9 @@ namespace Assets.Scripts.Components.Settings
             {
                 new SettingsTitleModel("SettingsTabOptions.Theme"),
                 new SettingsButtonModel(ValvatroBusiness.Instance.Settings.Theme, ShowThemeSelector),
+                new SettingsSpaceModel(),
+                new SettingsTitleModel("SettingsTabOptions.Overscan"),
+                new SettingsButtonModel("SettingsTabOptions.ConfigureOverscan", ValvatroController.Instance.ShowOversvanConfigurator),
                 new SettingsSpaceModel()
             };
             foreach (var section in _sections)
