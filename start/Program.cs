@@ -27,8 +27,8 @@ namespace Valvatro.Start
     {
         /// <summary>
         /// The scene: a root object (a placeholder, as the scene file would hold its references)
-        /// with RootController, the PC platform helpers, the theme manager, the request API and the
-        /// UI singletons.
+        /// with RootController, the PC platform helpers, the theme manager, the request API, the
+        /// UI singletons and one blank animated background.
         /// </summary>
         public static GameObject BuildScene()
         {
@@ -71,6 +71,8 @@ namespace Valvatro.Start
             var applicationPrefab = Resources.Load<GameObject>("Scene/ValvatroController");
             var application = applicationPrefab.AddComponent<ValvatroController>();
             application.enabled = false;
+            // One blank animated background, as the scene ships its animated backgrounds.
+            application.AnimatedBackgroundManager.AnimatedBackgrounds = new[] { Resources.Load<GameObject>("AnimatedBackgrounds/Blank") };
             foreach (var section in new[] { application.PopupSection, application.MenuSection, application.ForegroundSection, application.ModulesSection })
             {
                 section.AddComponent<Canvas>();

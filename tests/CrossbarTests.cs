@@ -208,6 +208,16 @@ namespace Valvatro.Tests
         }
 
         [Fact]
+        public void AnimatedBackgroundToggleOfASynopsisIsStoredOnTheServer()
+        {
+            Movies();
+            Press("Return");
+            Assert.True(RunUntil(() => Screen().Contains("Matroska")), Screen());
+            Run("[ ] ContextMenu.ToggleIsAnimatedBackgroundEnabled");
+            Assert.True(RunUntil(() => Stored(Alien).IsAnimatedBackgroundEnabled));
+        }
+
+        [Fact]
         public void DeleteAsksEntryOnlyOrEntryAndFileAndDeletesTheFileFromTheLibraryFolder()
         {
             string folder = System.IO.Path.Combine(DataPath, "library");
