@@ -113,6 +113,9 @@ namespace Valvatro.Tests
             Submit("Dark");
             // The focus enters the list: the first theme is focused and previewed under its name; Return applies it.
             Assert.True(RunUntil(() => Selected() == "Dark" && Screen().Split('\n').Count(k => k.Trim() == "Dark" || k.Trim() == "> Dark") == 3, 50), Screen());
+            // Its entries refer to the selector that holds them: none makes a second one.
+            EngineHost.RunFrames(5, 0.1f);
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Components.Settings.Theme.ThemeSelectorComponent>());
             Press("Return");
             Assert.True(RunUntil(() => (string)Server()["Settings"]["Theme"] == "Dark" && ValvatroController.Instance != controller, 100));
         }

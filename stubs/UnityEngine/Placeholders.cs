@@ -9,7 +9,8 @@ namespace UnityEngine
     /// <summary>
     /// A placeholder (a prefab from Resources, its instances and their children) holds what a scene file would:
     /// GetComponent&lt;T&gt;() adds T when it is missing, and a component added to it gets its null serialized
-    /// component fields filled with new placeholder children carrying that component.
+    /// component fields filled with the script's component that a parent object holds, else with new placeholder
+    /// children carrying that component.
     /// </summary>
     internal static class Placeholders
     {
@@ -83,8 +84,9 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Gives a component just added to a placeholder what deserialization would: null component and GameObject fields
-        /// get a placeholder child (down to MaxDepth), null strings, arrays, lists and [Serializable] objects an empty value.
+        /// Gives a component just added to a placeholder what deserialization would: null component fields of a script's type
+        /// get a parent's component of that type, else (and GameObject fields) a placeholder child (down to MaxDepth),
+        /// null strings, arrays, lists and [Serializable] objects an empty value.
         /// </summary>
         internal static void Fill(Component component)
         {
@@ -117,6 +119,16 @@ namespace UnityEngine
             }
             if (typeof(Component).IsAssignableFrom(type))
             {
+                // A script's component that a parent object holds is the one referenced, as in a prefab
+                // (engine components, which most objects hold, stay the object's own).
+                for (Transform parent = go.transform._parent; parent is not null && type.Assembly != typeof(Component).Assembly; parent = parent._parent)
+                {
+                    Component held = parent.gameObject.FindComponent(type);
+                    if (held != null)
+                    {
+                        return held;
+                    }
+                }
                 Type concrete = Concrete(type);
                 if (concrete == null || go._placeholderDepth >= MaxDepth)
                 {
