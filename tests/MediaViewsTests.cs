@@ -179,6 +179,22 @@ namespace Valvatro.Tests
         }
 
         [Fact]
+        public void EditSavingAnUnchangedYearKeepsTheReleaseDate()
+        {
+            Home();
+            Controller.EditSelected(ButtonOf(Brazil));
+            Until(() => Screen().Contains("[1985]"));
+            Press("type  2");
+            Press("Return");
+            Down("[1985]");
+            Press("Return");
+            Down("Button.Save");
+            Press("Return");
+            Until(() => Stored(Brazil).Title == "Brazil (1985) 2");
+            Assert.Equal(new DateTime(1985, 2, 20).Ticks, Stored(Brazil).ReleaseDate);
+        }
+
+        [Fact]
         public void PictureViewListsServerPicturesAndSetsPosterOrBackgroundOrGroupPicture()
         {
             Home();

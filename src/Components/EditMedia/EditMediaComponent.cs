@@ -72,14 +72,15 @@ namespace Assets.Scripts.Components.EditMedia
         }
 
         /// <summary>
-        /// Saves the title and year (a year that is not a number keeps the old date), then the
-        /// demo trailers, and shows the change in the open menus and synopsis.
+        /// Saves the title and year (a year that is not a number or not changed keeps the old
+        /// date), then the demo trailers, and shows the change in the open menus and synopsis.
         /// </summary>
         private IEnumerator SaveCoroutine()
         {
             int year;
             _media.Title = _title.text;
-            if (int.TryParse(_year.text, out year) && year > 0 && year < 10000)
+            if (int.TryParse(_year.text, out year) && year > 0 && year < 10000
+                && (_media.ReleaseDate == 0 || new DateTime(_media.ReleaseDate).Year != year))
             {
                 _media.ReleaseDate = new DateTime(year, 1, 1).Ticks;
             }
