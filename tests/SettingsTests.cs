@@ -222,7 +222,7 @@ namespace Valvatro.Tests
         {
             string medias = "[{\"Type\":\"Movie\",\"Path\":\"/m/a.mkv\"},{\"Type\":\"Movie\",\"Path\":\"/m/b.mkv\"}," +
                 "{\"Type\":\"Series\",\"Path\":\"/s/Show/e1.mkv\"},{\"Type\":\"Series\",\"Path\":\"/s/Show/e2.mkv\"},{\"Type\":\"Series\",\"Path\":\"/s/Other/e1.mkv\"}]";
-            SignIn(",\"Folders\":[{\"Path\":\"" + DataPath.Replace("\\", "\\\\") + "\"}]", medias, "[{\"Message\":\"Scan done\"}]");
+            SignIn(",\"Folders\":[{\"Path\":\"" + DataPath.Replace("\\", "\\\\") + "\"},{\"Path\":\"/nonexistent/share/films\"}]", medias, "[{\"Message\":\"Scan done\"}]");
             Open(ValvatroController.Instance.ShowAbout, "About.Version " + Application.version);
             Press("Escape");
 
@@ -236,6 +236,7 @@ namespace Valvatro.Tests
             Press("Escape");
             Open(ValvatroController.Instance.ShowValvatroNasStats, DataPath + ": ");
             Assert.Contains("GB NasStats.Free", Screen());
+            Assert.Contains("/nonexistent/share/films: NasStats.Unreachable", Screen());
             Press("Escape");
             Open(ValvatroController.Instance.ShowRestrictMode, "RestrictMode.Disclaimer");
             Press("Escape");

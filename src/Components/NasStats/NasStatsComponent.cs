@@ -39,6 +39,11 @@ namespace Assets.Scripts.Components.NasStats
 
         private static string DiskSpace(string path)
         {
+            if (!Directory.Exists(path))
+            {
+                return "NasStats.Unreachable".TranslateText();
+            }
+
             try
             {
                 var drive = new DriveInfo(Path.GetPathRoot(Path.GetFullPath(path)));
