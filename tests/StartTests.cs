@@ -205,6 +205,32 @@ namespace Valvatro.Tests
         }
 
         [Fact]
+        public void DeleteTabOfTheCollectionListAsksByKeysAndYesDeletes()
+        {
+            ConfigureKnownAccount(c => c.ForceSelectServer = true);
+            Server(s =>
+            {
+                s.Account.RoleNames = new[] { "Admin" };
+                s.Collections.Add(new CollectionInfo { Collection = "c2", Alias = "Series" });
+                return 0;
+            });
+            StartScene();
+            Assert.True(RunUntil(() => Screen().Contains("> Connect.Connect")), Screen());
+            // The collection list, its delete tab, then Films.
+            foreach (string key in "DownArrow DownArrow Return DownArrow DownArrow DownArrow DownArrow Return UpArrow UpArrow UpArrow UpArrow Return".Split(' '))
+            {
+                Press(key);
+            }
+
+            // The confirmation keeps the focus, on Cancel.
+            Assert.True(RunUntil(() => Selected() == "Button.Cancel"), Screen());
+            Press("UpArrow");
+            Press("Return");
+            Assert.True(RunUntil(() => Server(s => s.Collections.Count) == 1), Screen());
+            Assert.Equal("c2", Server(s => s.Collections[0].Collection));
+        }
+
+        [Fact]
         public void SavedKeyAndCollectionConnectByThemselves()
         {
             ConfigureKnownAccount();

@@ -1,7 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
+using Assets.Scripts.Components.NavigationHelpers;
 using Assets.Scripts.Components.Popups;
 using Assets.Scripts.Components.UI;
+using Assets.Scripts.Controllers;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -49,7 +51,8 @@ namespace Assets.Scripts.Components.Auth
         }
 
         /// <summary>
-        /// The list opens on the selected choice; closed without a choice, the selection stays.
+        /// The list opens on the selected choice; closed without a choice, the selection stays. A
+        /// view that a tab's action opened (the delete confirmation) keeps the focus.
         /// </summary>
         private IEnumerator ShowPopup()
         {
@@ -62,7 +65,11 @@ namespace Assets.Scripts.Components.Auth
                 Popup.SetSelectedKey(selectedKey);
             }
 
-            ConnectComponent.SetDefaultSelectedElement();
+            ViewComponent view = NavigationController.Instance.CurrentActiveView;
+            if (view == null || view.Contains(ConnectComponent.gameObject))
+            {
+                ConnectComponent.SetDefaultSelectedElement();
+            }
         }
 
         /// <summary>
