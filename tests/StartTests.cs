@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Business;
+using Assets.Scripts.Business.Pictures;
 using Assets.Scripts.Components;
+using Assets.Scripts.Components.ClientTasks;
 using Assets.Scripts.Components.Auth;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Applications;
@@ -242,6 +244,34 @@ namespace Valvatro.Tests
             // The collection exists on the server: no new one was initialised.
             Assert.Single(Server(s => s.Collections));
             Assert.Equal("c1", ValvatroBusiness.Instance.Collection);
+        }
+
+        [Fact]
+        public void PosterMissedOfflineIsPreloadedAtTheNextOnlineStart()
+        {
+            ConfigureKnownAccount(c =>
+            {
+                c.IsOffline = true;
+                c.CacheCollection = "c1";
+                c.CacheAuthKey = "server-key";
+            });
+            StartScene();
+            Assert.True(SequenceDone(), Screen());
+            Sprite sprite = null;
+            Run(ValvatroBusiness.Instance.GetSprite("p1", PictureTypeEnum.Background, 40, 20, k => sprite = k, false));
+            Assert.Null(sprite);
+
+            Directory.CreateDirectory(Path.Combine(ServerDataPath, "Pictures"));
+            File.WriteAllText(Path.Combine(ServerDataPath, "Pictures", "p1.jpg"), "picture");
+            EngineHost.Reset();
+            ValvatroBusiness.Reset();
+            Configure(c => c.IsOffline = false);
+            StartScene();
+            Func<PreloadPostersTask> task = () => UnityEngine.Object.FindObjectsOfType<PreloadPostersTask>().FirstOrDefault();
+            Assert.True(RunUntil(() => task() != null && task().TaskItemModel.ValueMax == 1), Screen());
+            Assert.True(RunUntil(() => task() == null && File.Exists(Path.Combine(DataPath, "Background", "p1.jpg"))), Screen());
+            ValvatroBusiness.Reset();
+            Assert.Empty(Config.PostersRequestedOffline);
         }
 
         [Fact]

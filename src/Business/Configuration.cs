@@ -74,6 +74,11 @@ namespace Assets.Scripts.Business
         public float OverscanRatio { get; set; } = 1;
 
         /// <summary>
+        /// Posters asked for while offline and not in cache, preloaded at the next online start.
+        /// </summary>
+        public List<PosterRequest> PostersRequestedOffline { get; set; } = new List<PosterRequest>();
+
+        /// <summary>
         /// Share logins by path.
         /// </summary>
         public Dictionary<string, Credential> Credentials { get; set; } = new Dictionary<string, Credential>();

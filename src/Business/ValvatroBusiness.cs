@@ -202,6 +202,13 @@ namespace Assets.Scripts.Business
 
             if (!File.Exists(path))
             {
+                // Offline, the poster is kept to be preloaded at the next online start.
+                if (Configuration.IsOffline && !Configuration.PostersRequestedOffline.Any(k => k.Hash == hash && k.PictureType == pictureType))
+                {
+                    Configuration.PostersRequestedOffline.Add(new PosterRequest { Hash = hash, PictureType = pictureType, Width = width, Height = height });
+                    SaveConfiguration();
+                }
+
                 onResult(null);
                 yield break;
             }

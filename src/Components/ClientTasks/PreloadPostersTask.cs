@@ -1,5 +1,8 @@
 using System.Collections;
+using System.IO;
+using System.Linq;
 using Assets.Scripts.Business;
+using Assets.Scripts.Business.Pictures;
 using UnityEngine;
 
 namespace Assets.Scripts.Components.ClientTasks
@@ -21,13 +24,26 @@ namespace Assets.Scripts.Components.ClientTasks
         }
 
         /// <summary>
-        /// Online only. No poster request is kept while offline (the sprites come from the
-        /// picture download manager's cache as they are asked for), so nothing is left to load.
+        /// Online only. Each poster that GetSprite could not get while offline and that is still not
+        /// in cache is downloaded through the picture download manager, then the record is cleared.
         /// </summary>
         protected override IEnumerator ProtectedRun()
         {
-            if (ValvatroBusiness.Instance.Configuration.IsOffline) yield break;
-            Debug.Log("PreloadPostersTask : no poster requested while offline");
+            var configuration = ValvatroBusiness.Instance.Configuration;
+            if (configuration.IsOffline) yield break;
+            TaskItemModel.ValueMax = configuration.PostersRequestedOffline.Count;
+            foreach (var poster in configuration.PostersRequestedOffline.ToArray())
+            {
+                var path = Path.Combine(BusinessPath.GetContextualPath(poster.PictureType.ToString()), poster.Hash + ".jpg");
+                if (!File.Exists(path))
+                {
+                    yield return ValvatroPictureDownloadManager.Instance.AskDownloadPicture(poster.Hash, poster.Width, poster.Height, path, false);
+                }
+                TaskItemModel.ValueActuel += 1;
+            }
+
+            configuration.PostersRequestedOffline.Clear();
+            ValvatroBusiness.Instance.SaveConfiguration();
         }
     }
 }
