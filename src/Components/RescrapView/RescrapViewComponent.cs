@@ -22,6 +22,10 @@ namespace Assets.Scripts.Components.RescrapView
         public MediaScas Media { get; set; }
         public bool NeedTechnicalInformation { get; set; }
         public bool MoveFileBeforeRescrap { get; set; }
+        /// <summary>
+        /// Season and episode of the selected episode ("SxE"), that name its moved file.
+        /// </summary>
+        public string Episode { get; set; }
 
         private InputField _title;
         private bool _isSending;
@@ -76,7 +80,9 @@ namespace Assets.Scripts.Components.RescrapView
             {
                 string movedPath = null;
                 ErrorCode moveError = ErrorCode.Failed;
-                yield return new MoveNasFileHelper(Media.Id, Media.Type, Media.Path, title, string.Empty).Execute((k, error, refresh) =>
+                // The helper moves a movie, or a show's file as a season.
+                ItemType moveType = Media.Type == ItemType.TvShow ? ItemType.Season : Media.Type;
+                yield return new MoveNasFileHelper(Media.Id, moveType, Media.Path, title, Episode ?? string.Empty).Execute((k, error, refresh) =>
                 {
                     movedPath = k;
                     moveError = error;

@@ -1318,6 +1318,7 @@ namespace Assets.Scripts.Controllers.Applications
             view.Media = media;
             view.NeedTechnicalInformation = false;
             view.MoveFileBeforeRescrap = shouldMoveFile;
+            view.Episode = selected.Episode;
             _isLoadingView = false;
         }
 
