@@ -198,8 +198,11 @@ namespace Valvatro.Tests
             Assert.EndsWith(Path.Combine(_library, "Alien.mkv"), PlayerStarts()[0]);
             Assert.DoesNotContain("Playback.Play", Screen());
             var last = Post("LastMedia");
-            Assert.Equal(0, (int)last["ErrorCode"]);
+            // Enums are written by name, as the swagger document declares them.
+            Assert.Equal("None", (string)last["ErrorCode"]);
             Assert.Equal(movie.Id, (Guid)last["Media"]["Id"]);
+            Assert.Equal("Movie", (string)last["Media"]["Type"]);
+            Assert.Equal("Unseen", (string)last["Media"]["SeenState"]);
         }
 
         [Fact]
@@ -393,7 +396,7 @@ namespace Valvatro.Tests
         {
             StartWithApi();
 
-            Assert.Equal(1, (int)Post("StartVideo", "{\"MediaId\":\"" + Guid.NewGuid() + "\"}")["ErrorCode"]);
+            Assert.Equal("Failed", (string)Post("StartVideo", "{\"MediaId\":\"" + Guid.NewGuid() + "\"}")["ErrorCode"]);
         }
 
         [Fact]
@@ -415,11 +418,11 @@ namespace Valvatro.Tests
 
             Assert.True(Post("IsAlive").ContainsKey("ServerVersion"));
             // Nothing played yet.
-            Assert.Equal(1, (int)Post("LastMedia")["ErrorCode"]);
+            Assert.Equal("Failed", (string)Post("LastMedia")["ErrorCode"]);
             // A name that is no package name fails without starting anything.
-            Assert.Equal(1, (int)Post("LaunchApp", "{\"ApplicationName\":\"Kodi\"}")["ErrorCode"]);
+            Assert.Equal("Failed", (string)Post("LaunchApp", "{\"ApplicationName\":\"Kodi\"}")["ErrorCode"]);
             // The launch runs as a coroutine on the main thread while the request waits for it.
-            Assert.Equal(0, (int)Post("LaunchApp", "{\"ApplicationName\":\"YouTube\"}")["ErrorCode"]);
+            Assert.Equal("None", (string)Post("LaunchApp", "{\"ApplicationName\":\"YouTube\"}")["ErrorCode"]);
             Assert.Contains(ValvatroPluginFirmwareBridge.Requests, k => k.StartsWith("monkey -p com.google.android.youtube.tv "));
         }
 
@@ -430,7 +433,7 @@ namespace Valvatro.Tests
 
             var unknown = Send(HttpMethod.Post, "Reboot", "{}");
             Assert.Equal(HttpStatusCode.NotFound, unknown.Status);
-            Assert.Equal(1, (int)JObject.Parse(unknown.Body)["ErrorCode"]);
+            Assert.Equal("Failed", (string)JObject.Parse(unknown.Body)["ErrorCode"]);
 
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "IsAlive").Status);
 

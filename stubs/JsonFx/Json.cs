@@ -1,5 +1,6 @@
 // Replaces JsonFx (JsonFx.Json): reading and writing JSON, handed on to Newtonsoft.Json.
 using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace JsonFx.Json
 {
@@ -11,11 +12,14 @@ namespace JsonFx.Json
         }
     }
 
+    /// <summary>
+    /// Writes enums by name, as JsonFx does.
+    /// </summary>
     public static class JsonWriter
     {
         public static string Serialize(object value)
         {
-            return JsonConvert.SerializeObject(value);
+            return JsonConvert.SerializeObject(value, new StringEnumConverter());
         }
     }
 }
