@@ -113,6 +113,9 @@ namespace Valvatro.Tests
             Submit("Dark");
             // The focus enters the list: the first theme is focused and previewed under its name; Return applies it.
             Assert.True(RunUntil(() => Selected() == "Dark" && Screen().Split('\n').Count(k => k.Trim() == "Dark" || k.Trim() == "> Dark") == 3, 50), Screen());
+            // Its entries refer to the selector that holds them: none makes a second one.
+            EngineHost.RunFrames(5, 0.1f);
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Components.Settings.Theme.ThemeSelectorComponent>());
             Press("Return");
             Assert.True(RunUntil(() => (string)Server()["Settings"]["Theme"] == "Dark" && ValvatroController.Instance != controller, 100));
         }
@@ -219,7 +222,7 @@ namespace Valvatro.Tests
         {
             string medias = "[{\"Type\":\"Movie\",\"Path\":\"/m/a.mkv\"},{\"Type\":\"Movie\",\"Path\":\"/m/b.mkv\"}," +
                 "{\"Type\":\"Series\",\"Path\":\"/s/Show/e1.mkv\"},{\"Type\":\"Series\",\"Path\":\"/s/Show/e2.mkv\"},{\"Type\":\"Series\",\"Path\":\"/s/Other/e1.mkv\"}]";
-            SignIn(",\"Folders\":[{\"Path\":\"" + DataPath.Replace("\\", "\\\\") + "\"}]", medias, "[{\"Message\":\"Scan done\"}]");
+            SignIn(",\"Folders\":[{\"Path\":\"" + DataPath.Replace("\\", "\\\\") + "\"},{\"Path\":\"/nonexistent/share/films\"}]", medias, "[{\"Message\":\"Scan done\"}]");
             Open(ValvatroController.Instance.ShowAbout, "About.Version " + Application.version);
             Press("Escape");
 
@@ -233,6 +236,7 @@ namespace Valvatro.Tests
             Press("Escape");
             Open(ValvatroController.Instance.ShowValvatroNasStats, DataPath + ": ");
             Assert.Contains("GB NasStats.Free", Screen());
+            Assert.Contains("/nonexistent/share/films: NasStats.Unreachable", Screen());
             Press("Escape");
             Open(ValvatroController.Instance.ShowRestrictMode, "RestrictMode.Disclaimer");
             Press("Escape");
@@ -267,15 +271,23 @@ namespace Valvatro.Tests
         }
 
         [Fact]
-        public void OverscanSetsSavesAndResetsTheRatio()
+        public void OverscanFromTheSettingsSetsSavesScalesAndResetsTheRatio()
         {
             SignIn();
-            Open(ValvatroController.Instance.ShowOversvanConfigurator, "Overscan.Ratio 100%");
+            Open(ValvatroController.Instance.ShowSettings, "SettingsTabOptions.ConfigureOverscan");
+            Submit("SettingsTabOptions.ConfigureOverscan");
+            Assert.True(RunUntil(() => Screen().Contains("Overscan.Ratio 100%"), 50), Screen());
             Submit("-");
             Assert.Contains("Overscan.Ratio 99%", Screen());
             Assert.Equal(0.99f, ValvatroBusiness.Instance.Configuration.OverscanRatio, 3);
+            // The application's sections take the ratio, and the next start gives it to them again.
+            Assert.Equal(0.99f, ValvatroController.Instance.MenuSection.transform.localScale.x, 3);
             ValvatroController.Instance.ApplyOverscanRatio(0.9f);
             Assert.True(RunUntil(() => Math.Abs(ValvatroBusiness.Instance.Configuration.OverscanRatio - 0.9f) < 0.001f, 20));
+            EngineHost.Reset();
+            ValvatroBusiness.Reset();
+            StartScene();
+            Assert.True(RunUntil(() => ValvatroController.Instance != null && Math.Abs(ValvatroController.Instance.PopupSection.transform.localScale.y - 0.9f) < 0.001f, 50));
             ValvatroController.Instance.ResetOverscanRatio();
             Assert.True(RunUntil(() => ValvatroBusiness.Instance.Configuration.OverscanRatio == 1f, 20));
             Assert.Contains("\"OverscanRatio\":1", File.ReadAllText(Path.Combine(DataPath, "configuration.dat")).Replace(" ", ""));

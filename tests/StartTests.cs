@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Business;
+using Assets.Scripts.Business.Pictures;
 using Assets.Scripts.Components;
+using Assets.Scripts.Components.ClientTasks;
 using Assets.Scripts.Components.Auth;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Applications;
@@ -205,6 +207,32 @@ namespace Valvatro.Tests
         }
 
         [Fact]
+        public void DeleteTabOfTheCollectionListAsksByKeysAndYesDeletes()
+        {
+            ConfigureKnownAccount(c => c.ForceSelectServer = true);
+            Server(s =>
+            {
+                s.Account.RoleNames = new[] { "Admin" };
+                s.Collections.Add(new CollectionInfo { Collection = "c2", Alias = "Series" });
+                return 0;
+            });
+            StartScene();
+            Assert.True(RunUntil(() => Screen().Contains("> Connect.Connect")), Screen());
+            // The collection list, its delete tab, then Films.
+            foreach (string key in "DownArrow DownArrow Return DownArrow DownArrow DownArrow DownArrow Return UpArrow UpArrow UpArrow UpArrow Return".Split(' '))
+            {
+                Press(key);
+            }
+
+            // The confirmation keeps the focus, on Cancel.
+            Assert.True(RunUntil(() => Selected() == "Button.Cancel"), Screen());
+            Press("UpArrow");
+            Press("Return");
+            Assert.True(RunUntil(() => Server(s => s.Collections.Count) == 1), Screen());
+            Assert.Equal("c2", Server(s => s.Collections[0].Collection));
+        }
+
+        [Fact]
         public void SavedKeyAndCollectionConnectByThemselves()
         {
             ConfigureKnownAccount();
@@ -216,6 +244,34 @@ namespace Valvatro.Tests
             // The collection exists on the server: no new one was initialised.
             Assert.Single(Server(s => s.Collections));
             Assert.Equal("c1", ValvatroBusiness.Instance.Collection);
+        }
+
+        [Fact]
+        public void PosterMissedOfflineIsPreloadedAtTheNextOnlineStart()
+        {
+            ConfigureKnownAccount(c =>
+            {
+                c.IsOffline = true;
+                c.CacheCollection = "c1";
+                c.CacheAuthKey = "server-key";
+            });
+            StartScene();
+            Assert.True(SequenceDone(), Screen());
+            Sprite sprite = null;
+            Run(ValvatroBusiness.Instance.GetSprite("p1", PictureTypeEnum.Background, 40, 20, k => sprite = k, false));
+            Assert.Null(sprite);
+
+            Directory.CreateDirectory(Path.Combine(ServerDataPath, "Pictures"));
+            File.WriteAllText(Path.Combine(ServerDataPath, "Pictures", "p1.jpg"), "picture");
+            EngineHost.Reset();
+            ValvatroBusiness.Reset();
+            Configure(c => c.IsOffline = false);
+            StartScene();
+            Func<PreloadPostersTask> task = () => UnityEngine.Object.FindObjectsOfType<PreloadPostersTask>().FirstOrDefault();
+            Assert.True(RunUntil(() => task() != null && task().TaskItemModel.ValueMax == 1), Screen());
+            Assert.True(RunUntil(() => task() == null && File.Exists(Path.Combine(DataPath, "Background", "p1.jpg"))), Screen());
+            ValvatroBusiness.Reset();
+            Assert.Empty(Config.PostersRequestedOffline);
         }
 
         [Fact]
