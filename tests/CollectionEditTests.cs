@@ -193,8 +193,8 @@ namespace Valvatro.Tests
         public void CreateCategoryRefusesAnEmptyNameAndSurvivesARestart()
         {
             Home();
-            // Offered in the search view, which no key opens.
-            ValvatroController.Instance.SearchCoroutine();
+            // Offered in the search view.
+            Press("F3");
             Assert.True(RunUntil(() => Selected() == "[_]"), Screen());
             Run("CustomCategory.CreateCategory");
             Assert.True(RunUntil(() => Screen().Contains("CustomCategory.Name")), Screen());

@@ -275,12 +275,11 @@ namespace Valvatro.Tests
         }
 
         [Fact]
-        public void SearchListsMatchesInTabsNoMatchSaysSoAndAResultOpensItsSynopsis()
+        public void F3OpensTheSearchOnItsFieldMatchesListInTabsAndAResultOpensItsSynopsis()
         {
             Home();
-            ValvatroController.Instance.SearchCoroutine();
-            Assert.True(RunUntil(() => Last is SearchMenuComponent));
-            EngineHost.RunFrames(3, 0.1f);
+            Press("F3");
+            Assert.Equal("[_]", Selected());
 
             Press("type zz");
             Assert.True(RunUntil(() => Screen().Contains("Search.NoResults")), Screen());

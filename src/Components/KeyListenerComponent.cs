@@ -1,3 +1,4 @@
+using Assets.Scripts.Components.Menu;
 using Assets.Scripts.Components.NavigationHelpers;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Applications;
@@ -17,6 +18,23 @@ namespace Assets.Scripts.Components
             if (Input.GetKeyDown(KeyCode.Escape))
             {
                 Back();
+            }
+            else if (Input.GetKeyDown(KeyCode.F3))
+            {
+                Search();
+            }
+        }
+
+        /// <summary>
+        /// F3, as the scene's search button: from the menus, the search view opens with its field
+        /// focused.
+        /// </summary>
+        private static void Search()
+        {
+            ViewComponent view = NavigationController.Instance.CurrentActiveView;
+            if (view != null && view.GetComponents<BaseMenuComponent>().Length > 0)
+            {
+                ValvatroController.Instance.SearchCoroutine();
             }
         }
 
