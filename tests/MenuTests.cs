@@ -275,6 +275,15 @@ namespace Valvatro.Tests
         }
 
         [Fact]
+        public void FiltersDroppedAtSignInAreDroppedOnTheServerToo()
+        {
+            Home(s => s.MenusSortAndFilters["MoviesCollectionMenu"] = new MenuSortAndFilters { DisabledFilters = new[] { "CustomVideo" } });
+            Assert.Contains("Holiday", Screen());
+            OpenModule(0);
+            Assert.Contains("Holiday", Shown(Last));
+        }
+
+        [Fact]
         public void F3OpensTheSearchOnItsFieldMatchesListInTabsAndAResultOpensItsSynopsis()
         {
             Home();

@@ -36,6 +36,9 @@ namespace Assets.Scripts.Business.Auth.Steps
                     menuSortAndFilters.Sort = null;
                     menuSortAndFilters.DisabledFilters = null;
                 }
+                // The server builds the menus with the stored filters: it gets the cleared ones.
+                if (FilteringAndSortingHelper.MenuSortAndFiltersByMenuName.Count > 0)
+                    yield return FilteringAndSortingHelper.SaveMenusSortAndFiltersCoroutine();
             }
             yield return MenuManagerComponent.Instance.LoadMainMenu();
             context.CurrentConnectError = ConnectErrorEnum.None;
