@@ -348,6 +348,28 @@ namespace Valvatro.Tests
         }
 
         [Fact]
+        public void DeletingASoundtrackFromTheHomeOrASynopsisRefreshesTheirButton()
+        {
+            Home(s => s.Medias.ForEach(m => m.PersonalSoundtrackId = m.Title.Substring(0, 1)));
+            Directory.CreateDirectory(BusinessPath.SoundtrackPath);
+            foreach (string id in new[] { "A", "B" }) File.WriteAllText(Path.Combine(BusinessPath.SoundtrackPath, id), "sound");
+            Assert.Equal("Brazil (1985)", Selected());
+            Bar("ContextMenu.DeletePersonalSoundtrack");
+            Until(() => Stored(Brazil).PersonalSoundtrackId == null);
+            Press("Menu");
+            Assert.DoesNotContain("ContextMenu.DeletePersonalSoundtrack", Screen());
+            Press("Escape");
+
+            Press("RightArrow");
+            Press("Return");
+            UntilRead(() => Controller.SoundtrackHelper.PlayingSoundtrackId == "A");
+            Bar("ContextMenu.DeletePersonalSoundtrack");
+            Until(() => Controller.SoundtrackHelper.PlayingSoundtrackId == null);
+            Press("Menu");
+            Assert.DoesNotContain("ContextMenu.DeletePersonalSoundtrack", Screen());
+        }
+
+        [Fact]
         public void ErrorsPopupListsPagesAndChoosingOneRescrapsIt()
         {
             Home(s =>

@@ -330,6 +330,7 @@ namespace Valvatro.Tests
             Run(ValvatroClient.RemoveMedias(new[] { "/m/Brazil.mkv" }, r => ValvatroController.Instance.StartCoroutine(ValvatroController.Instance.ApplyButtonRefresh(r.ButtonsToRefresh))));
             Assert.Equal(new[] { "Casablanca" }, Shown(group));
             Assert.DoesNotContain(home.MenuModel.Buttons, k => k.Id == Brazil);
+            Assert.DoesNotContain("Brazil", Shown(home));
 
             // Add: at its position.
             var added = new Button { Id = Guid.NewGuid(), Type = ButtonType.Movie, Text = "Zelig" };

@@ -1037,12 +1037,13 @@ namespace Assets.Scripts.Business
             };
         }
 
-        /// <summary>The media's new button for every menu holding it: its collection, season, groups, categories and the next module (isInMenu false: to be removed).</summary>
+        /// <summary>The media's new button for every menu holding it: its collection, season, groups, categories, the next module and its synopsis (isInMenu false: to be removed).</summary>
         private static ButtonRefresh Refresh(ServerStore s, StoredMedia m, bool isInMenu)
         {
             var targets = s.Groups.Where(g => g.MediaIds.Contains(m.Id)).Select(g => Tuple.Create(g.Id, g.MediaIds.IndexOf(m.Id)))
                 .Concat(s.Categories.Where(c => c.MediaIds.Contains(m.Id)).Select(c => Tuple.Create(c.Id, c.MediaIds.IndexOf(m.Id))))
                 .Concat(s.NextModule.Contains(m.Id) ? new[] { Tuple.Create(StoredModule.NextMenuId, s.NextModule.IndexOf(m.Id)) } : new Tuple<Guid, int>[0])
+                .Concat(isInMenu ? new[] { Tuple.Create(m.Id, 0) } : new Tuple<Guid, int>[0])
                 .Concat(new[] { m.Type == MediaType.Series
                     ? Tuple.Create(SeasonId(Show(m), SeasonNumber(m)), s.Medias.Where(x => x.Type == MediaType.Series && Show(x) == Show(m) && SeasonNumber(x) == SeasonNumber(m)).Count(x => EpisodeNumber(x) < EpisodeNumber(m)))
                     : Tuple.Create(StoredModule.MoviesMenuId, s.Medias.Where(x => x.Type != MediaType.Series).ToList().IndexOf(m)) });

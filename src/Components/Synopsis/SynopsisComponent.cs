@@ -511,6 +511,7 @@ namespace Assets.Scripts.Components.Synopsis
         protected override IEnumerator OnRefreshButtonCoroutine(Button button)
         {
             MenuModel.Buttons[0] = button;
+            GetComponent<MenuBarContextHolder>().Source = button;
             GlobalSynopsisComponent.Refresh();
             yield break;
         }

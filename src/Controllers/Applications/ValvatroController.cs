@@ -2653,6 +2653,7 @@ namespace Assets.Scripts.Controllers.Applications
                 var nb = menu.MenuModel.Buttons.Length;
                 // All buttons with the selected Id are removed, duplicates included.
                 menu.MenuModel.Buttons = menu.MenuModel.Buttons.Where(button => button.Id != selected.Id).ToArray();
+                menu.CurrentOrdering?.RemoveAll(button => button.Id == selected.Id);
 
                 // A shorter array is the only signal that something was actually removed. If
                 // nothing matched, that menu is not marked for refresh.
@@ -2678,6 +2679,8 @@ namespace Assets.Scripts.Controllers.Applications
                     break;
                 }
             }
+            // Menus that keep their order (the home, the synopsis) draw CurrentOrdering as it is.
+            menu.CurrentOrdering = menu.CurrentOrdering?.Select(button => button.Id == selected.Id ? selected : button).ToList();
 
             StartCoroutine(menu.AskToRefreshButtonCoroutine(selected));
         }
