@@ -135,6 +135,16 @@ namespace Valvatro.Tests
         }
 
         [Fact]
+        public void MenuKeyOnALetterOpensNothing()
+        {
+            Movies();
+            Press("LeftArrow");
+            Assert.Equal("A", Selected());
+            Press("Menu");
+            Assert.Equal("A", Selected());
+        }
+
+        [Fact]
         public void FilterToggleShowsItsStateAndFlipsTheMenusFilter()
         {
             Movies(s => s.Medias.Add(Media(Casablanca, "Casablanca", SeenState.Partial)));
@@ -145,7 +155,9 @@ namespace Valvatro.Tests
             Assert.Equal("[ ] SortFilter.Ongoing", Selected());
             Assert.DoesNotContain("Casablanca", Screen());
             Assert.True(RunUntil(() => ServerStore.Run(s => s.MenusSortAndFilters.TryGetValue("MoviesCollectionMenu", out var f) && f.DisabledFilters.Contains("Ongoing"))));
+            // Back on the redrawn menu's letters: right goes to their media.
             Press("Escape");
+            Press("RightArrow");
             Select("[ ] SortFilter.Ongoing");
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Linq;
+using Assets.Scripts.Models.MenuBar;
 using Valvatro.Api.Common;
 using UnityEngine.UI;
 using Button = Valvatro.Api.Common.Button;
@@ -66,6 +67,8 @@ namespace Assets.Scripts.Components.Menu
             yield return base.OnRefreshMenuCoroutine();
             foreach (var view in ButtonViews)
             {
+                // A letter is no item: the crossbar has nothing to act on.
+                Destroy(view.Key.GetComponent<MenuBarContextHolder>());
                 var navigation = view.Key.navigation;
                 navigation.selectOnRight = Target.GetFirstButton(view.Value.Text);
                 view.Key.navigation = navigation;
