@@ -145,6 +145,21 @@ namespace Valvatro.Tests
         }
 
         [Fact]
+        public void TasksAndErrorsEntriesShowTheirCountsOrTheirLabels()
+        {
+            Movies(s => s.ScasErrors.Add(new MediaScas { Id = Guid.NewGuid() }));
+            Press("Menu");
+            Assert.True(IndexOf(Screen(), "CrossBar.NoTasks") >= 0 && IndexOf(Screen(), "1") >= 0, Screen());
+            Press("Escape");
+            ValvatroController.Instance.CancelInvoke("GetApplicationState");
+            ServerStore.Run(s => { s.Tasks.Add(new TaskInfo { Id = "SCAS" }); s.Tasks.Add(new TaskInfo { Id = "Rescrap" }); return 0; });
+            ValvatroController.Instance.Invoke("GetApplicationState", 0);
+            Assert.True(RunUntil(() => ValvatroController.Instance.CurrentState.TaskCount == 2));
+            Press("Menu");
+            Assert.True(IndexOf(Screen(), "2") >= 0 && IndexOf(Screen(), "CrossBar.NoTasks") < 0, Screen());
+        }
+
+        [Fact]
         public void FilterToggleShowsItsStateAndFlipsTheMenusFilter()
         {
             Movies(s => s.Medias.Add(Media(Casablanca, "Casablanca", SeenState.Partial)));

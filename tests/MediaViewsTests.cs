@@ -377,7 +377,7 @@ namespace Valvatro.Tests
                 for (int i = 1; i <= 12; i++)
                     s.ScasErrors.Add(new MediaScas { Id = Guid.NewGuid(), Path = Path.Combine(MoviesFolder, "Unknown" + i.ToString("00") + ".mkv"), Hash = "e" + i, Type = ItemType.MediaScas });
             });
-            Bar("MainToScrap.Empty");
+            Bar("12");
             Until(() => Screen().Contains("Unknown10"));
             Assert.DoesNotContain("Unknown11", Screen());
             Down("ScasError.NextPage");
@@ -402,7 +402,7 @@ namespace Valvatro.Tests
         {
             Home(s => s.ScasErrors.Add(new MediaScas { Id = Guid.NewGuid(), Path = "/m/Unknown.mkv" }));
             TaskRuns("SCAS");
-            Bar("MainToScrap.Empty");
+            Bar("1");
             Until(() => Screen().Contains("Messages.AnotherIdentificationRunning"));
             Assert.DoesNotContain("Unknown", Screen());
         }

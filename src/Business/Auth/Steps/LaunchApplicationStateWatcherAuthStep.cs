@@ -12,6 +12,8 @@ namespace Assets.Scripts.Business.Auth.Steps
     {
         public IEnumerator DoWork(AuthSequenceContext context)
         {
+            // The identification errors' count is read once here; the polls read it again when it changes.
+            ValvatroController.Instance.StartCoroutine(ValvatroController.Instance.MediaScasErrorManagerComponent.UpdateMediaScasErrorCount(null));
             // InvokeRepeating looks the method up by name, so renaming GetApplicationState
             // silently stops the polling.
             ValvatroController.Instance.InvokeRepeating("GetApplicationState", 0, 3);
