@@ -160,6 +160,21 @@ namespace Valvatro.Tests
         }
 
         [Fact]
+        public void EscapeOnTheTaskListGivesTheFocusBackAndTheScanGoesOn()
+        {
+            Movies();
+            Select("CrossBar.SCRAP");
+            Press("Return", 5);
+            Assert.Equal("Button.Cancel", Selected());
+            Press("Escape", 2);
+            Assert.Equal("Alien", Selected());
+            Press("DownArrow", 2);
+            Assert.Equal("Brazil", Selected());
+            Assert.Equal(1, Assets.Scripts.Controllers.ClientTasksController.Instance.Count);
+            Assert.DoesNotContain("Messages.ExitAppli", Screen());
+        }
+
+        [Fact]
         public void FilterToggleShowsItsStateAndFlipsTheMenusFilter()
         {
             Movies(s => s.Medias.Add(Media(Casablanca, "Casablanca", SeenState.Partial)));

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Business;
 using Assets.Scripts.Components.ClientTasks;
+using Assets.Scripts.Components.NavigationHelpers;
 using Assets.Scripts.Controllers;
 using Valvatro.Api.Common;
 using Valvatro.Api.Common.Results;
@@ -16,7 +17,7 @@ namespace Assets.Scripts.Components.TaskList
     /// <summary>
     /// The task list view: the client tasks (ClientTasksController) with their progress and their
     /// button, then the server's tasks. It polls the server while it is open and closes once the
-    /// tasks are over.
+    /// tasks are over. A task's button takes the focus; Escape gives it back, the tasks going on.
     /// </summary>
     public class TaskNotificatorComponent : MonoBehaviour
     {
@@ -30,7 +31,6 @@ namespace Assets.Scripts.Components.TaskList
         public Func<TaskListResult, bool> CheckDestroyModal { get; set; }
 
         private GameObject _view;
-        private GameObject _previousSelected;
         private TaskListResult _serverTasks;
         private bool _isRefreshAsked;
         private readonly Dictionary<object, GameObject> _entries = new Dictionary<object, GameObject>();
@@ -51,7 +51,7 @@ namespace Assets.Scripts.Components.TaskList
                 _view.transform.SetParent(transform);
                 new GameObject("Title").transform.SetParent(_view.transform);
                 _view.transform.GetChild(0).gameObject.AddComponent<Text>().text = LocalizationComponent.TranslateText("Task.Title");
-                _previousSelected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
+                _view.AddComponent<ListView>();
                 CheckDestroyModal = null;
                 _serverTasks = null;
                 StartCoroutine(PollServer());
@@ -171,27 +171,28 @@ namespace Assets.Scripts.Components.TaskList
                     if (uiElement.OnClickAction != null) uiElement.OnClickAction();
                     AskToRefresh();
                 });
-                if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(buttonObject);
+                _view.GetComponent<ViewComponent>().FocusIn();
             }
             return entry;
         }
 
         private void Close()
         {
-            // The selection goes back to where it was when the list took it (or lost it with a
-            // finished task's button).
-            bool hadSelection = false;
-            if (EventSystem.current != null)
-            {
-                var selected = EventSystem.current.currentSelectedGameObject;
-                var parent = selected != null ? selected.transform : null;
-                while (parent != null && parent != _view.transform) parent = parent.parent;
-                hadSelection = selected == null || parent != null;
-            }
+            // The list's view, destroyed, gives the focus back when it has it.
             _entries.Clear();
             Destroy(_view);
             _view = null;
-            if (hadSelection) EventSystem.current.SetSelectedGameObject(_previousSelected);
+        }
+
+        /// <summary>
+        /// Escape on the list: the focus goes back to where it was when the list took it.
+        /// </summary>
+        private class ListView : ViewComponent, ICancelHandler
+        {
+            public void OnCancel(BaseEventData eventData)
+            {
+                FocusOut();
+            }
         }
     }
 }
