@@ -141,6 +141,46 @@ namespace Valvatro.Tests
         }
 
         [Fact]
+        public void MenuKeyOnALetterOpensNothing()
+        {
+            Movies();
+            Press("LeftArrow");
+            Assert.Equal("A", Selected());
+            Press("Menu");
+            Assert.Equal("A", Selected());
+        }
+
+        [Fact]
+        public void TasksAndErrorsEntriesShowTheirCountsOrTheirLabels()
+        {
+            Movies(s => s.ScasErrors.Add(new MediaScas { Id = Guid.NewGuid() }));
+            Press("Menu");
+            Assert.True(IndexOf(Screen(), "CrossBar.NoTasks") >= 0 && IndexOf(Screen(), "1") >= 0, Screen());
+            Press("Escape");
+            ValvatroController.Instance.CancelInvoke("GetApplicationState");
+            ServerStore.Run(s => { s.Tasks.Add(new TaskInfo { Id = "SCAS" }); s.Tasks.Add(new TaskInfo { Id = "Rescrap" }); return 0; });
+            ValvatroController.Instance.Invoke("GetApplicationState", 0);
+            Assert.True(RunUntil(() => ValvatroController.Instance.CurrentState.TaskCount == 2));
+            Press("Menu");
+            Assert.True(IndexOf(Screen(), "2") >= 0 && IndexOf(Screen(), "CrossBar.NoTasks") < 0, Screen());
+        }
+
+        [Fact]
+        public void EscapeOnTheTaskListGivesTheFocusBackAndTheScanGoesOn()
+        {
+            Movies();
+            Select("CrossBar.SCRAP");
+            Press("Return", 5);
+            Assert.Equal("Button.Cancel", Selected());
+            Press("Escape", 2);
+            Assert.Equal("Alien", Selected());
+            Press("DownArrow", 2);
+            Assert.Equal("Brazil", Selected());
+            Assert.Equal(1, Assets.Scripts.Controllers.ClientTasksController.Instance.Count);
+            Assert.DoesNotContain("Messages.ExitAppli", Screen());
+        }
+
+        [Fact]
         public void FilterToggleShowsItsStateAndFlipsTheMenusFilter()
         {
             Movies(s => s.Medias.Add(Media(Casablanca, "Casablanca", SeenState.Partial)));
@@ -151,7 +191,9 @@ namespace Valvatro.Tests
             Assert.Equal("[ ] SortFilter.Ongoing", Selected());
             Assert.DoesNotContain("Casablanca", Screen());
             Assert.True(RunUntil(() => ServerStore.Run(s => s.MenusSortAndFilters.TryGetValue("MoviesCollectionMenu", out var f) && f.DisabledFilters.Contains("Ongoing"))));
+            // Back on the redrawn menu's letters: right goes to their media.
             Press("Escape");
+            Press("RightArrow");
             Select("[ ] SortFilter.Ongoing");
         }
 

@@ -364,6 +364,28 @@ namespace Valvatro.Tests
         }
 
         [Fact]
+        public void DeletingASoundtrackFromTheHomeOrASynopsisRefreshesTheirButton()
+        {
+            Home(s => s.Medias.ForEach(m => m.PersonalSoundtrackId = m.Title.Substring(0, 1)));
+            Directory.CreateDirectory(BusinessPath.SoundtrackPath);
+            foreach (string id in new[] { "A", "B" }) File.WriteAllText(Path.Combine(BusinessPath.SoundtrackPath, id), "sound");
+            Assert.Equal("Brazil (1985)", Selected());
+            Bar("ContextMenu.DeletePersonalSoundtrack");
+            Until(() => Stored(Brazil).PersonalSoundtrackId == null);
+            Press("Menu");
+            Assert.DoesNotContain("ContextMenu.DeletePersonalSoundtrack", Screen());
+            Press("Escape");
+
+            Press("RightArrow");
+            Press("Return");
+            UntilRead(() => Controller.SoundtrackHelper.PlayingSoundtrackId == "A");
+            Bar("ContextMenu.DeletePersonalSoundtrack");
+            Until(() => Controller.SoundtrackHelper.PlayingSoundtrackId == null);
+            Press("Menu");
+            Assert.DoesNotContain("ContextMenu.DeletePersonalSoundtrack", Screen());
+        }
+
+        [Fact]
         public void ErrorsPopupListsPagesAndChoosingOneRescrapsIt()
         {
             Home(s =>
@@ -371,7 +393,7 @@ namespace Valvatro.Tests
                 for (int i = 1; i <= 12; i++)
                     s.ScasErrors.Add(new MediaScas { Id = Guid.NewGuid(), Path = Path.Combine(MoviesFolder, "Unknown" + i.ToString("00") + ".mkv"), Hash = "e" + i, Type = ItemType.MediaScas });
             });
-            Bar("MainToScrap.Empty");
+            Bar("12");
             Until(() => Screen().Contains("Unknown10"));
             Assert.DoesNotContain("Unknown11", Screen());
             Down("ScasError.NextPage");
@@ -396,7 +418,7 @@ namespace Valvatro.Tests
         {
             Home(s => s.ScasErrors.Add(new MediaScas { Id = Guid.NewGuid(), Path = "/m/Unknown.mkv" }));
             TaskRuns("SCAS");
-            Bar("MainToScrap.Empty");
+            Bar("1");
             Until(() => Screen().Contains("Messages.AnotherIdentificationRunning"));
             Assert.DoesNotContain("Unknown", Screen());
         }

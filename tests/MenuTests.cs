@@ -275,12 +275,20 @@ namespace Valvatro.Tests
         }
 
         [Fact]
-        public void SearchListsMatchesInTabsNoMatchSaysSoAndAResultOpensItsSynopsis()
+        public void FiltersDroppedAtSignInAreDroppedOnTheServerToo()
+        {
+            Home(s => s.MenusSortAndFilters["MoviesCollectionMenu"] = new MenuSortAndFilters { DisabledFilters = new[] { "CustomVideo" } });
+            Assert.Contains("Holiday", Screen());
+            OpenModule(0);
+            Assert.Contains("Holiday", Shown(Last));
+        }
+
+        [Fact]
+        public void F3OpensTheSearchOnItsFieldMatchesListInTabsAndAResultOpensItsSynopsis()
         {
             Home();
-            ValvatroController.Instance.SearchCoroutine();
-            Assert.True(RunUntil(() => Last is SearchMenuComponent));
-            EngineHost.RunFrames(3, 0.1f);
+            Press("F3");
+            Assert.Equal("[_]", Selected());
 
             Press("type zz");
             Assert.True(RunUntil(() => Screen().Contains("Search.NoResults")), Screen());
@@ -322,6 +330,7 @@ namespace Valvatro.Tests
             Run(ValvatroClient.RemoveMedias(new[] { "/m/Brazil.mkv" }, r => ValvatroController.Instance.StartCoroutine(ValvatroController.Instance.ApplyButtonRefresh(r.ButtonsToRefresh))));
             Assert.Equal(new[] { "Casablanca" }, Shown(group));
             Assert.DoesNotContain(home.MenuModel.Buttons, k => k.Id == Brazil);
+            Assert.DoesNotContain("Brazil", Shown(home));
 
             // Add: at its position.
             var added = new Button { Id = Guid.NewGuid(), Type = ButtonType.Movie, Text = "Zelig" };
