@@ -303,16 +303,20 @@ namespace Valvatro.Tests
         [Fact]
         public void SwapCollectionListsTheCollectionsAndReconnectsToTheChosenOne()
         {
-            SignIn();
-            Assert.True(RunUntil(() => !Screen().Contains("AuthView."), 300), Screen());
+            SignIn(medias: "[{\"Id\":\"" + Guid.NewGuid() + "\",\"Title\":\"Alien\",\"Type\":\"Movie\",\"Path\":\"/m/Alien.mkv\"}]");
+            Assert.True(RunUntil(() => Screen().Contains("Alien") && !Screen().Contains("AuthView."), 300), Screen());
             var controller = ValvatroController.Instance;
             Open(ValvatroController.Instance.SwapCollection, "Kids");
             Assert.Contains("Films", Screen());
             Submit("Kids");
             Assert.True(RunUntil(() => ValvatroBusiness.Instance.Configuration.LastCollectionUsed == "c2" && ValvatroController.Instance != controller, 100), Screen());
             Assert.Equal("Kids", ValvatroBusiness.Instance.Configuration.LastCollectionUsedAlias);
-            // The sign-in sequence on the new collection ends on the home.
+            // The sign-in sequence on the new collection ends on the home, which shows its own, empty, content.
             Assert.True(RunUntil(() => Screen().Contains("Modules.Movies") && !Screen().Contains("AuthView."), 300), Screen());
+            Assert.DoesNotContain("Alien", Screen());
+            Open(ValvatroController.Instance.SwapCollection, "Films");
+            Submit("Films");
+            Assert.True(RunUntil(() => Screen().Contains("Alien") && !Screen().Contains("AuthView."), 300), Screen());
         }
 
         [Fact]

@@ -139,6 +139,7 @@ namespace Valvatro.Tests
             Press("Return");
             Assert.True(SequenceDone(), Screen());
             Assert.Equal(new[] { "AuthView.NewCollection" }, Server(s => s.Collections.Select(c => c.Alias).ToArray()));
+            Assert.Equal(Config.LastCollectionUsed, Server(s => s.Collections[0].Collection));
             Assert.Equal("me@example.com", Server(s => s.Account.Email));
             Assert.Equal("AuthView.NewCollection", Config.LastCollectionUsedAlias);
             Assert.False(Config.ForceSelectServer);

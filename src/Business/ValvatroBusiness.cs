@@ -55,6 +55,7 @@ namespace Assets.Scripts.Business
         public static void Reset()
         {
             _instance = null;
+            ValvatroClient.Collection = null;
         }
 
         /// <summary>

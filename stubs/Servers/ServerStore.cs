@@ -2,8 +2,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Linq;
 using Valvatro.Api.Common;
 using Valvatro.Api.Common.Results;
 
@@ -11,12 +13,18 @@ namespace Assets.Scripts.Business
 {
     /// <summary>
     /// The media server's collection, kept in collection.json in the folder named by
-    /// VALVATRO_SERVER_DATA (default: "ValvatroServer" beside the persistent data folder).
+    /// VALVATRO_SERVER_DATA (default: "ValvatroServer" beside the persistent data folder). The
+    /// account's and the server's fields (<see cref="Shared"/>) are common to every collection; the
+    /// others hold the content of one collection, and Contents that of each other one.
     /// </summary>
     public class ServerStore
     {
         public ServerAccount Account { get; set; } = new ServerAccount();
         public List<CollectionInfo> Collections { get; set; } = new List<CollectionInfo>();
+        /// <summary>The collection whose content the fields hold (none: the first of Collections).</summary>
+        public string Collection { get; set; }
+        /// <summary>The content of each other collection (its fields but the shared ones), by collection id.</summary>
+        public JObject Contents { get; set; } = new JObject();
         public Settings Settings { get; set; } = new Settings { InterfaceLanguage = "en-US", Language = "en-US", Theme = "Dark" };
         public List<StoredMedia> Medias { get; set; } = new List<StoredMedia>();
         public List<StoredGroup> Groups { get; set; } = new List<StoredGroup>();
@@ -46,6 +54,8 @@ namespace Assets.Scripts.Business
         /// <summary>The oldest client version this server works with.</summary>
         public string UnityVersionRequired { get; set; } = "1.0";
 
+        private static readonly string[] Shared = { "Account", "Collections", "Collection", "Contents", "IsCurrentUserInTrialMode",
+            "LastUserLicenceCheckUTC", "ServerVersion", "AvailableVersion", "UnityVersionRequired" };
         private static readonly object Lock = new object();
         private static readonly JsonSerializerSettings JsonSettings = new JsonSerializerSettings
         {
@@ -71,26 +81,47 @@ namespace Assets.Scripts.Business
         }
 
         /// <summary>
-        /// Reads the collection, runs one call on it and writes it back if the call changed it.
+        /// Reads the collection, runs one call on it (on the content of the given collection, if
+        /// one is given) and writes it back if the call changed it.
         /// </summary>
-        public static T Run<T>(Func<ServerStore, T> call)
+        public static T Run<T>(Func<ServerStore, T> call, string collection = null)
         {
             lock (Lock)
             {
                 string path = FilePath;
-                ServerStore store = File.Exists(path)
-                    ? JsonConvert.DeserializeObject<ServerStore>(File.ReadAllText(path), JsonSettings)
-                    : new ServerStore();
+                JObject file = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();
+                bool opened = Open(file, collection);
+                ServerStore store = file.ToObject<ServerStore>(JsonSerializer.Create(JsonSettings));
                 string before = JsonConvert.SerializeObject(store, JsonSettings);
                 T result = call(store);
                 string after = JsonConvert.SerializeObject(store, JsonSettings);
-                if (after != before)
+                if (opened || after != before)
                 {
                     Directory.CreateDirectory(DataFolder);
                     File.WriteAllText(path, after);
                 }
                 return result;
             }
+        }
+
+        /// <summary>
+        /// Puts the content of the collection in the file's fields (a new collection's is empty)
+        /// and the content they held under the id of its collection; false when it is there already.
+        /// </summary>
+        private static bool Open(JObject file, string collection)
+        {
+            string current = (string)file["Collection"] ?? (string)file.SelectToken("Collections[0].Collection");
+            file["Collection"] = current;
+            if (collection == null || current == null || collection == current) return false;
+            var contents = file["Contents"] as JObject ?? new JObject();
+            var content = new JObject(file.Properties().Where(p => !Shared.Contains(p.Name)));
+            content.Properties().ToList().ForEach(p => file.Remove(p.Name));
+            file.Merge(contents[collection]);
+            contents.Remove(collection);
+            contents[current] = content;
+            file["Contents"] = contents;
+            file["Collection"] = collection;
+            return true;
         }
     }
 

@@ -16,6 +16,9 @@ namespace Assets.Scripts.Business
     /// </summary>
     public static class ValvatroClient
     {
+        /// <summary>The collection the client connects with (the library sends it with each call); the calls act on its content.</summary>
+        public static string Collection { get; set; }
+
         /// <summary>The settings object handed out by the last GetSettings; SaveSettings stores it.</summary>
         private static Settings _handedSettings;
 
@@ -48,8 +51,8 @@ namespace Assets.Scripts.Business
         {
             return Call(s =>
             {
-                if (!s.Collections.Any(c => c.Alias == alias))
-                    s.Collections.Add(new CollectionInfo { Collection = Guid.NewGuid().ToString(), Alias = alias });
+                if (!s.Collections.Any(c => c.Collection == Collection))
+                    s.Collections.Add(new CollectionInfo { Collection = Collection, Alias = alias });
                 return new InitDatabaseResult();
             }, onResult);
         }
@@ -893,7 +896,7 @@ namespace Assets.Scripts.Business
         private static IEnumerator Call<T>(Func<ServerStore, T> call, Action<T> onResult)
         {
             yield return null;
-            T result = ServerStore.Run(call);
+            T result = ServerStore.Run(call, Collection);
             if (onResult != null) onResult(result);
         }
 

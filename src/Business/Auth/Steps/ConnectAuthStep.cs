@@ -5,13 +5,14 @@ using Valvatro.Api.Common.Results;
 namespace Assets.Scripts.Business.Auth.Steps
 {
     /// <summary>
-    /// The connect stage: asks the server whether it is alive (its versions go to the context),
-    /// then signs the saved account in and takes its roles.
+    /// The connect stage: tells the server the collection used, asks it whether it is alive (its
+    /// versions go to the context), then signs the saved account in and takes its roles.
     /// </summary>
     public class ConnectAuthStep : IAuthStep
     {
         public IEnumerator DoWork(AuthSequenceContext context)
         {
+            ValvatroClient.Collection = context.Configuration.LastCollectionUsed;
             IsAliveResult isAlive = null;
             yield return ValvatroClient.IsAlive(r => isAlive = r);
             if (isAlive == null)
