@@ -369,5 +369,40 @@ namespace Valvatro.Tests
             Pick("[ ] Brazil", "Button.Ok");
             Assert.True(RunUntil(() => Stored(s => s.Medias.All(m => m.AllowedForChildren))));
         }
+
+        [Fact]
+        public void AShowsEntriesActOnItsEpisodes()
+        {
+            Func<string, StoredMedia> episode = e => new StoredMedia { Id = Guid.NewGuid(), Title = "Episode " + e, Type = MediaType.Series, Path = "/t/Show/" + e + ".mkv",
+                Episode = e, AllowedForChildren = true, Pictures = { new PictureResult { Hash = "p" + e } } };
+            Func<Func<StoredMedia, bool>, bool> both = test => Stored(s => s.Medias.Where(m => m.Type == MediaType.Series).Count(test) == 2);
+            Home(s =>
+            {
+                s.Settings.ParentalControlCode = "1234";
+                s.Medias.AddRange(new[] { episode("1x1"), episode("1x2") });
+            });
+            Module("Modules.TvShows", "Show");
+            Run("ContextMenu.Seen");
+            Assert.True(RunUntil(() => both(m => m.SeenState == SeenState.Seen)));
+            Run("ContextMenu.EditCategoryLinks");
+            Pick("[ ] Comedy", "Button.Ok");
+            Assert.True(RunUntil(() => Category(Comedy).MediaIds.Count == 2));
+            Run("ContextMenu.ChangePicture");
+            Pick("SetPicture.Poster p1x2");
+            Assert.True(RunUntil(() => both(m => m.Poster == "p1x2")));
+            // Its path is its folder; the episodes take the title given.
+            Run("ContextMenu.Scrap");
+            Assert.True(RunUntil(() => Screen().Contains("/t/Show\n")), Screen());
+            Press("Return");
+            Pick("Rescrap.Validate");
+            Assert.True(RunUntil(() => both(m => m.Title == "Show " + m.Episode)));
+            // Its button carries its episodes' children flag.
+            Run("[x] CrossBar.AllowTvShowForChildren");
+            Assert.True(RunUntil(() => both(m => !m.AllowedForChildren)));
+            Press("Escape");
+            Go("Show");
+            Run("ContextMenu.Delete");
+            Assert.True(RunUntil(() => Stored(s => s.Medias.Count == 3)));
+        }
     }
 }

@@ -297,6 +297,7 @@ namespace Assets.Scripts.Business
         public static IEnumerator GetPathMedia(Guid id, ButtonType buttonType, Action<PathHashMediaResult> onResult)
         {
             return Call(s => Find(s, id) is StoredMedia m ? new PathHashMediaResult { MediaPathHash = PathHash(m) }
+                : MediasOf(s, id).FirstOrDefault() is StoredMedia episode ? new PathHashMediaResult { MediaPathHash = new MediaPathHash { Path = Show(episode), mediaType = MediaType.Series } }
                 : buttonType == ButtonType.MediaScas && s.ScasErrors.FirstOrDefault(e => e.Id == id) is MediaScas e ? new PathHashMediaResult { MediaPathHash = new MediaPathHash { Path = e.Path, Hash = e.Hash } }
                 : Failed<PathHashMediaResult>(), onResult);
         }
@@ -354,9 +355,9 @@ namespace Assets.Scripts.Business
             return Call(s =>
             {
                 if (deleteType != DeleteType.Database && s.Groups.RemoveAll(g => g.Id == id) > 0) return new DeleteItemResult();
-                var m = Find(s, id);
-                if (m == null || deleteType == DeleteType.AsPlaylist) return Failed<DeleteItemResult>();
-                Remove(s, m);
+                var medias = MediasOf(s, id);
+                if (medias.Count == 0 || deleteType == DeleteType.AsPlaylist) return Failed<DeleteItemResult>();
+                medias.ForEach(m => Remove(s, m));
                 return new DeleteItemResult();
             }, onResult);
         }
@@ -371,34 +372,35 @@ namespace Assets.Scripts.Business
         {
             return Call(s =>
             {
-                var m = Find(s, id);
-                if (m == null) return Failed<SetSeenStateResult>();
-                var changed = s.Medias.Where(x => x == m || updatePreviousEpisodes && m.Type == MediaType.Series && x.Type == MediaType.Series
+                var medias = MediasOf(s, id);
+                if (medias.Count == 0) return Failed<SetSeenStateResult>();
+                var m = medias[0];
+                var changed = s.Medias.Where(x => medias.Contains(x) || updatePreviousEpisodes && m.Type == MediaType.Series && x.Type == MediaType.Series
                     && Show(x) == Show(m) && EpisodeNumber(x) < EpisodeNumber(m)).ToList();
                 changed.ForEach(x => x.SeenState = seenState);
-                return new SetSeenStateResult { ButtonsToRefresh = changed.Select(x => Refresh(s, x, true)).ToArray() };
+                return new SetSeenStateResult { ButtonsToRefresh = changed.Select(x => Refresh(s, x, true)).Concat(SeriesRefresh(s, changed)).ToArray() };
             }, onResult);
         }
 
         public static IEnumerator UpdateBookmarkPosition(int bookmarkInSeconds, Guid mediaId, Action<UpdateBookmarkPositionResult> onResult)
         {
-            return Call(s => Change(s, mediaId, m => m.Bookmark = bookmarkInSeconds) == null ? Failed<UpdateBookmarkPositionResult>() : new UpdateBookmarkPositionResult(), onResult);
+            return Call(s => Change(s, mediaId, m => m.Bookmark = bookmarkInSeconds).Length == 0 ? Failed<UpdateBookmarkPositionResult>() : new UpdateBookmarkPositionResult(), onResult);
         }
 
         public static IEnumerator UpdateAllowForChildrenValue(Guid id, bool isAllowed, Action<SetAllowedForChildrenResult> onResult)
         {
-            return Call(s => Change(s, id, m => m.AllowedForChildren = isAllowed) is ButtonRefresh refresh
-                ? new SetAllowedForChildrenResult { ButtonsToRefresh = new[] { refresh } } : Failed<SetAllowedForChildrenResult>(), onResult);
+            return Call(s => Change(s, id, m => m.AllowedForChildren = isAllowed) is { Length: > 0 } refresh
+                ? new SetAllowedForChildrenResult { ButtonsToRefresh = refresh } : Failed<SetAllowedForChildrenResult>(), onResult);
         }
 
         public static IEnumerator UpdateIsAnimatedBackgroundEnabledValue(Guid id, bool isEnabled, Action<SetIsAnimatedBackgroundEnabledResult> onResult)
         {
-            return Call(s => Change(s, id, m => m.IsAnimatedBackgroundEnabled = isEnabled) == null ? Failed<SetIsAnimatedBackgroundEnabledResult>() : new SetIsAnimatedBackgroundEnabledResult(), onResult);
+            return Call(s => Change(s, id, m => m.IsAnimatedBackgroundEnabled = isEnabled).Length == 0 ? Failed<SetIsAnimatedBackgroundEnabledResult>() : new SetIsAnimatedBackgroundEnabledResult(), onResult);
         }
 
         public static IEnumerator OverrideTechnicalInformationWithMediaInfo(Guid id, TechnicalInfo technicalInfo, Action<OverrideTechnicalInformationResult> onResult)
         {
-            return Call(s => Change(s, id, m => m.TechnicalInfo = technicalInfo) == null ? Failed<OverrideTechnicalInformationResult>() : new OverrideTechnicalInformationResult(), onResult);
+            return Call(s => Change(s, id, m => m.TechnicalInfo = technicalInfo).Length == 0 ? Failed<OverrideTechnicalInformationResult>() : new OverrideTechnicalInformationResult(), onResult);
         }
 
         public static IEnumerator DeletePersonalSoundtrack(Guid id, string personalSoundtrackId, Action<DeletePersonalSoundtrackResult> onResult)
@@ -429,12 +431,19 @@ namespace Assets.Scripts.Business
 
         /// <summary>
         /// Stores the media under the title and type the user gave (a file of the identification
-        /// errors becomes a media) and takes it off the errors.
+        /// errors becomes a media) and takes it off the errors. The episodes of a TV show's folder
+        /// take the title followed by their episode.
         /// </summary>
         public static IEnumerator RescrapItem(string path, string hash, ItemType itemType, string title, Action<RescrapResult> onResult)
         {
             return Call(s =>
             {
+                var episodes = s.Medias.Where(x => x.Type == MediaType.Series && Show(x) == path).ToList();
+                if (episodes.Count > 0 && !string.IsNullOrWhiteSpace(title))
+                {
+                    episodes.ForEach(x => x.Title = title.Trim() + " " + x.Episode);
+                    return new RescrapResult { ButtonToRefresh = episodes.Select(x => Refresh(s, x, true)).Concat(SeriesRefresh(s, episodes)).ToArray() };
+                }
                 var m = s.Medias.FirstOrDefault(x => x.Path == path || hash != null && x.Hash == hash);
                 if (m == null && s.ScasErrors.Any(e => e.Path == path))
                 {
@@ -455,8 +464,8 @@ namespace Assets.Scripts.Business
         {
             return Call(s =>
             {
-                var m = buttonType == ButtonType.Group ? s.Groups.Where(g => g.Id == id).Select(g => Find(s, g.SagaMediaId)).FirstOrDefault() : Find(s, id);
-                return m == null ? Failed<PicturesResult>() : new PicturesResult { Pictures = m.Pictures.ToArray() };
+                var medias = buttonType == ButtonType.Group ? s.Groups.Where(g => g.Id == id).Select(g => Find(s, g.SagaMediaId)).Where(m => m != null).ToList() : MediasOf(s, id);
+                return medias.Count == 0 ? Failed<PicturesResult>() : new PicturesResult { Pictures = medias.SelectMany(m => m.Pictures).GroupBy(p => p.Hash).Select(p => p.First()).ToArray() };
             }, onResult);
         }
 
@@ -466,24 +475,25 @@ namespace Assets.Scripts.Business
             return Call(s =>
             {
                 var group = buttonType == ButtonType.Group ? s.Groups.FirstOrDefault(g => g.Id == id) : null;
-                var m = group != null ? Find(s, group.SagaMediaId) : Find(s, id);
-                if (m == null || !m.Pictures.Any(p => p.Hash == picture.Hash)) return Failed<SetPictureResult>();
+                if (!MediasOf(s, group != null ? group.SagaMediaId : id).SelectMany(m => m.Pictures).Any(p => p.Hash == picture.Hash)) return Failed<SetPictureResult>();
                 if (group != null)
                 {
                     group.Poster = picture.Hash;
                     return new SetPictureResult { ButtonsToRefresh = new ButtonRefresh[0] };
                 }
-                if (picture.IsBackground) m.Background = picture.Hash;
-                else m.Poster = picture.Hash;
-                return new SetPictureResult { ButtonsToRefresh = new[] { Refresh(s, m, true) } };
+                return new SetPictureResult { ButtonsToRefresh = Change(s, id, m =>
+                {
+                    if (picture.IsBackground) m.Background = picture.Hash;
+                    else m.Poster = picture.Hash;
+                }) };
             }, onResult);
         }
 
         /// <summary>Gives the media the personal soundtrack the client copied under this id.</summary>
         public static IEnumerator AddPersonalSoundtrack(Guid id, string personalSoundtrackId, Action<AddPersonalSoundtrackResult> onResult)
         {
-            return Call(s => Change(s, id, m => m.PersonalSoundtrackId = personalSoundtrackId) is ButtonRefresh refresh
-                ? new AddPersonalSoundtrackResult { ButtonsToRefresh = new[] { refresh } } : Failed<AddPersonalSoundtrackResult>(), onResult);
+            return Call(s => Change(s, id, m => m.PersonalSoundtrackId = personalSoundtrackId) is { Length: > 0 } refresh
+                ? new AddPersonalSoundtrackResult { ButtonsToRefresh = refresh } : Failed<AddPersonalSoundtrackResult>(), onResult);
         }
 
         #endregion
@@ -663,7 +673,7 @@ namespace Assets.Scripts.Business
         public static IEnumerator GetCategories(Guid? mediaId, Action<MenuResult> onResult)
         {
             return Call(s => new MenuResult { Menu = NewMenu(StoredModule.CategoriesMenuId, MenuCode.Groups, MenuName.TagsAddedByUser,
-                s.Categories.Where(c => mediaId == null || c.MediaIds.Contains(mediaId.Value)).Select(CategoryButton)) }, onResult);
+                s.Categories.Where(c => mediaId == null || MediasOf(s, mediaId.Value).Any(m => c.MediaIds.Contains(m.Id))).Select(CategoryButton)) }, onResult);
         }
 
         public static IEnumerator CreateCategory(string name, Action<ErrorCodeResult> onResult)
@@ -717,11 +727,12 @@ namespace Assets.Scripts.Business
         {
             return Call(s =>
             {
-                if (Find(s, mediaId) == null) return Failed<ErrorCodeResult>();
+                var ids = MediasOf(s, mediaId).Select(m => m.Id).ToList();
+                if (ids.Count == 0) return Failed<ErrorCodeResult>();
                 foreach (var category in s.Categories)
                 {
-                    category.MediaIds.Remove(mediaId);
-                    if (categoryIds.Contains(category.Id)) category.MediaIds.Add(mediaId);
+                    category.MediaIds.RemoveAll(ids.Contains);
+                    if (categoryIds.Contains(category.Id)) category.MediaIds.AddRange(ids);
                 }
                 return new ErrorCodeResult();
             }, onResult);
@@ -849,13 +860,13 @@ namespace Assets.Scripts.Business
         /// <summary>One seen state for all these media.</summary>
         public static IEnumerator ChangeStates(Guid[] ids, SeenState seenState, Action<SetSeenStateResult> onResult)
         {
-            return Call(s => new SetSeenStateResult { ButtonsToRefresh = ids.Select(id => Change(s, id, m => m.SeenState = seenState)).Where(r => r != null).ToArray() }, onResult);
+            return Call(s => new SetSeenStateResult { ButtonsToRefresh = ids.SelectMany(id => Change(s, id, m => m.SeenState = seenState)).ToArray() }, onResult);
         }
 
         /// <summary>One children flag for all these media.</summary>
         public static IEnumerator UpdateAllowForChildrenValues(Guid[] ids, bool isAllowed, Action<SetAllowedForChildrenResult> onResult)
         {
-            return Call(s => new SetAllowedForChildrenResult { ButtonsToRefresh = ids.Select(id => Change(s, id, m => m.AllowedForChildren = isAllowed)).Where(r => r != null).ToArray() }, onResult);
+            return Call(s => new SetAllowedForChildrenResult { ButtonsToRefresh = ids.SelectMany(id => Change(s, id, m => m.AllowedForChildren = isAllowed)).ToArray() }, onResult);
         }
 
         private static Button CategoryButton(StoredCategory c)
@@ -916,13 +927,28 @@ namespace Assets.Scripts.Business
             return s.Medias.FirstOrDefault(m => m.Id == id);
         }
 
-        /// <summary>Changes a media and gives the refresh of its button, or null when there is no such media.</summary>
-        private static ButtonRefresh Change(ServerStore s, Guid id, Action<StoredMedia> change)
+        /// <summary>Changes the media of the id and gives the refreshes of their buttons, none when there is no such media.</summary>
+        private static ButtonRefresh[] Change(ServerStore s, Guid id, Action<StoredMedia> change)
         {
-            var m = Find(s, id);
-            if (m == null) return null;
-            change(m);
-            return Refresh(s, m, true);
+            var medias = MediasOf(s, id);
+            medias.ForEach(change);
+            return medias.Select(m => Refresh(s, m, true)).Concat(SeriesRefresh(s, medias)).ToArray();
+        }
+
+        /// <summary>The media with this id, or the episodes of the TV show or season with this id.</summary>
+        private static System.Collections.Generic.List<StoredMedia> MediasOf(ServerStore s, Guid id)
+        {
+            return s.Medias.Where(m => m.Id == id || m.Type == MediaType.Series && (ShowId(Show(m)) == id || SeasonId(Show(m), SeasonNumber(m)) == id)).ToList();
+        }
+
+        /// <summary>The new buttons of the TV shows and seasons of these media, in the TV shows menu and in their show's menu.</summary>
+        private static System.Collections.Generic.IEnumerable<ButtonRefresh> SeriesRefresh(ServerStore s, System.Collections.Generic.List<StoredMedia> medias)
+        {
+            var shows = medias.Where(m => m.Type == MediaType.Series).Select(m => ShowId(Show(m))).Distinct().ToList();
+            var ids = medias.Where(m => m.Type == MediaType.Series).Select(m => SeasonId(Show(m), SeasonNumber(m))).Concat(shows).ToList();
+            return shows.Concat(shows.Take(1).Select(m => StoredModule.TvShowsMenuId)).SelectMany(menu => (BuildMenu(s, menu, false)?.Buttons ?? new Button[0])
+                .Select((b, i) => new ButtonRefresh { Button = b, ActionsToPerform = new[] { new ActionToPerform { IsInThisMenu = true, TargetMenuId = menu, PositionInMenu = i } } }))
+                .Where(r => ids.Contains(r.Button.Id));
         }
 
         private static StoredGroup GroupWith(ServerStore s, Guid groupId, Guid mediaId)
@@ -966,7 +992,7 @@ namespace Assets.Scripts.Business
                 return NewMenu(id, MenuCode.Synopsis, MenuName.NextMenu, Allowed(s.NextModule.Select(n => Find(s, n)), parental).Select(ToButton));
             if (id == StoredModule.TvShowsMenuId)
                 return NewMenu(id, MenuCode.Groups, MenuName.TvShowsCollectionMenu, episodes.GroupBy(Show).OrderBy(g => g.Key)
-                    .Select(g => new Button { Id = ShowId(g.Key), Type = ButtonType.Series, Text = FileTitle(g.Key), SeenState = SeenOf(g) }));
+                    .Select(g => new Button { Id = ShowId(g.Key), Type = ButtonType.Series, Text = FileTitle(g.Key), SeenState = SeenOf(g), IsAllowedForChildren = g.All(m => m.AllowedForChildren) }));
             if (id == StoredModule.GroupsMenuId)
                 return NewMenu(id, MenuCode.Groups, MenuName.MoviesGroupsMenu, s.Groups.Select(g => GroupButton(g.Id, g.Name)));
             if (id == StoredModule.CategoriesMenuId)
@@ -981,7 +1007,7 @@ namespace Assets.Scripts.Business
             var show = episodes.GroupBy(Show).FirstOrDefault(g => ShowId(g.Key) == id);
             if (show != null)
                 return NewMenu(id, MenuCode.Groups, MenuName.TvShowMenu, show.GroupBy(SeasonNumber).OrderBy(g => g.Key)
-                    .Select(g => new Button { Id = SeasonId(show.Key, g.Key), Type = ButtonType.Series, Text = "Season " + g.Key, SeenState = SeenOf(g) }));
+                    .Select(g => new Button { Id = SeasonId(show.Key, g.Key), Type = ButtonType.Series, Text = "Season " + g.Key, SeenState = SeenOf(g), IsAllowedForChildren = g.All(m => m.AllowedForChildren) }));
             var season = episodes.GroupBy(m => SeasonId(Show(m), SeasonNumber(m))).FirstOrDefault(g => g.Key == id);
             if (season != null)
                 return NewMenu(id, MenuCode.TvShowSeasonsMenu, MenuName.SeasonMenu, season.OrderBy(EpisodeNumber).Select(ToButton));
