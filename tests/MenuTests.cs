@@ -364,5 +364,41 @@ namespace Valvatro.Tests
             Assert.Equal(MenuName.MoviesGroupsMenu, Last.MenuModel.Name);
             Assert.Equal(2, MenuManagerComponent.Instance.Menus.Count());
         }
+
+        /// <summary>Opens the bar on the selected item, gives its text and closes it.</summary>
+        string Bar()
+        {
+            Press("Menu");
+            string bar = Screen();
+            Press("Escape");
+            return bar;
+        }
+
+        [Fact]
+        public void ACustomVideoHasTheCustomContextsAndAModuleTabNoMediaOne()
+        {
+            Home();
+            for (int i = 0; i < 3; i++) Press("RightArrow");
+            Assert.Equal("Holiday", Selected());
+            string bar = Bar();
+            Assert.Contains("ContextMenu.FavouriteScenesFromItem", bar);
+            Assert.DoesNotContain("ContextMenu.Play", bar);
+            Press("UpArrow");
+            bar = Bar();
+            Assert.Contains("Modules.MoveModule", bar);
+            Assert.DoesNotContain("ContextMenu.Edit", bar);
+            Assert.DoesNotContain("Groups.GroupItem", bar);
+
+            Press("Return");
+            for (int i = 0; i < 5 && Selected() != "Holiday"; i++) Press("DownArrow");
+            bar = Bar();
+            Assert.Contains("ContextMenu.DownloadSubtitle", bar);
+            Assert.DoesNotContain("UnscrapedView.ManualScrap", bar);
+            Press("Return");
+            Assert.True(RunUntil(() => Screen().Contains("> (PosterButton)")), Screen());
+            bar = Bar();
+            Assert.Contains("ContextMenu.ForceMediaInfo", bar);
+            Assert.DoesNotContain("ContextMenu.Play", bar);
+        }
     }
 }

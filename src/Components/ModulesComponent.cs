@@ -107,7 +107,7 @@ namespace Assets.Scripts.Components
                 moduleObject.AddComponent<Text>().text = LocalizationComponent.TranslateText(module.Text);
                 var contextHolder = moduleObject.AddComponent<MenuBarContextHolder>();
                 contextHolder.Source = module;
-                contextHolder.ContextType = MenuBarContextsEnum.CustomModuleButton;
+                contextHolder.ContextType = MenuBarContextsEnum.ModuleButton;
                 var target = module;
                 uiButton.onClick.AddListener(() => MenuManagerComponent.Instance.OpenButton(target));
                 _modules.Add(new KeyValuePair<UnityEngine.UI.Button, Button>(uiButton, module));

@@ -19,6 +19,8 @@ namespace Valvatro.Api.Common
         public bool IsAnimatedBackgroundEnabled { get; set; }
         public bool IsAllowedForChildren { get; set; }
         public bool IsVideoType { get; set; }
+        /// <summary>A custom video (MediaType.Other).</summary>
+        public bool IsCustomVideo { get; set; }
         public ModuleActionType Action { get; set; }
     }
 

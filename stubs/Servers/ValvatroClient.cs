@@ -1062,7 +1062,8 @@ namespace Assets.Scripts.Business
                 SeenState = m.SeenState,
                 IsAnimatedBackgroundEnabled = m.IsAnimatedBackgroundEnabled,
                 IsAllowedForChildren = m.AllowedForChildren,
-                IsVideoType = true
+                IsVideoType = true,
+                IsCustomVideo = m.Type == MediaType.Other
             };
         }
 

@@ -30,6 +30,8 @@ namespace Assets.Scripts.Business.CrossBarEnums
         EditButton,
         SearchMediaButton,
         SearchView,
-        PosterView
+        PosterView,
+        /// <summary>A tab of the home's modules: no media, only the modules' and the application's entries.</summary>
+        ModuleButton
     }
 }

@@ -326,6 +326,7 @@ namespace Assets.Scripts.Components.Menu
             switch (button.Type)
             {
                 case ButtonType.Movie:
+                    if (button.IsCustomVideo) return MenuBarContextsEnum.CustomButton;
                     return MenuModel.Code == MenuCode.GroupMenu ? MenuBarContextsEnum.MovieButtonInGroup : MenuBarContextsEnum.MovieButton;
                 case ButtonType.TvShowEpisode:
                     return MenuBarContextsEnum.TVShowEpisodeButton;

@@ -99,7 +99,7 @@ namespace Assets.Scripts.Components.Menu
             switch (button.Type)
             {
                 case ButtonType.Movie:
-                    return MenuBarContextsEnum.MovieButtonInModule;
+                    return button.IsCustomVideo ? MenuBarContextsEnum.CustomModuleButton : MenuBarContextsEnum.MovieButtonInModule;
                 case ButtonType.TvShowEpisode:
                     return MenuBarContextsEnum.TVShowEpisodeButtonInModule;
                 default:
