@@ -400,5 +400,31 @@ namespace Valvatro.Tests
             Assert.Contains("ContextMenu.ForceMediaInfo", bar);
             Assert.DoesNotContain("ContextMenu.Play", bar);
         }
+
+        [Fact]
+        public void ShowsSeasonsAndCategoriesMenusOfferNoGroupEntries()
+        {
+            Home();
+            OpenModule(1);
+            Assert.True(RunUntil(() => Selected() == "Show"), Screen());
+            Assert.DoesNotContain("Groups.AddToGroup", Bar());
+            Press("Return");
+            Assert.True(RunUntil(() => Selected() == "Season 1"), Screen());
+            Assert.DoesNotContain("Groups.AddToGroup", Bar());
+            Press("Return");
+            Assert.True(RunUntil(() => Screen().Contains("Show S01E02")), Screen());
+            for (int i = 0; i < 3; i++) Press("Escape");
+            Assert.Equal("Modules.TvShows", Selected());
+            Press("RightArrow");
+            Press("RightArrow");
+            Press("Return");
+            Assert.True(RunUntil(() => Selected() == "Family"), Screen());
+            Assert.DoesNotContain("Groups.AddToGroup", Bar());
+            Press("Escape");
+            Press("LeftArrow");
+            Press("Return");
+            Assert.True(RunUntil(() => Selected() == "Classics"), Screen());
+            Assert.Contains("Groups.AddToGroup", Bar());
+        }
     }
 }

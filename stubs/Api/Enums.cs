@@ -57,7 +57,11 @@ namespace Valvatro.Api.Common
         DetailSynopsis,
         TvShowSeasonsMenu,
         FavouriteScenesMenu,
-        ParentalControl
+        ParentalControl,
+        Home,
+        TvShows,
+        Seasons,
+        Categories
     }
 
     public enum MenuName

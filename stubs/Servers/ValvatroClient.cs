@@ -672,7 +672,7 @@ namespace Assets.Scripts.Business
         /// <summary>Every category, in position order; with a media id, only those holding that media.</summary>
         public static IEnumerator GetCategories(Guid? mediaId, Action<MenuResult> onResult)
         {
-            return Call(s => new MenuResult { Menu = NewMenu(StoredModule.CategoriesMenuId, MenuCode.Groups, MenuName.TagsAddedByUser,
+            return Call(s => new MenuResult { Menu = NewMenu(StoredModule.CategoriesMenuId, MenuCode.Categories, MenuName.TagsAddedByUser,
                 s.Categories.Where(c => mediaId == null || MediasOf(s, mediaId.Value).Any(m => c.MediaIds.Contains(m.Id))).Select(CategoryButton)) }, onResult);
         }
 
@@ -788,7 +788,7 @@ namespace Assets.Scripts.Business
         /// <summary>What can be added to the home: the disabled modules, then the groups and categories not yet there.</summary>
         public static IEnumerator GetAvailableModules(Action<MenuResult> onResult)
         {
-            return Call(s => new MenuResult { Menu = NewMenu(StoredModule.HomeMenuId, MenuCode.Groups, MenuName.HomeMenu,
+            return Call(s => new MenuResult { Menu = NewMenu(StoredModule.HomeMenuId, MenuCode.Home, MenuName.HomeMenu,
                 s.Modules.Where(m => !m.IsEnabled).Select(m => GroupButton(m.Id, m.Name))
                     .Concat(s.Groups.Where(g => s.Modules.All(m => m.Id != g.Id)).Select(g => GroupButton(g.Id, g.Name, ButtonType.Playlist)))
                     .Concat(s.Categories.Where(c => s.Modules.All(m => m.Id != c.Id)).Select(c => GroupButton(c.Id, c.Name, ButtonType.Playlist)))) }, onResult);
@@ -983,7 +983,7 @@ namespace Assets.Scripts.Business
         {
             var episodes = Allowed(s.Medias, parental).Where(m => m.Type == MediaType.Series).ToList();
             if (id == StoredModule.HomeMenuId)
-                return NewMenu(id, MenuCode.Groups, MenuName.HomeMenu, s.Modules.Where(m => m.IsEnabled)
+                return NewMenu(id, MenuCode.Home, MenuName.HomeMenu, s.Modules.Where(m => m.IsEnabled)
                     .Select(m => GroupButton(m.Id, m.Name, m.IsLegacy ? ButtonType.Group : ButtonType.Playlist)));
             if (id == StoredModule.MoviesMenuId)
                 return NewMenu(id, MenuCode.Synopsis, MenuName.MoviesCollectionMenu, Filtered(s, MenuName.MoviesCollectionMenu,
@@ -991,12 +991,12 @@ namespace Assets.Scripts.Business
             if (id == StoredModule.NextMenuId)
                 return NewMenu(id, MenuCode.Synopsis, MenuName.NextMenu, Allowed(s.NextModule.Select(n => Find(s, n)), parental).Select(ToButton));
             if (id == StoredModule.TvShowsMenuId)
-                return NewMenu(id, MenuCode.Groups, MenuName.TvShowsCollectionMenu, episodes.GroupBy(Show).OrderBy(g => g.Key)
+                return NewMenu(id, MenuCode.TvShows, MenuName.TvShowsCollectionMenu, episodes.GroupBy(Show).OrderBy(g => g.Key)
                     .Select(g => new Button { Id = ShowId(g.Key), Type = ButtonType.Series, Text = FileTitle(g.Key), SeenState = SeenOf(g), IsAllowedForChildren = g.All(m => m.AllowedForChildren) }));
             if (id == StoredModule.GroupsMenuId)
                 return NewMenu(id, MenuCode.Groups, MenuName.MoviesGroupsMenu, s.Groups.Select(g => GroupButton(g.Id, g.Name)));
             if (id == StoredModule.CategoriesMenuId)
-                return NewMenu(id, MenuCode.Groups, MenuName.TagsAddedByUser, s.Categories.Select(CategoryButton));
+                return NewMenu(id, MenuCode.Categories, MenuName.TagsAddedByUser, s.Categories.Select(CategoryButton));
             var group = s.Groups.FirstOrDefault(g => g.Id == id);
             if (group != null)
                 return NewMenu(id, MenuCode.GroupMenu, MenuName.GroupMenu, Allowed(group.MediaIds.Select(m => Find(s, m)), parental).Select(ToButton));
@@ -1006,7 +1006,7 @@ namespace Assets.Scripts.Business
                     Allowed(category.MediaIds.Select(m => Find(s, m)), parental)).Select(ToButton));
             var show = episodes.GroupBy(Show).FirstOrDefault(g => ShowId(g.Key) == id);
             if (show != null)
-                return NewMenu(id, MenuCode.Groups, MenuName.TvShowMenu, show.GroupBy(SeasonNumber).OrderBy(g => g.Key)
+                return NewMenu(id, MenuCode.Seasons, MenuName.TvShowMenu, show.GroupBy(SeasonNumber).OrderBy(g => g.Key)
                     .Select(g => new Button { Id = SeasonId(show.Key, g.Key), Type = ButtonType.Series, Text = "Season " + g.Key, SeenState = SeenOf(g), IsAllowedForChildren = g.All(m => m.AllowedForChildren) }));
             var season = episodes.GroupBy(m => SeasonId(Show(m), SeasonNumber(m))).FirstOrDefault(g => g.Key == id);
             if (season != null)
