@@ -190,12 +190,12 @@ namespace Valvatro.Tests
             bool over = false;
             MountResult result = new MountResult();
             ValvatroController.Instance.StartCoroutine(Wrap(AbstractPathHelper.Instance.GetContextualMediaPathCoroutine(@"\\127.0.0.1\Videos\a.mkv", true, k => result = k), () => over = true));
-            Assert.True(RunUntil(() => Screen().Contains("MountErrorPopup.Title"), 100), Screen());
+            Assert.True(RunUntilReal(() => Screen().Contains("MountErrorPopup.Title")), Screen());
             Choose("Button.Retry");
-            Assert.True(RunUntil(() => Screen().Contains("MountErrorPopup.Title"), 100), Screen());
+            Assert.True(RunUntilReal(() => Screen().Contains("MountErrorPopup.Title")), Screen());
             Assert.False(over);
             Choose("Button.Cancel");
-            Assert.True(RunUntil(() => over, 100));
+            Assert.True(RunUntilReal(() => over));
             Assert.Null(result);
         }
 

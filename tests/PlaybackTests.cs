@@ -161,18 +161,6 @@ namespace Valvatro.Tests
             return RunUntilReal(() => PlayerStarts().Length >= count);
         }
 
-        /// <summary>Runs frames in real time until the condition holds, letting outside processes and threads work.</summary>
-        private static bool RunUntilReal(Func<bool> condition, int seconds = 20)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(seconds))
-            {
-                EngineHost.RunFrame();
-                Thread.Sleep(2);
-            }
-            return condition();
-        }
-
         // --- the jobs ---
 
         [Fact]

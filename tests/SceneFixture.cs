@@ -50,6 +50,18 @@ namespace Valvatro.Tests
             return condition();
         }
 
+        /// <summary>Runs frames in real time until the condition holds, letting outside processes and threads work.</summary>
+        protected static bool RunUntilReal(Func<bool> condition, int seconds = 20)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(seconds))
+            {
+                EngineHost.RunFrame();
+                System.Threading.Thread.Sleep(2);
+            }
+            return condition();
+        }
+
         protected static string Screen()
         {
             return EngineHost.RenderScreen();
