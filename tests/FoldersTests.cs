@@ -213,15 +213,15 @@ namespace Valvatro.Tests
             Press("Escape", 2);
             Choose("FolderSelect.Network");
             Choose(Environment.MachineName);
-            Assert.True(RunUntil(() => Screen().Contains("FolderSelect.User"), 100), Screen());
+            Assert.True(RunUntilReal(() => Screen().Contains("FolderSelect.User")), Screen());
             // The field takes the focus a frame after it is shown.
             EngineHost.RunFrames(10, 0.1f);
             Press("type bob");
             Press("Return");
-            Assert.True(RunUntil(() => Screen().Contains("FolderSelect.Password"), 100), Screen());
+            Assert.True(RunUntilReal(() => Screen().Contains("FolderSelect.Password")), Screen());
             Press("type secret");
             Press("Return");
-            Assert.True(RunUntil(() => Screen().Contains("FolderSelect.CannotOpen"), 100), Screen());
+            Assert.True(RunUntilReal(() => Screen().Contains("FolderSelect.CannotOpen")), Screen());
             Assert.Empty(Server().Settings.Folders);
         }
 
