@@ -61,6 +61,14 @@ namespace Assets.Scripts.Business
             return Path.Combine(PersistentDataPath, subFolder);
         }
 
+        /// <summary>
+        /// The cached picture of a hash and type.
+        /// </summary>
+        public static string GetPicturePath(string hash, Pictures.PictureTypeEnum pictureType)
+        {
+            return Path.Combine(GetContextualPath(pictureType.ToString()), hash + ".jpg");
+        }
+
         public static void DeleteAllFilesInsideFolder(string folder)
         {
             if (!Directory.Exists(folder))

@@ -199,7 +199,7 @@ namespace Assets.Scripts.Business
                 yield break;
             }
 
-            var path = Path.Combine(BusinessPath.GetContextualPath(pictureType.ToString()), hash + ".jpg");
+            var path = BusinessPath.GetPicturePath(hash, pictureType);
             if (!File.Exists(path))
             {
                 yield return ValvatroPictureDownloadManager.Instance.AskDownloadPicture(hash, width, height, path, isPriority);

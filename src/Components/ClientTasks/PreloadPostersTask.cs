@@ -34,7 +34,7 @@ namespace Assets.Scripts.Components.ClientTasks
             TaskItemModel.ValueMax = configuration.PostersRequestedOffline.Count;
             foreach (var poster in configuration.PostersRequestedOffline.ToArray())
             {
-                var path = Path.Combine(BusinessPath.GetContextualPath(poster.PictureType.ToString()), poster.Hash + ".jpg");
+                var path = BusinessPath.GetPicturePath(poster.Hash, poster.PictureType);
                 if (!File.Exists(path))
                 {
                     yield return ValvatroPictureDownloadManager.Instance.AskDownloadPicture(poster.Hash, poster.Width, poster.Height, path, false);
