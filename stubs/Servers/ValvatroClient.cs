@@ -378,7 +378,7 @@ namespace Assets.Scripts.Business
                 var changed = s.Medias.Where(x => medias.Contains(x) || updatePreviousEpisodes && m.Type == MediaType.Series && x.Type == MediaType.Series
                     && Show(x) == Show(m) && EpisodeNumber(x) < EpisodeNumber(m)).ToList();
                 changed.ForEach(x => x.SeenState = seenState);
-                return new SetSeenStateResult { ButtonsToRefresh = changed.Select(x => Refresh(s, x, true)).Concat(SeriesRefresh(s, changed)).ToArray() };
+                return new SetSeenStateResult { ButtonsToRefresh = Refreshes(s, changed) };
             }, onResult);
         }
 
@@ -442,7 +442,7 @@ namespace Assets.Scripts.Business
                 if (episodes.Count > 0 && !string.IsNullOrWhiteSpace(title))
                 {
                     episodes.ForEach(x => x.Title = title.Trim() + " " + x.Episode);
-                    return new RescrapResult { ButtonToRefresh = episodes.Select(x => Refresh(s, x, true)).Concat(SeriesRefresh(s, episodes)).ToArray() };
+                    return new RescrapResult { ButtonToRefresh = Refreshes(s, episodes) };
                 }
                 var m = s.Medias.FirstOrDefault(x => x.Path == path || hash != null && x.Hash == hash);
                 if (m == null && s.ScasErrors.Any(e => e.Path == path))
@@ -932,7 +932,7 @@ namespace Assets.Scripts.Business
         {
             var medias = MediasOf(s, id);
             medias.ForEach(change);
-            return medias.Select(m => Refresh(s, m, true)).Concat(SeriesRefresh(s, medias)).ToArray();
+            return Refreshes(s, medias);
         }
 
         /// <summary>The media with this id, or the episodes of the TV show or season with this id.</summary>
@@ -941,14 +941,14 @@ namespace Assets.Scripts.Business
             return s.Medias.Where(m => m.Id == id || m.Type == MediaType.Series && (ShowId(Show(m)) == id || SeasonId(Show(m), SeasonNumber(m)) == id)).ToList();
         }
 
-        /// <summary>The new buttons of the TV shows and seasons of these media, in the TV shows menu and in their show's menu.</summary>
-        private static System.Collections.Generic.IEnumerable<ButtonRefresh> SeriesRefresh(ServerStore s, System.Collections.Generic.List<StoredMedia> medias)
+        /// <summary>The new buttons of these media, then of their TV shows and seasons, in the TV shows menu and in their show's menu.</summary>
+        private static ButtonRefresh[] Refreshes(ServerStore s, System.Collections.Generic.List<StoredMedia> medias)
         {
             var shows = medias.Where(m => m.Type == MediaType.Series).Select(m => ShowId(Show(m))).Distinct().ToList();
             var ids = medias.Where(m => m.Type == MediaType.Series).Select(m => SeasonId(Show(m), SeasonNumber(m))).Concat(shows).ToList();
-            return shows.Concat(shows.Take(1).Select(m => StoredModule.TvShowsMenuId)).SelectMany(menu => (BuildMenu(s, menu, false)?.Buttons ?? new Button[0])
+            return medias.Select(m => Refresh(s, m, true)).Concat(shows.Concat(shows.Take(1).Select(m => StoredModule.TvShowsMenuId)).SelectMany(menu => (BuildMenu(s, menu, false)?.Buttons ?? new Button[0])
                 .Select((b, i) => new ButtonRefresh { Button = b, ActionsToPerform = new[] { new ActionToPerform { IsInThisMenu = true, TargetMenuId = menu, PositionInMenu = i } } }))
-                .Where(r => ids.Contains(r.Button.Id));
+                .Where(r => ids.Contains(r.Button.Id))).ToArray();
         }
 
         private static StoredGroup GroupWith(ServerStore s, Guid groupId, Guid mediaId)
