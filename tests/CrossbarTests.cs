@@ -163,6 +163,13 @@ namespace Valvatro.Tests
             Assert.True(RunUntil(() => ValvatroController.Instance.CurrentState.TaskCount == 2));
             Press("Menu");
             Assert.True(IndexOf(Screen(), "2") >= 0 && IndexOf(Screen(), "CrossBar.NoTasks") < 0, Screen());
+            // A scan of the client's own counts with the server's tasks.
+            Press("Escape");
+            Select("CrossBar.SCRAP");
+            Press("Return", 5);
+            Press("Escape", 2);
+            Press("Menu");
+            Assert.True(IndexOf(Screen(), "3") >= 0, Screen());
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using Assets.Scripts.Business.MenuBarOptions;
 using Assets.Scripts.Components.NavigationHelpers;
 using Assets.Scripts.Helpers.UpdateHelpers;
 using Assets.Scripts.Business;
+using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Applications;
 using Assets.Scripts.Models.MenuBar;
 using UnityEngine;
@@ -118,7 +119,7 @@ namespace Assets.Scripts.Components.MenuBar
                 case MenuBarItemTypes.Tasks:
                 case MenuBarItemTypes.ScrapErrors:
                     // The number of running tasks or of identification errors; the label while there is none.
-                    int count = item.ItemType == MenuBarItemTypes.Tasks ? ValvatroController.Instance.CurrentState.TaskCount
+                    int count = item.ItemType == MenuBarItemTypes.Tasks ? ClientTasksController.Instance.Count + ValvatroController.Instance.CurrentState.TaskCount
                         : ValvatroController.Instance.MediaScasErrorManagerComponent.MediaScasErrorCount;
                     text.text = count > 0 ? count.ToString() : text.text;
                     goto default;
