@@ -320,6 +320,7 @@ public class FavouriteSceneHelper
         IsThumbnailBeingTaken = true;
         bool needToUnmount = false;
         string contextualMediaPath = null;
+        string isoMountPoint = null;
         try
         {
             string ffmpegPath = "/tmp/ffmpeg";
@@ -346,7 +347,7 @@ public class FavouriteSceneHelper
                 {
                     // Mounted ISOs are treated like disc folders below and unmounted in the
                     // finally block.
-                    contextualMediaPath = MountFactoryHelper.MountIso(contextualMediaPath);
+                    contextualMediaPath = isoMountPoint = MountFactoryHelper.MountIso(contextualMediaPath);
                     needToUnmount = true;
                 }
 
@@ -403,11 +404,11 @@ public class FavouriteSceneHelper
         {
             IsThumbnailBeingTaken = false;
 
-            // Unmounts using the mounted path kept in contextualMediaPath, which the disc branch
-            // may overwrite with the stream file name.
-            if (needToUnmount && !string.IsNullOrWhiteSpace(contextualMediaPath))
+            // Unmounts the mount point of the image, kept apart from contextualMediaPath, which the
+            // disc branch overwrites with the stream file name.
+            if (needToUnmount && !string.IsNullOrWhiteSpace(isoMountPoint))
             {
-                MountFactoryHelper.UnmountIso(contextualMediaPath);
+                MountFactoryHelper.UnmountIso(isoMountPoint);
             }
         }
     }
@@ -440,7 +441,7 @@ public class FavouriteSceneHelper
         // Copies the tool from streaming assets only on first use; later calls reuse the file.
         if (!File.Exists(ffmpegPath))
         {
-            UnityWebRequest www = UnityWebRequest.Get(Application.streamingAssetsPath + "/Android/FFmpeg/ffmpeg");
+            using UnityWebRequest www = UnityWebRequest.Get(Application.streamingAssetsPath + "/Android/FFmpeg/ffmpeg");
             www.SendWebRequest();
             // Busy-waits on the main thread with no yield until the request finishes or fails.
             while (!www.isDone)

@@ -223,6 +223,18 @@ namespace Valvatro.Tests
             bar = Screen();
             Assert.DoesNotContain("ContextMenu.ShowSubscription", bar);
             Assert.Contains("CrossBar.SwapCollection", bar);
+            Assert.True(IndexOf(bar, "ContextMenu.Scrap") >= 0, bar);
+            Press("Escape");
+
+            // The full read-only mode hides the entries that change the item.
+            ValvatroBusiness.Instance.CurrentBehaviour = ValvatroBehaviourModeEnum.FullReadOnly;
+            Press("Menu");
+            bar = Screen();
+            foreach (string hidden in new[] { "ContextMenu.Seen", "ContextMenu.UnSeen", "ContextMenu.OnGoing", "ContextMenu.Scrap" })
+            {
+                Assert.True(IndexOf(bar, hidden) < 0, hidden);
+            }
+            Assert.True(IndexOf(bar, "ContextMenu.Play") >= 0, bar);
             Press("Escape");
 
             ValvatroBusiness.Instance.Configuration.IsOffline = true;

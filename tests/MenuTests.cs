@@ -281,6 +281,13 @@ namespace Valvatro.Tests
             Assert.Contains("Holiday", Screen());
             OpenModule(0);
             Assert.Contains("Holiday", Shown(Last));
+
+            // A server that keeps none: nothing to drop, and the home loads all the same.
+            EngineHost.Reset();
+            ValvatroBusiness.Reset();
+            ServerStore.Run(s => { s.MenusSortAndFilters = null; return 0; });
+            StartScene();
+            Assert.True(RunUntil(() => Selected() == "Brazil"), Screen());
         }
 
         [Fact]

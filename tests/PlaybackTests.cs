@@ -395,11 +395,17 @@ namespace Valvatro.Tests
         }
 
         [Fact]
-        public void StartVideoRequestOfAnUnknownMediaFails()
+        public void StartVideoRequestOfAnUnknownMediaOrFolderFails()
         {
-            StartWithApi();
+            SignIn();
 
             Assert.Equal("Failed", (string)Post("StartVideo", "{\"MediaId\":\"" + Guid.NewGuid() + "\"}")["ErrorCode"]);
+            // A media of no library folder: nothing is mounted, so nothing plays.
+            var stray = new StoredMedia { Id = Guid.NewGuid(), Title = "Stray", Type = MediaType.Movie, Path = "<0000>/Stray.mkv" };
+            ServerStore.Run(s => { s.Medias.Add(stray); return 0; });
+            Assert.Equal("Failed", (string)Post("StartVideo", "{\"MediaId\":\"" + stray.Id + "\"}")["ErrorCode"]);
+            EngineHost.RunFrames(10, 0.1f);
+            Assert.Empty(PlayerStarts());
         }
 
         [Fact]

@@ -219,6 +219,9 @@ namespace Valvatro.Tests
             });
             StartScene();
             Assert.True(RunUntil(() => Screen().Contains("> Connect.Connect")), Screen());
+            string user = BusinessPath.GetUserPath(ValvatroBusiness.Instance.AuthKey);
+            Directory.CreateDirectory(Path.Combine(user, "c1"));
+            Directory.CreateDirectory(Path.Combine(user, "c2"));
             // The collection list, its delete tab, then Films.
             foreach (string key in "DownArrow DownArrow Return DownArrow DownArrow DownArrow DownArrow Return UpArrow UpArrow UpArrow UpArrow Return".Split(' '))
             {
@@ -231,6 +234,9 @@ namespace Valvatro.Tests
             Press("Return");
             Assert.True(RunUntil(() => Server(s => s.Collections.Count) == 1), Screen());
             Assert.Equal("c2", Server(s => s.Collections[0].Collection));
+            // Only the deleted collection's local folder goes.
+            Assert.True(RunUntil(() => !Directory.Exists(Path.Combine(user, "c1"))));
+            Assert.True(Directory.Exists(Path.Combine(user, "c2")));
         }
 
         [Fact]

@@ -12,12 +12,14 @@ namespace Valvatro.Tests
         public class PingResult { public bool Alive { get; set; } public long[] Values { get; set; } }
         public enum Mode { Fast, Slow }
         public class ModeRequest { public Mode Mode { get; set; } }
+        public class StopRequest { }
 
         private class Service
         {
             [Description("Ping the player")]
             public PingResult On(PingRequest request) { return null; }
             public string On(ModeRequest request) { return null; }
+            public void On(StopRequest request) { }
             public void Stop() { }
         }
 
@@ -26,16 +28,23 @@ namespace Valvatro.Tests
         {
             var factory = new SwaggerFactory
             {
-                InfoTitle = "Api", InfoDescription = "Requests", InfoVersion = "1", Host = "127.0.0.1:8990",
+                // No version: the info node ends with a null, left out.
+                InfoTitle = "Api", InfoDescription = "Requests", Host = "127.0.0.1:8990",
                 XVerverUrl = "http://127.0.0.1:8990/",
                 GetRequestName = m => m.GetParameters()[0].ParameterType.Name.Replace("Request", "")
             };
             var methods = typeof(Service).GetMethods().Where(m => m.Name == "On" || m.Name == "Stop").ToArray();
 
-            var doc = JObject.Parse(factory.ToSwagger(methods));
+            string json = factory.ToSwagger(methods);
+            // A strict parser: no trailing comma.
+            System.Text.Json.JsonDocument.Parse(json).Dispose();
+            var doc = JObject.Parse(json);
 
             var paths = (JObject)doc["paths"];
-            Assert.Equal(new[] { "/Ping", "/Mode" }, paths.Properties().Select(p => p.Name).ToArray());
+            Assert.Equal(new[] { "/Ping", "/Mode", "/Stop" }, paths.Properties().Select(p => p.Name).ToArray());
+            Assert.Null(doc["info"]["version"]);
+            // A void method answers with no schema.
+            Assert.Null(paths["/Stop"]["post"]["responses"]["200"]["schema"]);
             Assert.Equal("Ping the player", (string)paths["/Ping"]["post"]["description"]);
             Assert.True((bool)paths["/Ping"]["post"]["parameters"][0]["required"]);
             Assert.Equal("application/json", (string)paths["/Ping"]["post"]["produces"][0]);

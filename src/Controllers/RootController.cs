@@ -235,6 +235,10 @@ namespace Assets.Scripts.Controllers
 
 			GlobalAlertComponent warninComp = null;
 			yield return Prefabs.Instance.InstanciatePopupComponentWithGrid<GlobalAlertComponent>("ContextualViews/PopupWindows/GlobalAlertView", result => { warninComp = result; });
+			if (warninComp == null)
+			{
+				yield break;
+			}
 
 			// The whole reply, header line included, goes to the view together with its index.
 			warninComp.Prepare(content, index);
@@ -518,6 +522,8 @@ namespace Assets.Scripts.Controllers
 		internal void InstanciateUpdateController(VersionInfo version, UpdateHelper updateHelper)
 		{
 			StopAllCoroutines();
+			// A stopped unload would otherwise keep its flag and refuse every later unload.
+			_isUnloadingResources = false;
 			StartCoroutine(InstanciateUpdateControllerCoroutine(version, updateHelper));
 		}
 

@@ -1018,7 +1018,7 @@ namespace Assets.Scripts.Business
         private static System.Collections.Generic.IEnumerable<StoredMedia> Filtered(ServerStore s, MenuName name, System.Collections.Generic.IEnumerable<StoredMedia> medias)
         {
             MenuSortAndFilters filters;
-            bool noCustomVideo = s.MenusSortAndFilters.TryGetValue(name.ToString(), out filters) && filters?.DisabledFilters != null && filters.DisabledFilters.Contains("CustomVideo");
+            bool noCustomVideo = s.MenusSortAndFilters != null && s.MenusSortAndFilters.TryGetValue(name.ToString(), out filters) && filters?.DisabledFilters != null && filters.DisabledFilters.Contains("CustomVideo");
             return medias.Where(m => !noCustomVideo || m.Type != MediaType.Other);
         }
 

@@ -17,5 +17,9 @@ namespace UnityEngine
         public int time { get; }
 
         public string ip { get; }
+
+        public void DestroyPing()
+        {
+        }
     }
 }

@@ -6,8 +6,7 @@ using System;
 namespace Assets.Scripts.Business.MenuBarOptions
 {
     /// <summary>
-    /// Button for marking a movie or episode as ongoing. Unlike most options here, it is hidden
-    /// only in ReadOnly and stays visible in FullReadOnly.
+    /// Button for marking a movie or episode as ongoing, hidden in the read-only modes.
     /// </summary>
     class OngoingButtonOption : IMenuBarOption
     {
@@ -35,8 +34,7 @@ namespace Assets.Scripts.Business.MenuBarOptions
 
                 //No Available in ReadOnly Mode
                 ValvatroBehaviourModeEnum mode = ValvatroBusiness.Instance.CurrentBehaviour;
-                // FullReadOnly is not tested here, so the button can appear in that mode.
-                if (mode == ValvatroBehaviourModeEnum.ReadOnly)
+                if (mode == ValvatroBehaviourModeEnum.ReadOnly || mode == ValvatroBehaviourModeEnum.FullReadOnly)
                 {
                     return false;
                 }

@@ -6,7 +6,7 @@ using System;
 namespace Assets.Scripts.Business.MenuBarOptions
 {
     /// <summary>
-    /// Rescrape button. Only ReadOnly hides it, so it stays available in FullReadOnly.
+    /// Rescrape button, hidden in the read-only modes.
     /// </summary>
     class RescrapOption : IMenuBarOption
     {
@@ -32,8 +32,7 @@ namespace Assets.Scripts.Business.MenuBarOptions
                 }
 
                 ValvatroBehaviourModeEnum mode = ValvatroBusiness.Instance.CurrentBehaviour;
-                // FullReadOnly is not tested here.
-                if (mode == ValvatroBehaviourModeEnum.ReadOnly)
+                if (mode == ValvatroBehaviourModeEnum.ReadOnly || mode == ValvatroBehaviourModeEnum.FullReadOnly)
                 {
                     return false;
                 }

@@ -35,7 +35,7 @@ namespace Assets.Scripts.Business.MenuBarOptions
                 // changes library state.
                 if (ValvatroBusiness.Instance.Configuration.IsOffline) return false;
                 var mode = ValvatroBusiness.Instance.CurrentBehaviour;
-                if (mode == ValvatroBehaviourModeEnum.ReadOnly) return false;
+                if (mode == ValvatroBehaviourModeEnum.ReadOnly || mode == ValvatroBehaviourModeEnum.FullReadOnly) return false;
 
                 // Any context not listed here, including new enum values, falls to default and
                 // hides the entry.

@@ -30,7 +30,7 @@ namespace Assets.Scripts.Business.MenuBarOptions
                 // Offline and read-only modes hide it, because it changes library state.
                 if (ValvatroBusiness.Instance.Configuration.IsOffline) return false;
                 var mode = ValvatroBusiness.Instance.CurrentBehaviour;
-                if (mode == ValvatroBehaviourModeEnum.ReadOnly) return false;
+                if (mode == ValvatroBehaviourModeEnum.ReadOnly || mode == ValvatroBehaviourModeEnum.FullReadOnly) return false;
 
                 // Same context list as SeenButtonOption. Unlisted contexts hide the entry.
                 switch (context)

@@ -31,8 +31,9 @@ namespace Assets.Scripts.Business.NetworkAnalyses
         {
             get
             {
-                // Reads without taking _lock, unlike the writer in ServerLookup.
-                return _playerDiscovered.ToArray(); 
+                lock (_lock) {
+                    return _playerDiscovered.ToArray();
+                }
             }
         }
 
@@ -44,6 +45,8 @@ namespace Assets.Scripts.Business.NetworkAnalyses
             {
                 _udpClient = new UdpClient { DontFragment = true };
                 _address = IPAddress.Parse("239.255.255.250");
+                // Joined once: a second join of the group throws, which would stop a rescan.
+                _udpClient.JoinMulticastGroup(_address);
             }
             catch (Exception e)
             {
@@ -59,7 +62,6 @@ namespace Assets.Scripts.Business.NetworkAnalyses
 
                 _udpClient.MulticastLoopback = true;
                 _udpClient.EnableBroadcast = true;
-                _udpClient.JoinMulticastGroup(_address);
 
                 _ipBroadcastPoint = new IPEndPoint(IPAddress.Broadcast, Port);
 
@@ -99,16 +101,17 @@ namespace Assets.Scripts.Business.NetworkAnalyses
             IPAddress sender = null;
 
             try {
-                var buf = _udpClient.EndReceive(ar, ref _ipClientPoint);
-                // The sender is captured so the LOCATION URL can be checked against it before any
-                // HTTP request is made.
-                sender = _ipClientPoint != null ? _ipClientPoint.Address : null;
-                text = Encoding.ASCII.GetString(buf);
-            } finally {
-                _udpClient.BeginReceive(ServerLookup, null);
-            }
+                try {
+                    var buf = _udpClient.EndReceive(ar, ref _ipClientPoint);
+                    // The sender is captured so the LOCATION URL can be checked against it before any
+                    // HTTP request is made.
+                    sender = _ipClientPoint != null ? _ipClientPoint.Address : null;
+                    text = Encoding.ASCII.GetString(buf);
+                } finally {
+                    // After Close this throws ObjectDisposedException, which is swallowed below.
+                    _udpClient.BeginReceive(ServerLookup, null);
+                }
 
-            try {
                 // Normalises line endings so replies that use either CRLF or LF split the same
                 // way.
                 text = text.Replace("\r\n", "\n");

@@ -42,6 +42,8 @@ namespace Assets.Scripts.Business.NetworkAnalyses {
                 // StartBroadcast and Close then log a NullReferenceException.
                 _udpClient = new UdpClient { DontFragment = true };
                 _address = IPAddress.Parse("239.255.255.250");
+                // Joined once: a second join of the group throws, which would stop a rescan.
+                _udpClient.JoinMulticastGroup(_address);
             } catch (Exception e) {
                 Debug.LogException(e);
             }
@@ -56,7 +58,6 @@ namespace Assets.Scripts.Business.NetworkAnalyses {
 
                 _udpClient.MulticastLoopback = true;
                 _udpClient.EnableBroadcast = true;
-                _udpClient.JoinMulticastGroup(_address);
 
                 _ipBroadcastPoint = new IPEndPoint(IPAddress.Broadcast, Port);
 
@@ -84,15 +85,15 @@ namespace Assets.Scripts.Business.NetworkAnalyses {
         private void ServerLookup(IAsyncResult ar) {
             string text = null;
             try {
-                var buf = _udpClient.EndReceive(ar, ref _ipClientPoint);
-                text = Encoding.ASCII.GetString(buf);
-            } finally {
-                // Re-arming in finally keeps the receive loop alive even when EndReceive throws;
-                // after Close it throws ObjectDisposedException, which is swallowed below.
-                _udpClient.BeginReceive(ServerLookup, null);
-            }
+                try {
+                    var buf = _udpClient.EndReceive(ar, ref _ipClientPoint);
+                    text = Encoding.ASCII.GetString(buf);
+                } finally {
+                    // Re-arming in finally keeps the receive loop alive even when EndReceive throws;
+                    // after Close it throws ObjectDisposedException, which is swallowed below.
+                    _udpClient.BeginReceive(ServerLookup, null);
+                }
 
-            try {
                 Debug.Log(text);
                 var result = JsonReader.Deserialize<ValvatroNetworkAnalyseResult>(text);
 

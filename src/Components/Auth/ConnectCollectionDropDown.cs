@@ -289,8 +289,8 @@ namespace Assets.Scripts.Components.Auth
         }
 
         /// <summary>
-        /// For Cloud collections the server is told first, then the local user folder is removed,
-        /// and the list is rebuilt from a fresh auth. Local-only collections are just dropped from
+        /// For Cloud collections the server is told first, then, once it has removed it, the
+        /// collection's local folder is removed, and the list is rebuilt from a fresh auth. Local-only collections are just dropped from
         /// the popup and from the dictionary.
         /// </summary>
         public IEnumerator DeleteCollectionCoroutine(string coll)
@@ -312,9 +312,9 @@ namespace Assets.Scripts.Components.Auth
 
                 try
                 {
-                    var collectionPath = BusinessPath.GetUserPath(ValvatroBusiness.Instance.AuthKey);
+                    var collectionPath = Path.Combine(BusinessPath.GetUserPath(ValvatroBusiness.Instance.AuthKey), coll);
 
-                    if (Directory.Exists(collectionPath))
+                    if (errorCode != null && errorCode.ErrorCode == Valvatro.Api.Common.ErrorCode.Ok && Directory.Exists(collectionPath))
                     {
                         Directory.Delete(collectionPath, true);
                     }
@@ -323,7 +323,8 @@ namespace Assets.Scripts.Components.Auth
                 {
                     // A failed folder delete turns a server success into an error, so the list is
                     // not rebuilt.
-                    errorCode.ErrorCode = Valvatro.Api.Common.ErrorCode.CantDeleteCollection;
+                    if (errorCode != null)
+                        errorCode.ErrorCode = Valvatro.Api.Common.ErrorCode.CantDeleteCollection;
                 }
 
                 if (errorCode != null && errorCode.ErrorCode == Valvatro.Api.Common.ErrorCode.Ok)

@@ -501,8 +501,7 @@ namespace Assets.Scripts.Components.ClientTasks
 
             int loaded = 0;
             // Pages of 100 are requested from the current offset. The offset is the number
-            // received so far, so an empty page without an error code repeats the same request and
-            // never ends.
+            // received so far; an empty page ends the list, fewer errors being left than counted.
             while (loaded < count.CountMedias)
             {
                 ScasMediaErrorListResult listResult = null;
@@ -512,6 +511,10 @@ namespace Assets.Scripts.Components.ClientTasks
                 {
                     Debug.LogError("Impossible de récupérer la liste des MediaScasError");
                     yield break;
+                }
+                if (listResult.MediaScasErrors == null || listResult.MediaScasErrors.Count == 0)
+                {
+                    break;
                 }
                 if (listResult.MediaScasErrors != null)
                 {

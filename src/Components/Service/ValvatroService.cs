@@ -187,8 +187,13 @@ namespace Assets.Scripts.Components.Service
                 string contextualMediaDatabasePath;
 
                 // May return null when the folder is not mounted or the path has an unexpected
-                // shape; that null is still passed to PlayVideo.
+                // shape: nothing is played and the request fails.
                 contextualMediaDatabasePath = GetContextualMediaPathFromFolder(contextualMediaResult.MediaInfo.Path);
+                if (contextualMediaDatabasePath == null)
+                {
+                    result.ErrorCode = ErrorCode.Failed;
+                    return result;
+                }
 
 
                 // Queued rather than run here, so None means the playback was scheduled, not that

@@ -466,7 +466,7 @@ namespace Assets.Scripts.Components.Synopsis
             {
                 foreach (Transform child in canvas.transform)
                 {
-                    GameObject.Destroy(child);
+                    GameObject.Destroy(child.gameObject);
                 }
 
                 GameObject.Destroy(canvas);

@@ -274,7 +274,7 @@ namespace Assets.Scripts.Components.Synopsis
         {
             //If the watching is above 90%
             //-> mark the content as watched
-            if (((int)completionPercentage == 0) || (completionPercentage > 90))
+            if ((completionPercentage == 0) || (completionPercentage > 90))
             {
                 return true;
             }

@@ -114,7 +114,7 @@ namespace Assets.Scripts.Controllers.Applications
         private StateResult _currentState;
         LoadingOverlayComponent _overlay;
         private SortComponent _sortComponent;
-        private readonly object _getApplicationStateMonitor = new object();
+        private bool _isGettingApplicationState;
         private readonly object _lockBuffer = new object();
         private readonly object _lockBufferFile = new object();
         private readonly object _lockScan = new object();
@@ -829,8 +829,10 @@ namespace Assets.Scripts.Controllers.Applications
                 yield break;
             }
 
-            // Do not check app state if we are already checking it
-            if (!Monitor.TryEnter(_getApplicationStateMonitor)) { yield break; }
+            // Do not check app state if we are already checking it (polls run on the main thread,
+            // where a monitor would let a second one in)
+            if (_isGettingApplicationState) { yield break; }
+            _isGettingApplicationState = true;
 
             try
             {
@@ -888,7 +890,7 @@ namespace Assets.Scripts.Controllers.Applications
             }
             finally
             {
-                Monitor.Exit(_getApplicationStateMonitor);
+                _isGettingApplicationState = false;
             }
         }
 
@@ -1107,11 +1109,10 @@ namespace Assets.Scripts.Controllers.Applications
 
             yield return ValvatroClient.GetMedia(selected.Id, result =>
             {
-                tempMedia = result.MediaInfo;
+                tempMedia = result?.MediaInfo;
             });
 
-            // Returning here leaves _isLoadingView set.
-            if (tempMedia == null) { yield break; }
+            if (tempMedia == null) { _isLoadingView = false; yield break; }
 
             GetAllDemoTrailersResult demoTrailersResult = null;
             if (tempMedia.Type == MediaType.Movie)
@@ -1130,7 +1131,7 @@ namespace Assets.Scripts.Controllers.Applications
 
             EditMediaComponent editMediaComponent = null;
             yield return Prefabs.Instance.InstanciatePopupComponentWithGrid<EditMediaComponent>("ContextualViews/EditMedia/EditMediaView", result => { editMediaComponent = result; });
-            if (editMediaComponent == null) { yield break; }
+            if (editMediaComponent == null) { _isLoadingView = false; yield break; }
             editMediaComponent.SetMedia(tempMedia);
             if (tempMedia.Type == MediaType.Movie)
             {
@@ -1250,6 +1251,7 @@ namespace Assets.Scripts.Controllers.Applications
             {
                 getPath = result;
             });
+            if (getPath?.MediaPathHash == null) { _isLoadingView = false; yield break; }
 
             ItemType type;
             var title = selected.Text;
@@ -1286,9 +1288,9 @@ namespace Assets.Scripts.Controllers.Applications
                 if (isNas)
                 {
                     var sourceType = type;
-                    // If the type popup cannot be created, the callback is never called and type
-                    // keeps its original value.
-                    yield return ShowWhatTypeIsThisVideoCoroutine(k => { type = k; });
+                    // If the type popup cannot be created, or is closed with no choice, type keeps
+                    // its original value.
+                    yield return ShowWhatTypeIsThisVideoCoroutine(k => { if (k != ItemType.Empty) type = k; });
         
                     // The file is moved when the user picked a different type, or always when the
                     // rename-on-scan setting is on.
@@ -1388,6 +1390,7 @@ namespace Assets.Scripts.Controllers.Applications
                 {
                     getPath = result;
                 });
+                if (getPath?.MediaPathHash == null) { _isLoadingView = false; yield break; }
 
                 var title = selected.Text;
                 ItemType type;
@@ -1500,7 +1503,7 @@ namespace Assets.Scripts.Controllers.Applications
                  Prefabs.Instance.InstanciatePopupComponentWithGrid<LoadingOverlayComponent>("ContextualViews/PopupWindows/LoadingOverlay",
                      result => overlay = result);
 
-            if (overlay == null) { yield break; }
+            if (overlay == null) { _isLoadingView = false; yield break; }
 
             _overlay = overlay;
       
@@ -1525,7 +1528,7 @@ namespace Assets.Scripts.Controllers.Applications
                     "ContextualViews/NeoSetPictures/OutlinedSetPicture",
                     result => { setPictureComponenet = result; });
 
-            if (setPictureComponenet == null) yield break;
+            if (setPictureComponenet == null) { _isLoadingView = false; yield break; }
             setPictureComponenet.SelectedButton = new Button
             {
                 Id = MenuManagerComponent.Instance.LastMenuComponent.MenuModel.Id,
@@ -1584,7 +1587,7 @@ namespace Assets.Scripts.Controllers.Applications
                 Prefabs.Instance.InstanciatePopupComponentWithGrid<DownloadSubtitleComponent>(
                     "ContextualViews/DownloadSubtitle/DownloadSubtitleView",
                     result => { downloadSubtitle = result; });
-            if (downloadSubtitle == null) { yield break; }
+            if (downloadSubtitle == null) { _isLoadingView = false; yield break; }
             downloadSubtitle.SetSourceButton(button);
             _isLoadingView = false;
         }
@@ -1617,7 +1620,7 @@ namespace Assets.Scripts.Controllers.Applications
                 var downloaded = false;
                 var th =
                     new ThreadedMethod(() =>
-                        downloaded = openSubtitltesDownload.ObsoleteDownloadSub(selectedKey, mountResult.MountedPath, subtitlesInfo.SubLanguageID));
+                        downloaded = openSubtitltesDownload.ObsoleteDownloadSub(selectedKey, mountResult.MountedPath, subtitlesInfo?.SubLanguageID ?? collectionDate.SubtitleLanguage));
                 // The download runs on a worker thread; this waits without blocking the frame
                 // loop.
                 yield return th.WaitThreadOver();
@@ -2361,6 +2364,7 @@ namespace Assets.Scripts.Controllers.Applications
             yield return Prefabs.Instance.InstanciatePopupComponentWithGrid<GetValvatroComponent>("ContextualViews/Demo/GetValvatro", result => { component = result; });
             if (component == null)
             {
+                _isLoadingView = false;
                 yield break;
             }
             _isLoadingView = false;

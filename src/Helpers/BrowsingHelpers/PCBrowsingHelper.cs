@@ -65,15 +65,15 @@ namespace Assets.Scripts.Helpers.BrowsingHelpers
             {
                 byte[] bytes = new byte[1024];
 
-                // A new socket is created on each pass and is never closed here, so each attempt
-                // leaves one UDP socket open.
-                Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                // A new socket is created on each pass and closed at the end of it.
+                using Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, receiveTimeOut);
 
                 nbName = null;
                 nbDomainOrWorkgroupName = null;
 
-                EndPoint remote = new IPEndPoint(IPAddress.Parse(targetAddress), 137);
+                // A host name is resolved to its IPv4 address; an IP address is taken as it is.
+                EndPoint remote = new IPEndPoint(Dns.GetHostAddresses(targetAddress).First(k => k.AddressFamily == AddressFamily.InterNetwork), 137);
 
                 IPEndPoint localpoint = new IPEndPoint(IPAddress.Any, 0);
                 socket.Bind(localpoint);
@@ -228,6 +228,7 @@ namespace Assets.Scripts.Helpers.BrowsingHelpers
             // Gives up after about 100 ms; a slower reply counts as unreachable.
             yield return new WaitUntil(() => ping.isDone || (DateTime.Now - started).TotalMilliseconds > 100);
             onResult?.Invoke(ping.isDone);
+            ping.DestroyPing();
         }
 
         private string GetSubnetOfCurrentIPAddress()
@@ -545,9 +546,9 @@ namespace Assets.Scripts.Helpers.BrowsingHelpers
                 string[] sharedFolders = sharedFoldersObtained.Cast<Share>().Where(k => k.ShareType == ShareType.DirectoryTree).Where(k => !k.NetName.EndsWith(@"$")).Select(k => k.NetName).ToArray();
                 error = sharedFoldersObtained.GetResultat();
 
-                // The UNC host comes from the NetBIOS reply, so if that query fails the path is
-                // built as "\\\\" + the share name.
-                return sharedFolders.Select(folder => FolderInfo.Create(folder, @"\\" + remoteHostname + separator + folder, FolderInfoType.ShareGroup)).ToArray();
+                // The UNC host comes from the NetBIOS reply; if that query fails, the name the
+                // shares were listed with is used.
+                return sharedFolders.Select(folder => FolderInfo.Create(folder, @"\\" + (remoteHostname ?? computerName.Replace(@"\", "")) + separator + folder, FolderInfoType.ShareGroup)).ToArray();
             }
 
             return new FolderInfo[] { };

@@ -11,7 +11,7 @@ namespace Assets.Scripts.Helpers.ImageHelpers
     /// </summary>
     public class CleverSpriteBufferHelper
     {
-        private Dictionary<string, Sprite> _bufferedSprites;
+        private OrderedDictionary<string, Sprite> _bufferedSprites;
         private Dictionary<string, Sprite> _ressourcesSprites;
 
 
@@ -32,7 +32,7 @@ namespace Assets.Scripts.Helpers.ImageHelpers
             // 622 million.
             _availableSizeForSprites = (Int64)Screen.width * Screen.height * NumberOfTime;
             _currentUsage = 0;
-            _bufferedSprites = new Dictionary<string, Sprite>();
+            _bufferedSprites = new OrderedDictionary<string, Sprite>();
             _ressourcesSprites = new Dictionary<string, Sprite>();
             // Sprites whose width plus height reaches screen width plus height are never cached or
             // returned.
@@ -114,8 +114,7 @@ namespace Assets.Scripts.Helpers.ImageHelpers
 
         private void FIFORemoveFromSpriteBuffer()
         {
-            // Takes the first enumerated entry; Dictionary order is not guaranteed to follow
-            // insertion.
+            // Takes the first enumerated entry, the oldest: the buffer keeps insertion order.
             string key = _bufferedSprites.ElementAt(0).Key;
             _currentUsage -= _bufferedSprites[key].texture.width * _bufferedSprites[key].texture.height;
             _bufferedSprites.Remove(key);
@@ -160,11 +159,11 @@ namespace Assets.Scripts.Helpers.ImageHelpers
                 UnityEngine.GameObject.Destroy(item.Value.texture);
             }
 
-            _bufferedSprites = new Dictionary<string, Sprite>();
+            _bufferedSprites = new OrderedDictionary<string, Sprite>();
             // Recomputed so the budget follows the current screen size.
             _availableSizeForSprites = (Int64)Screen.width * Screen.height * NumberOfTime;
             _currentUsage = 0;
-            _bufferedSprites = new Dictionary<string, Sprite>();
+            _bufferedSprites = new OrderedDictionary<string, Sprite>();
             _spriteSizeLimit = Screen.width + Screen.height;
             _removeStrategy = SpriteBufferRemoveStrategy.FIFO;
         }

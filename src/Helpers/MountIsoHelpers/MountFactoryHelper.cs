@@ -13,6 +13,8 @@ namespace Assets.Scripts.Helpers.MountIsoHelpers
         {
             try
             {
+                if (Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
+                    return OsxMountIsoHelper.Instance.MountIso(contextualFilePath);
                 return WindowsMountIsoHelper.Instance.MountIso(contextualFilePath);
             }
             catch (Exception e)
@@ -26,6 +28,12 @@ namespace Assets.Scripts.Helpers.MountIsoHelpers
         {
             try
             {
+                // On macOS the path is the mount point that MountIso gave.
+                if (Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
+                {
+                    OsxMountIsoHelper.Instance.UMountIso(contextualFilePath);
+                    return;
+                }
                 // "E:\film.iso" gives "E:", the form UMountIso expects.
                 string driveLetter = Path.GetPathRoot(contextualFilePath).Replace("\\", "");
                 WindowsMountIsoHelper.Instance.UMountIso(driveLetter);

@@ -46,7 +46,7 @@ namespace Assets.Scripts.Helpers.MountIsoHelpers
 
         public void UMountIso(string mountPoint)
         {
-            Process mountProcess = Process.Start(new System.Diagnostics.ProcessStartInfo()
+            using Process mountProcess = Process.Start(new System.Diagnostics.ProcessStartInfo()
             {
                 CreateNoWindow = true,
                 UseShellExecute = false,
@@ -54,12 +54,15 @@ namespace Assets.Scripts.Helpers.MountIsoHelpers
                 WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden,
                 Arguments = "detach \"" + mountPoint.Replace("\"", "\\\"") + "\""
             });
+            mountProcess.WaitForExit();
         }
 
         public static string GetMountPointFromIsoPath(string isoPath)
         {
-            // Keeps only ASCII letters and digits, so "My Film.iso" mounts at "/Volumes/MyFilm".
-            return "/Volumes/" + Regex.Replace(Path.GetFileNameWithoutExtension(isoPath), "[^a-zA-Z0-9]", "");
+            // Keeps only ASCII letters and digits, so "My Film.iso" mounts at "/Volumes/MyFilm"; a
+            // name with none of them mounts at "/Volumes/Iso", never at the volumes folder itself.
+            string name = Regex.Replace(Path.GetFileNameWithoutExtension(isoPath), "[^a-zA-Z0-9]", "");
+            return "/Volumes/" + (name.Length > 0 ? name : "Iso");
         }
     }
 }

@@ -30,11 +30,11 @@ namespace Assets.Scripts.Helpers.MountIsoHelpers
                 RedirectStandardOutput = true
             });
 
-            // Only the first output line is read; an empty line still yields ":".
-            driveLetter = mountProcess.StandardOutput.ReadLine() + ":";
+            // Only the first output line is read; no letter means the mount failed.
+            driveLetter = mountProcess.StandardOutput.ReadLine();
 
             mountProcess.WaitForExit();
-            return driveLetter;
+            return string.IsNullOrWhiteSpace(driveLetter) ? null : driveLetter + ":";
         }
 
         public void UMountIso(string driveLetter)

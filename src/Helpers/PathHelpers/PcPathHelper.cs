@@ -145,6 +145,7 @@ namespace Assets.Scripts.Helpers.PathHelpers
                     StringSplitOptions.RemoveEmptyEntries);
                 if (path.Length != 2)
                 {
+                    mountResult.Dispose();
                     if (action != null)
                         action(null);
                     yield break;

@@ -23,7 +23,7 @@ namespace Assets.Scripts.Helpers.PlayerHelpers
 
 		public override void OpenWithDefaultSystemApplication(string url)
 		{
-			Process proc = new Process();
+			using Process proc = new Process();
 			// The path is quoted so spaces survive, and it is opened with whatever the shell
 			// associates with it.
 			proc.StartInfo = new ProcessStartInfo("\"" + url + "\"") { UseShellExecute = true };
@@ -76,7 +76,7 @@ namespace Assets.Scripts.Helpers.PlayerHelpers
 			// is opened afterwards in any case.
 			yield return DisplayPlaybackOptions(new PlayBackInformation(contextualMediaPath, media, playbackOptions));
 			PlayErrorCode playErrorCode = PlayErrorCode.Success;
-			if (!OpenVideoFile(contextualMediaPath, contextualMediaPath))
+			if (!OpenVideoFile(contextualMediaPath, PathHelpers.AbstractPathHelper.GetUiPath(media.Path)))
 			{
 				playErrorCode = PlayErrorCode.FileNotExists;
 			}

@@ -4,7 +4,7 @@ namespace Assets.Scripts.Helpers.ScreenHelpers
 {
 	public static class ScreenHelper
 	{
-		public static float ScreenDpi;
+		public static float ScreenDpi = Screen.dpi;
 
 		/// <summary>
 		/// Layout sizes are authored against a 1920x1080 reference;
@@ -51,9 +51,8 @@ namespace Assets.Scripts.Helpers.ScreenHelpers
 				return;
 			}
 
-			// ScreenDpi is read here, inside the static constructor, so it must be assigned before
-			// ScreenHelper is first touched. Left at 0, the inch sizes become infinite, or NaN on
-			// a 0-pixel axis.
+			// ScreenDpi is read here, inside the static constructor, so its initializer takes the
+			// screen's dpi before any code can assign it.
 			Vector2 dimensions = GetCurrentScreenDimensionsInInches();
 			float diagonal = GetCurrentScreenDiagonalFromDimensionInInches(dimensions.x, dimensions.y);
 			// The measured device has an empty name and the current Screen resolution.

@@ -26,10 +26,8 @@ namespace Assets.Scripts.Business.Auth.Steps
             // dropped so menus open with defaults.
             if (ValvatroBusiness.Instance.Settings.SaveMenusSortAndFilters != SaveMenusSortAndFiltersEnum.ForEveryMenus.ToString())
             {
-                // With no stored entries the step ends still Failed and the main menu is not
-                // loaded.
-                if (FilteringAndSortingHelper.MenuSortAndFiltersByMenuName?.Keys == null)
-                    yield break;
+                // With no stored entries there is nothing to clear.
+                if (FilteringAndSortingHelper.MenuSortAndFiltersByMenuName?.Keys != null)
                 foreach (var menuName in FilteringAndSortingHelper.MenuSortAndFiltersByMenuName.Keys)
                 {
                     MenuSortAndFilters menuSortAndFilters = FilteringAndSortingHelper.MenuSortAndFiltersByMenuName[menuName];
@@ -37,7 +35,7 @@ namespace Assets.Scripts.Business.Auth.Steps
                     menuSortAndFilters.DisabledFilters = null;
                 }
                 // The server builds the menus with the stored filters: it gets the cleared ones.
-                if (FilteringAndSortingHelper.MenuSortAndFiltersByMenuName.Count > 0)
+                if (FilteringAndSortingHelper.MenuSortAndFiltersByMenuName?.Count > 0)
                     yield return FilteringAndSortingHelper.SaveMenusSortAndFiltersCoroutine();
             }
             yield return MenuManagerComponent.Instance.LoadMainMenu();

@@ -7,8 +7,8 @@ using System.Reflection;
 namespace Assets.Scripts.Components.Service.Swagger
 {
     /// <summary>
-    /// Minimal JSON writer used for the API description; keys keep insertion order and values are
-    /// printed without escaping.
+    /// Minimal JSON writer used for the API description; keys keep insertion order and string
+    /// values are escaped.
     /// </summary>
     public class JsonNode
     {
@@ -31,8 +31,7 @@ namespace Assets.Scripts.Components.Service.Swagger
         {
             if (value is string)
             {
-                // Quotes the text as is; quotes or backslashes inside it are not escaped.
-                return "\"" + value + "\"";
+                return JsonFx.Json.JsonWriter.Serialize(value);
             }
             if (value is bool)
             {
@@ -67,12 +66,11 @@ namespace Assets.Scripts.Components.Service.Swagger
                 }
                 else
                 {
-                    // Null values are dropped but still counted, so a trailing comma can remain
-                    // when the last property is null.
-                    i++;
+                    // Null values are dropped and not counted, so no comma follows the last one
+                    // printed.
                     continue;
                 }
-                if (i + 1 != _properties.Count)
+                if (i + 1 != _properties.Values.Count(v => v != null))
                 {
                     sb.Append(",");
                 }
@@ -248,7 +246,7 @@ namespace Assets.Scripts.Components.Service.Swagger
                          .SetProperty("required", true)
                          .SetProperty("schema", GetType(oarameter.ParameterType, true, null))
                     })
-                    .SetProperty("responses", new JsonNode().SetProperty("200", new JsonNode().SetProperty("description", "---").SetProperty("schema", GetType(method.ReturnType, true, null))))));
+                    .SetProperty("responses", new JsonNode().SetProperty("200", new JsonNode().SetProperty("description", "---").SetProperty("schema", method.ReturnType == typeof(void) ? null : GetType(method.ReturnType, true, null))))));
                 // Registers the types already queued by GetType so the loop below finds them in
                 // the known set.
                 if (!_knowTypes.Contains(oarameter.ParameterType))
