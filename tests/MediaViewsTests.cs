@@ -182,6 +182,9 @@ namespace Valvatro.Tests
         public void EditSavingAnUnchangedYearKeepsTheReleaseDate()
         {
             Home();
+            // A media the server no longer holds opens nothing and leaves the views free.
+            Controller.EditSelected(new Button { Id = Guid.NewGuid(), Type = ButtonType.Movie });
+            EngineHost.RunFrames(10, 0.1f);
             Controller.EditSelected(ButtonOf(Brazil));
             Until(() => Screen().Contains("[1985]"));
             Press("type  2");
@@ -235,6 +238,9 @@ namespace Valvatro.Tests
         public void RescrapStoresTypedTitleAndManualScrapResetsToFileName()
         {
             Home();
+            // A media whose path the server cannot give opens nothing and leaves the views free.
+            Controller.ReScrapSelected(new Button { Id = Guid.NewGuid(), Type = ButtonType.Movie });
+            EngineHost.RunFrames(10, 0.1f);
             Movies("Alien (1979)");
             Bar("ContextMenu.Scrap");
             Until(() => Screen().Contains("[Alien (1979)"));
@@ -269,12 +275,24 @@ namespace Valvatro.Tests
         public void RescrapOfANasFileAsksItsTypeAndAnEmptyTitleIsRefused()
         {
             Home(s => s.Medias[1].Path = @"\\nas\Videos\Alien.mkv");
+            // Closed with no choice: the type is kept and the file is not moved.
+            Controller.ReScrapSelected(ButtonOf(Alien));
+            Until(() => Screen().Contains("ItemType.TvShow"));
+            Press("Escape");
+            Until(() => UnityEngine.Object.FindObjectOfType<RescrapViewComponent>() != null);
+            var view = UnityEngine.Object.FindObjectOfType<RescrapViewComponent>();
+            Assert.Equal(ItemType.Movie, view.Media.Type);
+            Assert.False(view.MoveFileBeforeRescrap);
+            Press("Return");
+            Press("Escape");
+            Until(() => UnityEngine.Object.FindObjectOfType<RescrapViewComponent>() == null);
+
             Controller.ReScrapSelected(ButtonOf(Alien));
             Until(() => Screen().Contains("ItemType.TvShow"));
             Down("ItemType.TvShow");
             Press("Return");
             Until(() => UnityEngine.Object.FindObjectOfType<RescrapViewComponent>() != null);
-            var view = UnityEngine.Object.FindObjectOfType<RescrapViewComponent>();
+            view = UnityEngine.Object.FindObjectOfType<RescrapViewComponent>();
             Assert.Equal(ItemType.TvShow, view.Media.Type);
             Assert.True(view.MoveFileBeforeRescrap);
 
