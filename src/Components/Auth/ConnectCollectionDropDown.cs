@@ -290,8 +290,8 @@ namespace Assets.Scripts.Components.Auth
 
         /// <summary>
         /// For Cloud collections the server is told first, then, once it has removed it, the
-        /// collection's local folder is removed, and the list is rebuilt from a fresh auth. Local-only collections are just dropped from
-        /// the popup and from the dictionary.
+        /// collection's local folder is removed, and the list is rebuilt from a fresh auth.
+        /// Local-only collections are just dropped from the popup and from the dictionary.
         /// </summary>
         public IEnumerator DeleteCollectionCoroutine(string coll)
         {
