@@ -516,10 +516,7 @@ namespace Assets.Scripts.Components.ClientTasks
                 {
                     break;
                 }
-                if (listResult.MediaScasErrors != null)
-                {
-                    errorList.MediaScasErrors.AddRange(listResult.MediaScasErrors);
-                }
+                errorList.MediaScasErrors.AddRange(listResult.MediaScasErrors);
                 loaded = errorList.MediaScasErrors.Count;
             }
             onResult?.Invoke(errorList.MediaScasErrors);

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Assets.Scripts.API;
 using Assets.Scripts.Business;
 using Assets.Scripts.Business.Pictures;

@@ -46,6 +46,7 @@ namespace Assets.Scripts.Components.Service.Swagger
             sb.Append("{\n");
             _increment++;
             var i = 0;
+            var printed = _properties.Values.Count(v => v != null);
             foreach (var pair in _properties)
             {
                 sb.Append(new string(' ', 3 * _increment));
@@ -70,7 +71,7 @@ namespace Assets.Scripts.Components.Service.Swagger
                     // printed.
                     continue;
                 }
-                if (i + 1 != _properties.Values.Count(v => v != null))
+                if (i + 1 != printed)
                 {
                     sb.Append(",");
                 }
