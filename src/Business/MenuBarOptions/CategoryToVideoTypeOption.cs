@@ -13,16 +13,16 @@ namespace Assets.Scripts.Business.MenuBarOptions {
     /// </summary>
     public class CategoryToVideoTypeOption : IMenuBarOption  {
         public MenuBarItem GetMenuBarItem(MenuBarContextsEnum context, MenuBarItemsEnum type) {
-            string category = "CustomCategory.CategoryToVideoType";
+            string label = "CustomCategory.CategoryToVideoType";
             // With no open menu or no selected button, the conditional chain yields null, which is
             // not true, so the category-to-video-type label is kept.
             var menu = MenuManagerComponent.Instance.Menus.LastOrDefault();
             if (menu?.GetCurrentlySelectedButton()?.IsVideoType == true) {
-                category = "CustomCategory.VideoTypeToCategory";
+                label = "CustomCategory.VideoTypeToCategory";
             }
             return new MenuBarItem {
                 ItemType = MenuBarItemTypes.Button,
-                Label = category,
+                Label = label,
                 LogoResources = @"ContextualViews/icons/128x128/CategoryOrVideoTypeConversion",
                 OnClick = RootController.Instance.MenuBar.CategoryToVideoTypeToggle,
                 IsVisible = IsVisible(context, type)

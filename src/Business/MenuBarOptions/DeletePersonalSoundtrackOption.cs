@@ -30,7 +30,7 @@ namespace Assets.Scripts.Business.MenuBarOptions
                 // The offline and behaviour checks apply only when the source is a Button. Any
                 // other source returns false straight away, and the context argument is never
                 // consulted.
-                if (RootController.Instance.MenuBar.Context.Source is Button sceneButton)
+                if (RootController.Instance.MenuBar.Context.Source is Button button)
                 {
                     if (ValvatroBusiness.Instance.Configuration.IsOffline)
                         return false;
@@ -41,7 +41,7 @@ namespace Assets.Scripts.Business.MenuBarOptions
 
                     // A null or empty PersonalSoundtrackId means no soundtrack is attached, so
                     // there is nothing to delete.
-                    return !string.IsNullOrEmpty(sceneButton.PersonalSoundtrackId);
+                    return !string.IsNullOrEmpty(button.PersonalSoundtrackId);
                 }
 
                 return false;

@@ -42,10 +42,10 @@ namespace Assets.Scripts.Business.Migration
             }
             File.Delete(pathFile);
 
-            var collection = ValvatroBusiness.Instance.Configuration.GetCollectionDate(ValvatroBusiness.Instance.Collection);
+            var collectionDate = ValvatroBusiness.Instance.Configuration.GetCollectionDate(ValvatroBusiness.Instance.Collection);
 
             // MinValue ticks is 0, which marks the collection as never synced.
-            collection.DateLastSynchro = DateTime.MinValue.Ticks;
+            collectionDate.DateLastSynchro = DateTime.MinValue.Ticks;
 
             ValvatroBusiness.Instance.SaveConfiguration();
         }
