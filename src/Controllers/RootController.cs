@@ -35,7 +35,6 @@ using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Video;
-using Assets.Scripts.Components.Popups;
 using JsonFx.Json;
 
 namespace Assets.Scripts.Controllers
@@ -233,16 +232,16 @@ namespace Assets.Scripts.Controllers
 				yield break;
 			}
 
-			GlobalAlertComponent warninComp = null;
-			yield return Prefabs.Instance.InstanciatePopupComponentWithGrid<GlobalAlertComponent>("ContextualViews/PopupWindows/GlobalAlertView", result => { warninComp = result; });
-			if (warninComp == null)
+			GlobalAlertComponent warningComp = null;
+			yield return Prefabs.Instance.InstanciatePopupComponentWithGrid<GlobalAlertComponent>("ContextualViews/PopupWindows/GlobalAlertView", result => { warningComp = result; });
+			if (warningComp == null)
 			{
 				yield break;
 			}
 
 			// The whole reply, header line included, goes to the view together with its index.
-			warninComp.Prepare(content, index);
-			yield return warninComp.WaitForClose();
+			warningComp.Prepare(content, index);
+			yield return warningComp.WaitForClose();
 		}
 
 		public void ContactSupport()

@@ -18,7 +18,7 @@ namespace Assets.Scripts.Business.MenuBarOptions
                 ItemType = MenuBarItemTypes.ScrapErrors,
                 Label = "MainToScrap.Empty",
                 LogoResources = "ContextualViews/icons/128x128/x-to-identify",
-                OnClick = RootController.Instance.MenuBar.ScasErorLoaderShow,
+                OnClick = RootController.Instance.MenuBar.ScasErrorLoaderShow,
                 IsVisible = IsVisible(context, type),
             };
         }

@@ -195,9 +195,9 @@ namespace Assets.Scripts.Components.MenuBar
             ValvatroController.Instance.ReScrapToEmptySelected(Context.Source as Button);
         }
 
-        public void ScasErorLoaderShow()
+        public void ScasErrorLoaderShow()
         {
-            ValvatroController.Instance.ScasErorLoaderShow();
+            ValvatroController.Instance.ScasErrorLoaderShow();
         }
 
         public void SeenSelected()

@@ -76,7 +76,7 @@ namespace Assets.Scripts.Components.Settings
                 new SettingsButtonModel(ValvatroBusiness.Instance.Settings.Theme, ShowThemeSelector),
                 new SettingsSpaceModel(),
                 new SettingsTitleModel("SettingsTabOptions.Overscan"),
-                new SettingsButtonModel("SettingsTabOptions.ConfigureOverscan", ValvatroController.Instance.ShowOversvanConfigurator),
+                new SettingsButtonModel("SettingsTabOptions.ConfigureOverscan", ValvatroController.Instance.ShowOverscanConfigurator),
                 new SettingsSpaceModel()
             };
             foreach (var section in _sections)

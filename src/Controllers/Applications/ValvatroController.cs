@@ -445,12 +445,12 @@ namespace Assets.Scripts.Controllers.Applications
             _isLoadingView = false;
         }
 
-        public void ShowOversvanConfigurator()
+        public void ShowOverscanConfigurator()
         {
-            StartCoroutine(ShowOversvanConfiguratorCoroutine());
+            StartCoroutine(ShowOverscanConfiguratorCoroutine());
         }
 
-        private IEnumerator ShowOversvanConfiguratorCoroutine()
+        private IEnumerator ShowOverscanConfiguratorCoroutine()
         {
             OverscanConfigurationComponent overscanConfigurator = null;
             yield return
@@ -783,7 +783,7 @@ namespace Assets.Scripts.Controllers.Applications
 
         }
 
-        public void ScasErorLoaderShow()
+        public void ScasErrorLoaderShow()
         {
             StartCoroutine(ScasErrorLoaderShowCoroutine());
         }
@@ -1463,15 +1463,15 @@ namespace Assets.Scripts.Controllers.Applications
             {
                 _isLoadingView = true;
 
-                SetPictureComponent setPictureComponenet = null;
+                SetPictureComponent setPictureComponent = null;
                 yield return
                 Prefabs.Instance.InstanciatePopupComponentWithGrid<SetPictureComponent>(
                     "ContextualViews/NeoSetPictures/OutlinedSetPicture",
-                    result => { setPictureComponenet = result; });
+                    result => { setPictureComponent = result; });
 
-                if (setPictureComponenet == null) yield break;
+                if (setPictureComponent == null) yield break;
 
-                setPictureComponenet.SelectedButton = button;
+                setPictureComponent.SelectedButton = button;
             }
             finally
             {
@@ -1521,14 +1521,14 @@ namespace Assets.Scripts.Controllers.Applications
                 yield break;
             }
 
-            SetPictureComponent setPictureComponenet = null;
+            SetPictureComponent setPictureComponent = null;
             yield return
                 Prefabs.Instance.InstanciatePopupComponentWithGrid<SetPictureComponent>(
                     "ContextualViews/NeoSetPictures/OutlinedSetPicture",
-                    result => { setPictureComponenet = result; });
+                    result => { setPictureComponent = result; });
 
-            if (setPictureComponenet == null) { _isLoadingView = false; yield break; }
-            setPictureComponenet.SelectedButton = new Button
+            if (setPictureComponent == null) { _isLoadingView = false; yield break; }
+            setPictureComponent.SelectedButton = new Button
             {
                 Id = MenuManagerComponent.Instance.LastMenuComponent.MenuModel.Id,
                 Type = ButtonType.Group
@@ -1591,7 +1591,7 @@ namespace Assets.Scripts.Controllers.Applications
             _isLoadingView = false;
         }
 
-        private IEnumerator OnLangChoosenCoroutine(Button button, SubtitlesInfo[] subtitlesInfos, CollectionDate collectionDate, string databasePath, string selectedKey)
+        private IEnumerator OnLangChosenCoroutine(Button button, SubtitlesInfo[] subtitlesInfos, CollectionDate collectionDate, string databasePath, string selectedKey)
         {
             var subtitlesInfo = subtitlesInfos.FirstOrDefault(k => k.IDSubtitleFile == selectedKey);
             if (subtitlesInfo != null)
@@ -1614,12 +1614,12 @@ namespace Assets.Scripts.Controllers.Applications
                     yield break;
                 }
 
-                var openSubtitltesDownload = new SubtitlesScraper();
+                var openSubtitlesDownload = new SubtitlesScraper();
 
                 var downloaded = false;
                 var th =
                     new ThreadedMethod(() =>
-                        downloaded = openSubtitltesDownload.ObsoleteDownloadSub(selectedKey, mountResult.MountedPath, subtitlesInfo?.SubLanguageID ?? collectionDate.SubtitleLanguage));
+                        downloaded = openSubtitlesDownload.ObsoleteDownloadSub(selectedKey, mountResult.MountedPath, subtitlesInfo?.SubLanguageID ?? collectionDate.SubtitleLanguage));
                 // The download runs on a worker thread; this waits without blocking the frame
                 // loop.
                 yield return th.WaitThreadOver();
@@ -1893,7 +1893,7 @@ namespace Assets.Scripts.Controllers.Applications
                 {
                     OnSelected = () =>
                     {
-                        AskDeleteConfimation(selected);
+                        AskDeleteConfirmation(selected);
                     },
                     AnswerValue = "DeleteMedia.MediaAndFile"
                 }
@@ -1906,11 +1906,11 @@ namespace Assets.Scripts.Controllers.Applications
         /// <summary>
         /// Ask to the user if he really wants to delete the file
         /// </summary>
-        private void AskDeleteConfimation(Button selected)
+        private void AskDeleteConfirmation(Button selected)
         {
-            StartCoroutine(AskDeleteConfimationCoroutine(selected));
+            StartCoroutine(AskDeleteConfirmationCoroutine(selected));
         }
-        private IEnumerator AskDeleteConfimationCoroutine(Button selected)
+        private IEnumerator AskDeleteConfirmationCoroutine(Button selected)
         {
             #region Confirmation
 
@@ -1966,8 +1966,7 @@ namespace Assets.Scripts.Controllers.Applications
 
             if (selectedMedia == null || selectedMedia.ErrorCode != ErrorCode.OK)
             {
-                var messageMediaInfo = ("Messages.UnableToGetMediaInfo".TranslateText());
-                NotificatorComponent.Instance.Show(messageMediaInfo, NotificationType.Information);
+                NotificatorComponent.Instance.Show("Messages.UnableToGetMediaInfo".TranslateText(), NotificationType.Information);
                 Destroy(_overlay.gameObject);
                 yield break;
             }
