@@ -280,18 +280,18 @@ public class FavouriteSceneHelper
         try
         {
             ValvatroPluginFirmwareBridge bridge = GetBridge();
-            string[] array = bridge.GetStartRecordingFavouriteSceneResult();
+            string[] timers = bridge.GetStartRecordingFavouriteSceneResult();
 
             // Both start and end must be present; an empty array of fewer than two entries raises
             // and is caught below, giving null.
-            if (array == null || string.IsNullOrWhiteSpace(array[0]) || string.IsNullOrWhiteSpace(array[1]))
+            if (timers == null || string.IsNullOrWhiteSpace(timers[0]) || string.IsNullOrWhiteSpace(timers[1]))
             {
                 favouriteSceneContainer = null;
                 return favouriteSceneContainer;
             }
 
-            favouriteSceneContainer.StartTimer = int.Parse(array[0]);
-            favouriteSceneContainer.EndTimer = int.Parse(array[1]);
+            favouriteSceneContainer.StartTimer = int.Parse(timers[0]);
+            favouriteSceneContainer.EndTimer = int.Parse(timers[1]);
             // Example: start 120 and end 185 give a duration of 65 seconds.
             favouriteSceneContainer.DurationInSeconds = favouriteSceneContainer.EndTimer - favouriteSceneContainer.StartTimer;
 
@@ -416,9 +416,9 @@ public class FavouriteSceneHelper
     /// <summary>
     /// Attends la fin de la creation de la thumbnail
     /// </summary>
-    /// <param name="thumbnailHashResult"></param>
+    /// <param name="onThumbnailBytes"></param>
     /// <returns></returns>
-    public IEnumerator WaitEndOfThumbnailCreation(Action<byte[]> thumbnailHashResult)
+    public IEnumerator WaitEndOfThumbnailCreation(Action<byte[]> onThumbnailBytes)
     {
         while (IsThumbnailBeingTaken)
         {
@@ -426,7 +426,7 @@ public class FavouriteSceneHelper
         }
 
         // Always invoked, with null when capture failed or stopped early.
-        thumbnailHashResult(_thumbnailBytes);
+        onThumbnailBytes(_thumbnailBytes);
     }
 
     //Méthode pour vérifier si le fichier est une image iso

@@ -56,8 +56,8 @@ namespace Assets.Scripts.Helpers.BrowsingHelpers
         public static bool GetRemoteNetBiosName(string targetAddress, out string nbName, out string nbDomainOrWorkgroupName, int receiveTimeOut = 100, int retries = 1)
         {
             // Windows Service Identifiers http://support.microsoft.com/kb/137984
-            byte[] maybeBB = new byte[] { 0x80, 0x94, 0x00, 0x00, 0x00, 0x01, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x20, 0x43, 0x4b, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x00, 0x00, 0x21, 0x00, 0x01 };
-            string str;
+            byte[] nodeStatusRequest = new byte[] { 0x80, 0x94, 0x00, 0x00, 0x00, 0x01, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x20, 0x43, 0x4b, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x41, 0x00, 0x00, 0x21, 0x00, 0x01 };
+            string localIp;
 
             // The loop body runs retries + 1 times: with the default retries = 1 the request is
             // sent twice before giving up.
@@ -78,7 +78,7 @@ namespace Assets.Scripts.Helpers.BrowsingHelpers
                 IPEndPoint localpoint = new IPEndPoint(IPAddress.Any, 0);
                 socket.Bind(localpoint);
 
-                socket.SendTo(maybeBB, remote);
+                socket.SendTo(nodeStatusRequest, remote);
 
                 try
                 {
@@ -109,8 +109,8 @@ namespace Assets.Scripts.Helpers.BrowsingHelpers
 
             // If the target is this machine's own IPv4 address and it did not answer, the local
             // machine name is used instead; the workgroup stays null.
-            str = GetCurrentMachineLocalIp();
-            if (str != null && targetAddress == str)
+            localIp = GetCurrentMachineLocalIp();
+            if (localIp != null && targetAddress == localIp)
             {
                 //dans le cas où on interroge le NetBios de la machine locale elle peut ne pas pouvoir se répondre à elle même
                 // si c notre ip alors on prend notre nom
@@ -581,11 +581,11 @@ namespace Assets.Scripts.Helpers.BrowsingHelpers
             {
                 return null;
             }
-            string[] strs = text.Split(new[] { '/', '\\' }, StringSplitOptions.RemoveEmptyEntries);
-            if (strs.Length > 1)
+            string[] segments = text.Split(new[] { '/', '\\' }, StringSplitOptions.RemoveEmptyEntries);
+            if (segments.Length > 1)
             {
-                int indexOf = text.IndexOf(strs[0], StringComparison.InvariantCultureIgnoreCase);
-                return text.Substring(0, indexOf + strs[0].Length);
+                int indexOf = text.IndexOf(segments[0], StringComparison.InvariantCultureIgnoreCase);
+                return text.Substring(0, indexOf + segments[0].Length);
             }
             return text;
         }

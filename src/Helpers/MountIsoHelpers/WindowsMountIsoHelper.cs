@@ -52,7 +52,7 @@ namespace Assets.Scripts.Helpers.MountIsoHelpers
             // Output is drained before WaitForExit to avoid a deadlock on a full redirected pipe.
             while (!mountProcess.StandardOutput.EndOfStream)
             {
-                string line = mountProcess.StandardOutput.ReadLine();
+                mountProcess.StandardOutput.ReadLine();
             }
 
             mountProcess.WaitForExit();

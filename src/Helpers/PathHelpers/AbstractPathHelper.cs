@@ -51,13 +51,13 @@ namespace Assets.Scripts.Helpers.PathHelpers
         /// <summary>
         /// Determines if the provided file lies at any depth below a directory.
         /// </summary>
-        private static bool IsFileBelowDirectory(string fileInfo, string directoryInfo, string separator)
+        private static bool IsFileBelowDirectory(string filePath, string directoryPath, string separator)
         {
             // The separator is appended so that \\srv\a does not match \\srv\ab\x. The comparison
             // is culture-sensitive and case-sensitive.
-            var path = string.Format("{0}{1}", directoryInfo,
-                directoryInfo.EndsWith(separator) ? "" : separator);
-            return fileInfo.StartsWith(path);
+            var path = string.Format("{0}{1}", directoryPath,
+                directoryPath.EndsWith(separator) ? "" : separator);
+            return filePath.StartsWith(path);
         }
 
         public IEnumerator GetContextualFolderPath(Folder folder, Action<MountResult> onCompleted)
@@ -298,19 +298,19 @@ namespace Assets.Scripts.Helpers.PathHelpers
         /// Takes over the release action: the source's OnDispose is cleared so only this copy
         /// releases the mount. A null source gives Failed and keeps the current path.
         /// </summary>
-        public void CopyFrom(MountResult mounthResult)
+        public void CopyFrom(MountResult source)
         {
-            if (mounthResult == null)
+            if (source == null)
             {
                 MountErrorCode = MountErrorCode.Failed;
                 return;
             }
 
-            MountErrorCode = mounthResult.MountErrorCode;
-            MountedPath = mounthResult.MountedPath;
-            OnDispose = mounthResult.OnDispose;
+            MountErrorCode = source.MountErrorCode;
+            MountedPath = source.MountedPath;
+            OnDispose = source.OnDispose;
 
-            mounthResult.OnDispose = null;
+            source.OnDispose = null;
         }
     }
 }
