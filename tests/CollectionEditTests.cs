@@ -304,7 +304,7 @@ namespace Valvatro.Tests
             Assert.True(RunUntil(() => Selected() == "Casablanca"), Screen());
             Go("Alien");
             // A movie of a group menu (or a custom video) offers it.
-            OnContext(MenuBarContextsEnum.MovieButton, new Button { Id = Alien, Text = "Alien", Type = ButtonType.Movie }, bar => bar.DeletefromGroup());
+            OnContext(MenuBarContextsEnum.MovieButton, new Button { Id = Alien, Text = "Alien", Type = ButtonType.Movie }, bar => bar.DeleteFromGroup());
             Assert.True(RunUntil(() => Stored(s => s.Groups[0].MediaIds.SequenceEqual(new[] { Casablanca }))));
             Assert.True(RunUntil(() => !Screen().Contains("Alien")), Screen());
         }

@@ -19,7 +19,7 @@ namespace Assets.Scripts.Business.MenuBarOptions
                 ItemType = MenuBarItemTypes.Button,
                 Label = "Groups.DeleteFromGroup",
                 LogoResources = "ContextualViews/icons/128x128/delete-from-group",
-                OnClick = RootController.Instance.MenuBar.DeletefromGroup,
+                OnClick = RootController.Instance.MenuBar.DeleteFromGroup,
                 IsVisible = IsVisible(context, type)
             };
         }

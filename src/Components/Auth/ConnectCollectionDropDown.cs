@@ -209,7 +209,7 @@ namespace Assets.Scripts.Components.Auth
             // and return its dictionary key. For server collections that key is
             // CollectionInfo.Collection, so the match only holds where the key and Collection.Id
             // are equal.
-            var lastCollectioUsed =
+            var lastCollectionUsed =
                 _collections
                     .Select(k => new { k, collection = k.Value })
                     .Where(a => a.collection != null && a.collection.Id == ValvatroBusiness.Instance.Configuration.LastCollectionUsed)
@@ -218,9 +218,9 @@ namespace Assets.Scripts.Components.Auth
 
             // Fall back to the first non-null entry. For admins that is the one with the lowest
             // alias, because of the sorted insert above.
-            if (lastCollectioUsed == null)
+            if (lastCollectionUsed == null)
             {
-                lastCollectioUsed =
+                lastCollectionUsed =
                     _collections
                         .Select(k => new { k, collection = k.Value })
                         .Where(a => a.collection != null)
@@ -228,9 +228,9 @@ namespace Assets.Scripts.Components.Auth
                         .FirstOrDefault();
             }
 
-            if (lastCollectioUsed != null)
+            if (lastCollectionUsed != null)
             {
-                Popup.SetSelectedKey(lastCollectioUsed);
+                Popup.SetSelectedKey(lastCollectionUsed);
                 DropDown.Button.interactable = true;
                 ConnectComponent.ConnectButton.interactable = true;
                 ConnectComponent.OfflineWithServerButton.gameObject.SetActive(ConnectComponent.SelectedServer.Name != "R_cloud");
@@ -240,7 +240,7 @@ namespace Assets.Scripts.Components.Auth
             // LastCollectionUsed is then null. The next Fill then goes straight to the fallback.
             ValvatroBusiness.Instance.Configuration.AuthKey = _lastAuth.Key.ToString();
             ValvatroBusiness.Instance.Configuration.Email = ConnectComponent.SelectedUser.Email;
-            ValvatroBusiness.Instance.Configuration.LastCollectionUsed = lastCollectioUsed;
+            ValvatroBusiness.Instance.Configuration.LastCollectionUsed = lastCollectionUsed;
             ValvatroBusiness.Instance.SaveConfiguration();
 
             ConnectComponent.CanvasGroup.interactable = true;
@@ -373,7 +373,7 @@ namespace Assets.Scripts.Components.Auth
             var collectionName = LocalizationComponent.TranslateText("Connect.Collection") + " ";
             while (_collections.Where(k => k.Value.Alias == collectionName + indexCollection).Any())
             {
-                indexCollection = ++indexCollection;
+                indexCollection++;
             }
 
             collectionName += indexCollection;
@@ -461,7 +461,7 @@ namespace Assets.Scripts.Components.Auth
             // The task modal may only close once the required tasks are over.
             taskNotificator.CheckDestroyModal = TaskNotificatorComponent.IsRequiredTaskOver;
 
-            if (error.ErrorCode == 0)
+            if (error.ErrorCode == Valvatro.Api.Common.ErrorCode.Ok)
             {
                 var newCollection = Collection.From(colinfo);
                 Popup.Items.Add(newCollection.Id, newCollection);

@@ -436,14 +436,14 @@ namespace Assets.Scripts.Components.ClientTasks
                 }
                 else
                 {
-                    yield return GetAllMediaScasError(larg => mediaScasErrors.AddRange(larg));
+                    yield return GetAllMediaScasError(errors => mediaScasErrors.AddRange(errors));
                 }
 
-                var succes = false;
-                yield return GetPathHash(k => succes = k);
+                var success = false;
+                yield return GetPathHash(k => success = k);
                 // Both hash lists must load. Otherwise the task stops before scanning, because an
                 // empty database view would make every file look new.
-                if (!succes) yield break;
+                if (!success) yield break;
 
                 var prescannedMedias = new Dictionary<string, NewMediaContainer>();
                 yield return ScanFilesInFolderAndOptimize(prescannedMedias, mediaScasErrors);

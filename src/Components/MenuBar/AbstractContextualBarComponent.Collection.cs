@@ -32,7 +32,7 @@ namespace Assets.Scripts.Components.MenuBar
             Run(ValvatroController.Instance.CategoryHelper.DeleteCategoryCoroutine(Context.Source as Button));
         }
 
-        public void DeletefromGroup()
+        public void DeleteFromGroup()
         {
             Run(ValvatroController.Instance.GroupController.DeleteFromGroupCoroutine(Context.Source as Button));
         }
