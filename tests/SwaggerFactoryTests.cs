@@ -30,7 +30,7 @@ namespace Valvatro.Tests
             {
                 // No version: the info node ends with a null, left out.
                 InfoTitle = "Api", InfoDescription = "Requests", Host = "127.0.0.1:8990",
-                XVerverUrl = "http://127.0.0.1:8990/",
+                XServerUrl = "http://127.0.0.1:8990/",
                 GetRequestName = m => m.GetParameters()[0].ParameterType.Name.Replace("Request", "")
             };
             var methods = typeof(Service).GetMethods().Where(m => m.Name == "On" || m.Name == "Stop").ToArray();

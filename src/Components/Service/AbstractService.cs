@@ -240,7 +240,7 @@ namespace Assets.Scripts.Components.Service
                     InfoDescription = "Requests of the player",
                     InfoVersion = Application.version,
                     Host = "127.0.0.1:" + _port,
-                    XVerverUrl = "http://{ip-address}:" + _port + "/"
+                    XServerUrl = "http://{ip-address}:" + _port + "/"
                 };
                 return factory.ToSwagger(GetOnMethods());
             }

@@ -168,14 +168,14 @@ namespace Assets.Scripts.Components.Service
                     return result;
                 }
 
-                bool succes = false;
+                bool success = false;
 
                 //On arrête la lecture
-                IEnumerator stopPlayBack = StartVideoService.StopPlayBack(5, res => { succes = res; });
+                IEnumerator stopPlayBack = StartVideoService.StopPlayBack(5, res => { success = res; });
                 while (stopPlayBack.MoveNext())
                 {
                 }
-                if (!succes)
+                if (!success)
                 {
                     result.ErrorCode = ErrorCode.Failed;
                     return result;

@@ -193,7 +193,7 @@ namespace Assets.Scripts.Components.Synopsis
             //Ask user if content can be patched
             if (!ValvatroBusiness.Instance.Configuration.AutoUseFourCC)
             {
-                yield return AskIfAutoFourCCPathIsAllowed();
+                yield return AskIfAutoFourCCPatchIsAllowed();
             }
 
             //Patch with FourCC if user allowed it
@@ -204,7 +204,7 @@ namespace Assets.Scripts.Components.Synopsis
             }
         }
 
-        IEnumerator AskIfAutoFourCCPathIsAllowed()
+        IEnumerator AskIfAutoFourCCPatchIsAllowed()
         {
             //Ask for FourCC Patch load
             SimpleConfirmPopup confirmPop = null;

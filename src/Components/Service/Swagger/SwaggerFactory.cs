@@ -54,11 +54,11 @@ namespace Assets.Scripts.Components.Service.Swagger
                 // character arrays.
                 if (pair.Value is System.Collections.IEnumerable && !(pair.Value is string))
                 {
-                    var cach = new string(' ', 3 * _increment);
+                    var indent = new string(' ', 3 * _increment);
                     _increment++;
                     // Items are indented one level deeper than the key; nested nodes print through
                     // their own ToString at that depth.
-                    sb.AppendFormat("\"{0}\": [\n{1}\n{2}]", pair.Key, string.Join(",\n", (pair.Value as System.Collections.IEnumerable).Cast<object>().Select(k => new string(' ', 3 * _increment) + PrintValue(k)).ToArray()), cach);
+                    sb.AppendFormat("\"{0}\": [\n{1}\n{2}]", pair.Key, string.Join(",\n", (pair.Value as System.Collections.IEnumerable).Cast<object>().Select(k => new string(' ', 3 * _increment) + PrintValue(k)).ToArray()), indent);
                     _increment--;
                 }
                 else if (pair.Value != null)
@@ -98,7 +98,7 @@ namespace Assets.Scripts.Components.Service.Swagger
         /// Each type is queued at most once, which stops recursion on types that refer to
         /// themselves.
         /// </summary>
-        private readonly HashSet<Type> _knowTypes = new HashSet<Type>();
+        private readonly HashSet<Type> _knownTypes = new HashSet<Type>();
         private readonly Queue<Type> _typesToWrite = new Queue<Type>();
 
         public SwaggerFactory()
@@ -120,9 +120,9 @@ namespace Assets.Scripts.Components.Service.Swagger
             if ((type.IsClass || type.IsEnum) && useRef && !type.IsArray && type != typeof(string))
             {
                 result.SetProperty("$ref", "#/definitions/" + type.Name);
-                if (!_knowTypes.Contains(type))
+                if (!_knownTypes.Contains(type))
                 {
-                    _knowTypes.Add(type);
+                    _knownTypes.Add(type);
                     _typesToWrite.Enqueue(type);
                 }
             }
@@ -151,8 +151,8 @@ namespace Assets.Scripts.Components.Service.Swagger
                 else if (type.IsClass)
                 {
                     var properties = new JsonNode();
-                    var pascal = type.GetProperties();
-                    foreach (var pro in pascal)
+                    var typeProperties = type.GetProperties();
+                    foreach (var pro in typeProperties)
                     {
                         var info = pro.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false).FirstOrDefault() as DescriptionAttribute;
                         properties.SetProperty(pro.Name, GetType(pro.PropertyType, true, info != null ? info.Description : null));
@@ -160,7 +160,7 @@ namespace Assets.Scripts.Components.Service.Swagger
 
                     result.SetProperty("type", "object").SetProperty("properties", properties);
                     // Every non-Nullable property counts as required, reference types included.
-                    var required = pascal.Where(k => IsRequired(k)).Select(k => k.Name).ToArray();
+                    var required = typeProperties.Where(k => IsRequired(k)).Select(k => k.Name).ToArray();
                     if (required.Length > 0)
                     {
                         result.SetProperty("required", required);
@@ -215,7 +215,7 @@ namespace Assets.Scripts.Components.Service.Swagger
         }
 
         public string BasePath { get; set; }
-        public string XVerverUrl { get; set; }
+        public string XServerUrl { get; set; }
         public string Host { get; set; }
         public string InfoVersion { get; set; }
         public string InfoDescription { get; set; }
@@ -226,9 +226,9 @@ namespace Assets.Scripts.Components.Service.Swagger
             var paths = new JsonNode();
             foreach (var method in methods)
             {
-                var oarameter = method.GetParameters().FirstOrDefault();
+                var parameter = method.GetParameters().FirstOrDefault();
                 // Methods with no parameters get no path.
-                if (oarameter == null) continue;
+                if (parameter == null) continue;
                 var produce = "string";
                 if (method.ReturnType.IsClass && method.ReturnType != typeof(string))
                 {
@@ -245,19 +245,19 @@ namespace Assets.Scripts.Components.Service.Swagger
                          new JsonNode().SetProperty("in", "body" )
                          .SetProperty("name", "body")
                          .SetProperty("required", true)
-                         .SetProperty("schema", GetType(oarameter.ParameterType, true, null))
+                         .SetProperty("schema", GetType(parameter.ParameterType, true, null))
                     })
                     .SetProperty("responses", new JsonNode().SetProperty("200", new JsonNode().SetProperty("description", "---").SetProperty("schema", method.ReturnType == typeof(void) ? null : GetType(method.ReturnType, true, null))))));
                 // Registers the types already queued by GetType so the loop below finds them in
                 // the known set.
-                if (!_knowTypes.Contains(oarameter.ParameterType))
+                if (!_knownTypes.Contains(parameter.ParameterType))
                 {
-                    _knowTypes.Add(oarameter.ParameterType);
-                    _typesToWrite.Enqueue(oarameter.ParameterType);
+                    _knownTypes.Add(parameter.ParameterType);
+                    _typesToWrite.Enqueue(parameter.ParameterType);
                 }
-                if (!_knowTypes.Contains(method.ReturnType))
+                if (!_knownTypes.Contains(method.ReturnType))
                 {
-                    _knowTypes.Add(method.ReturnType);
+                    _knownTypes.Add(method.ReturnType);
                     _typesToWrite.Enqueue(method.ReturnType);
                 }
             }
@@ -287,7 +287,7 @@ namespace Assets.Scripts.Components.Service.Swagger
                     .SetProperty("schemes", new string[] { "http" })
                     .SetProperty("x-servers", new JsonNode[]
                     {
-                        new JsonNode().SetProperty( "url", XVerverUrl).SetProperty("variables", new JsonNode().SetProperty("ip-address", new JsonNode().SetProperty("default", "127.0.0.1")))
+                        new JsonNode().SetProperty( "url", XServerUrl).SetProperty("variables", new JsonNode().SetProperty("ip-address", new JsonNode().SetProperty("default", "127.0.0.1")))
                     })
                     .SetProperty("basePath", BasePath)
                     .SetProperty("produces", new string[] { "application/json" })
