@@ -323,7 +323,7 @@ namespace Valvatro.Tests
             Down("en/Alien.srt");
             Press("Return");
             string saved = Path.Combine(MoviesFolder, "Alien.en.srt");
-            Until(() => File.Exists(saved));
+            UntilRead(() => Screen().Contains("Messages.SubtitleDownloaded"));
             Assert.Contains("Hello", File.ReadAllText(saved));
             Assert.Equal("en", ValvatroBusiness.Instance.Configuration.GetCollectionDate(ValvatroBusiness.Instance.Collection).SubtitleLanguage);
 
