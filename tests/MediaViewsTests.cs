@@ -101,7 +101,7 @@ namespace Valvatro.Tests
             EngineHost.RunFrames(3, 0.1f);
         }
 
-        /// <summary>As Until, in real time: the sound file is read on another thread.</summary>
+        /// <summary>As Until, in real time: for work done on another thread.</summary>
         void UntilRead(Func<bool> condition)
         {
             for (int i = 0; i < 500 && !condition(); i++)
